@@ -1,0 +1,14 @@
+/*
+ * Holds an editable m_timer value, 1.0 by default; Start is empty.
+ */
+using UnityEngine;
+
+[AddComponentMenu("Game/AutoDestroy")]
+public class AutoDestroy : MonoBehaviour
+{
+    public float m_timer = 1.0f;
+
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DontDestroyOnLoadObject : MonoBehaviour
+{
+    void Awake()
+    {
+        
+        DontDestroyOnLoad(this.gameObject);
+    }
+}

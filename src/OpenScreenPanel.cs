@@ -1,0 +1,90 @@
+using GameFrameWork;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class OpenScreenPanel : BaseUIForm
+{
+    /// <summary>
+    /// 开屏界面
+    /// </summary>
+    private GameObject OpenScreen;
+    /// <summary>
+    /// 下载按钮
+    /// </summary>
+    private Button DownloadBut;
+    private Button CloseButton;
+    private int num = 5;//间隔时间
+    private float timemmm = 0;
+    private Text CountDownTime;//倒计时文本
+    private bool iscountDown = false; //是否计算完成
+
+
+    void Awake()
+    {
+        CurrentUIType.UIForms_Type = UIFormType.PopUp;
+        CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
+        CurrentUIType.UI_IsCanBack = true;
+        DownloadBut = GameTool.GetTheChildComponent<Button>(base.gameObject, "DownloadBut");
+        OpenScreen = base.transform.gameObject;
+        CloseButton = GameTool.GetTheChildComponent<Button>(OpenScreen.gameObject, "CloseButton");
+        CountDownTime = GameTool.GetTheChildComponent<Text>(CloseButton.gameObject, "Text");
+        CountDownTime.text = "关闭广告 "+num;
+        CloseButton.onClick.AddListener(delegate
+        {
+            if (iscountDown || ServerMag.Instance.IsLoadingComplete)
+            {
+                UIManager.GetInstance().CloseUIForms("OpenScreenPanel");
+                GameScripte.instance.StartCon();
+            }
+        });
+        DownloadBut.onClick.AddListener(delegate
+        {
+            TimeMag.GetInstance.xauzai();
+            if (iscountDown || ServerMag.Instance.IsLoadingComplete)
+            {
+                UIManager.GetInstance().CloseUIForms("OpenScreenPanel");
+                GameScripte.instance.StartCon();
+            }
+        });
+    }
+
+    /// <summary>
+    /// 显示界面
+    /// </summary>
+    public override void Display()
+    {
+        base.Display();
+    }
+
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (!iscountDown)
+        {
+            timemmm += Time.deltaTime;
+            if (timemmm >= 1)
+            {
+                num -= (int)timemmm;//时间转整形
+                timemmm = 0;
+                CountDownTime.text = "关闭广告 "+num;
+                if (num <= 0)
+                {
+                    iscountDown = true;
+                    UIManager.GetInstance().CloseUIForms("OpenScreenPanel");
+                    GameScripte.instance.StartCon();
+                    CountDownTime.text = "关闭广告";
+                }
+            }
+        }
+    }
+
+}
