@@ -274,10 +274,10 @@ public class OpenDoubleLoveValueUIMag : MonoBehaviour
         {
             BgImg = GameTool.GetTheChildComponent<Image>(gameObject, "Bg");
             VideoDoubling = GameTool.GetTheChildComponent<Image>(BgImg.gameObject, "VideoDoubling");
-            Close = GameTool.GetTheChildComponent<Image>(BgImg.gameObject, "VideoDoubling");
-            guangImage = GameTool.GetTheChildComponent<Image>(BgImg.gameObject, "VideoDoubling");
-            xingxingImage = GameTool.GetTheChildComponent<Image>(guangImage.gameObject, "VideoDoubling");
-            maozhuaxin = GameTool.GetTheChildComponent<Image>(guangImage.gameObject, "VideoDoubling");
+            Close = GameTool.GetTheChildComponent<Image>(BgImg.gameObject, "Close");
+            guangImage = GameTool.GetTheChildComponent<Image>(BgImg.gameObject, "guangImage");
+            xingxingImage = GameTool.GetTheChildComponent<Image>(guangImage.gameObject, "xingxingImage");
+            maozhuaxin = GameTool.GetTheChildComponent<Image>(guangImage.gameObject, "maozhuaxinImage");
             SetSprite();
         }
     }

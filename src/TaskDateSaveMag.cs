@@ -55,7 +55,7 @@ public class TaskDateSaveMag
         switch (taskEnun)
         {
             case TaskEnun.SignInThisDay:
-                UserFileData.GetInstance().SetIntForKey("SignInThisDay", UserFileData.GetInstance().GetIntForKey("SignInThisDay") + 1);
+                UserFileData.GetInstance().SetIntForKey("SignInThisDay" + timeDay, UserFileData.GetInstance().GetIntForKey("SignInThisDay" + timeDay) + 1);
                 break;
             case TaskEnun.WatchVideoTime:
                 UserFileData.GetInstance().SetIntForKey("WatchVideoTime" + timeDay, UserFileData.GetInstance().GetIntForKey("WatchVideoTime" + timeDay) + 1);

@@ -1,0 +1,47 @@
+// Stand-in for Unity's UnityEngine.Application (engine not available here). Paths come from
+// UNITY_DATA_PATH (default <current dir>/userdata); the platform is the editor's.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+    public static class Application
+    {
+        static string made;
+        static string Dir(string p) { if (p != made) { Directory.CreateDirectory(p); made = p; } return p.Replace('\\', '/'); }
+        public static string persistentDataPath => Dir(Path.GetFullPath(Environment.GetEnvironmentVariable("UNITY_DATA_PATH") is string s && s != "" ? s : Path.Combine(Directory.GetCurrentDirectory(), "userdata")));
+        public static string dataPath => persistentDataPath + "/Assets";
+        public static string streamingAssetsPath => dataPath + "/StreamingAssets";
+        public static string temporaryCachePath => Dir(persistentDataPath + "/Temp");
+        public static RuntimePlatform platform => RuntimePlatform.WindowsEditor;
+        public static bool isEditor => true;
+        public static bool isMobilePlatform => false;
+        public static bool isPlaying => true;
+        public static bool isFocused => true;
+        public static string version => "1.0";
+        public static string identifier => "com.example.game";
+        public static string productName => "Game";
+        public static string unityVersion => "stand-in";
+        public static int targetFrameRate { get; set; } = 30;
+        public static bool runInBackground { get; set; } = true;
+        public static NetworkReachability internetReachability =>
+            string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        public static event LogCallback logMessageReceived;
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            var h = logMessageReceived;
+            if (h == null) return;
+            try { h(condition, stackTrace, type); } catch (Exception e) { Console.Error.WriteLine("logMessageReceived handler failed: " + e); }
+        }
+
+        public static void LoadLevel(string name) => Debug.Log("Scene '" + name + "' is not part of this build; staying in the current scene.");
+        public static void LoadLevel(int index) => LoadLevel("#" + index);
+        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
+        public static void Quit() => Player.quit = true;
+    }
+}

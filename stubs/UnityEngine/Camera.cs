@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.Camera (engine not available here): screen and world points are
+// the same (the UI is laid out in screen units).
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+        public Vector3 WorldToScreenPoint(Vector3 position) => position;
+    }
+}

@@ -1,0 +1,150 @@
+// Stand-in for Unity's UnityEngine.Transform and RectTransform (engine not available here).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] internal Transform m_parent;
+        [NonSerialized] internal List<Transform> children = new List<Transform>();
+        Vector3 m_LocalPosition;
+        Quaternion m_LocalRotation = Quaternion.identity;
+        Vector3 m_LocalScale = Vector3.one;
+
+        public virtual Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
+        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
+        public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
+        public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => m_parent is null ? m_LocalScale : Vector3.Scale(m_parent.lossyScale, m_LocalScale);
+        public Quaternion rotation
+        {
+            get => m_parent is null ? m_LocalRotation : m_parent.rotation * m_LocalRotation;
+            set => m_LocalRotation = m_parent is null ? value : Quaternion.Inverse(m_parent.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 position
+        {
+            get => m_parent is null ? localPosition : m_parent.TransformPoint(localPosition);
+            set => localPosition = m_parent is null ? value : m_parent.InverseTransformPoint(value);
+        }
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 forward => rotation * Vector3.forward;
+
+        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public void Translate(Vector3 t, Space space = Space.Self) => position += space == Space.World ? t : rotation * t;
+        public void Translate(float x, float y, float z, Space space = Space.Self) => Translate(new Vector3(x, y, z), space);
+        public void Rotate(Vector3 euler, Space space = Space.Self)
+        {
+            var q = Quaternion.Euler(euler);
+            if (space == Space.Self) m_LocalRotation = m_LocalRotation * q; else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
+
+        public Transform parent { get => m_parent; set => SetParent(value, true); }
+        public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
+        public int childCount => children.Count;
+        public Transform GetChild(int i) => children[i];
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p is not null && p.IsChildOf(this)) { Debug.LogError("Cannot make a transform a child of itself."); return; }
+            if (ReferenceEquals(p, m_parent)) return;
+            Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
+            Siblings().Remove(this);
+            m_parent = p;
+            Siblings().Add(this);
+            if (worldPositionStays)
+            {
+                position = wp; rotation = wr;
+                Vector3 ps = p is null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(ps.x == 0 ? 0 : ws.x / ps.x, ps.y == 0 ? 0 : ws.y / ps.y, ps.z == 0 ? 0 : ws.z / ps.z);
+            }
+            Engine.RefreshTree(gameObject);
+        }
+        List<Transform> Siblings() => m_parent is not null ? m_parent.children : gameObject.isAsset ? new List<Transform>() : Engine.roots;
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
+        public int GetSiblingIndex() => Math.Max(0, Siblings().IndexOf(this));
+        public void SetSiblingIndex(int i)
+        {
+            var s = Siblings(); if (!s.Remove(this)) return;
+            s.Insert(Math.Clamp(i, 0, s.Count), this);
+        }
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+
+        // Path of child names ("a/b"), inactive children included.
+        public Transform Find(string path)
+        {
+            var t = this;
+            foreach (var part in path.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var c in t.children) if (c.name == part) { next = c; break; }
+                if ((t = next) is null) return null;
+            }
+            return t;
+        }
+        public Transform FindChild(string path) => Find(path);
+
+        public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
+
+        internal void ToRect()
+        {
+            var r = new RectTransform { m_go = m_go, m_parent = m_parent, children = children, m_LocalPosition = m_LocalPosition, m_LocalRotation = m_LocalRotation, m_LocalScale = m_LocalScale };
+            var s = Siblings(); int i = s.IndexOf(this); if (i >= 0) s[i] = r;
+            foreach (var c in children) c.m_parent = r;
+            m_go.SwapTransform(r);
+            destroyed = true;
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public enum Axis { Horizontal, Vertical }
+        public enum Edge { Left, Right, Top, Bottom }
+        Vector2 m_SizeDelta = new Vector2(100, 100);
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+        // Plain model: the anchored position is the local position.
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
+        Vector2 ParentSize => m_parent is RectTransform p ? p.rect.size : Vector2.zero;
+        Vector2 Size => sizeDelta + Vector2.Scale(ParentSize, anchorMax - anchorMin);
+        public Rect rect { get { var s = Size; return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); } }
+        public Vector2 offsetMin
+        {
+            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
+            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
+        }
+        public Vector2 offsetMax
+        {
+            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
+            set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
+        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            int i = (int)axis; var sd = sizeDelta;
+            sd[i] = size - ParentSize[i] * (anchorMax[i] - anchorMin[i]);
+            sizeDelta = sd;
+        }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+    }
+}

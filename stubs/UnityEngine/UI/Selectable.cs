@@ -1,0 +1,86 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Toggle and Slider (engine not available
+// here). A click (IPointerClickHandler) acts only when the control is active, enabled and
+// interactable, and no parent CanvasGroup forbids interaction.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : MonoBehaviour
+    {
+        Graphic m_TargetGraphic;
+        public bool interactable { get; set; } = true;
+        // As when added in the editor: the Graphic on the same object unless another one is set.
+        public Graphic targetGraphic
+        {
+            get { if (m_TargetGraphic == null && gameObject != null) m_TargetGraphic = GetComponent<Graphic>(); return m_TargetGraphic; }
+            set => m_TargetGraphic = value;
+        }
+        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
+
+        public virtual bool IsInteractable()
+        {
+            if (!interactable) return false;
+            for (var t = transform; t != null; t = t.parent)
+                foreach (var g in t.GetComponents<CanvasGroup>())
+                {
+                    if (g.enabled && !g.interactable) return false;
+                    if (g.enabled && g.ignoreParentGroups) return true;
+                }
+            return true;
+        }
+        protected bool CanClick() => isActiveAndEnabled && IsInteractable();
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public virtual void OnPointerClick(PointerEventData eventData) { if (CanClick()) onClick.Invoke(); }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        bool m_IsOn;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public bool isOn
+        {
+            get => m_IsOn;
+            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+        }
+        public virtual void OnPointerClick(PointerEventData eventData) { if (CanClick()) isOn = !isOn; }
+    }
+
+    // The fill follows the value as in a left-to-right slider: fillRect's anchorMax.x = the
+    // normalized value.
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        float m_Value, m_MinValue, m_MaxValue = 1;
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public RectTransform fillRect { get; set; }
+        public bool wholeNumbers { get; set; }
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
+        public float value { get => m_Value; set => Set(value, true); }
+        public float normalizedValue
+        {
+            get => Normalized(m_Value);
+            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
+        }
+        public void SetValueWithoutNotify(float v) => Set(v, false);
+
+        void Set(float v, bool notify)
+        {
+            v = Mathf.Clamp(v, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
+            if (wholeNumbers) v = Mathf.Round(v);
+            if (fillRect != null) fillRect.anchorMax = new Vector2(Normalized(v), fillRect.anchorMax.y);
+            if (m_Value == v) return;
+            m_Value = v;
+            if (notify) onValueChanged.Invoke(v);
+        }
+        float Normalized(float v) => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0 : Mathf.InverseLerp(m_MinValue, m_MaxValue, v);
+    }
+}
