@@ -46,8 +46,7 @@ static class Program
         AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(true); } catch { } };
         string line;
         while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("server listening")) Console.Error.WriteLine(line);
-        server.OutputDataReceived += (s, e) => { if (e.Data != null) Console.Error.WriteLine(e.Data); };
-        server.BeginOutputReadLine();
+        new System.Threading.Thread(() => { for (string l; (l = server.StandardOutput.ReadLine()) != null;) Console.Error.WriteLine(l); }) { IsBackground = true }.Start();
         Environment.SetEnvironmentVariable("UNITY_SERVER", "http://127.0.0.1:" + port);
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Holds an editable m_timer value, 1.0 by default; Start is empty.
+ * Holds an editable m_timer value, 1.0 by default; Start destroys the object after m_timer seconds.
  */
 using UnityEngine;
 
@@ -10,5 +10,6 @@ public class AutoDestroy : MonoBehaviour
 
     void Start()
     {
+        Destroy(gameObject, m_timer);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Application (engine not available here). Paths come from
-// UNITY_DATA_PATH (default <current dir>/userdata); the platform is the editor's.
+// UNITY_DATA_PATH (default <current dir>/userdata), with a copy of src/StreamingAssets under
+// Assets/StreamingAssets; the platform is the editor's.
 using System;
 using System.IO;
 
@@ -15,7 +16,23 @@ namespace UnityEngine
         static string Dir(string p) { if (p != made) { Directory.CreateDirectory(p); made = p; } return p.Replace('\\', '/'); }
         public static string persistentDataPath => Dir(Path.GetFullPath(Environment.GetEnvironmentVariable("UNITY_DATA_PATH") is string s && s != "" ? s : Path.Combine(Directory.GetCurrentDirectory(), "userdata")));
         public static string dataPath => persistentDataPath + "/Assets";
-        public static string streamingAssetsPath => dataPath + "/StreamingAssets";
+        // As a build carries the project's StreamingAssets folder: src/StreamingAssets (beside the
+        // Resources folder) is copied into the data folder the first time the path is asked for.
+        public static string streamingAssetsPath
+        {
+            get
+            {
+                string p = dataPath + "/StreamingAssets", from = Resources.Root == null ? null : Path.Combine(Path.GetDirectoryName(Resources.Root), "StreamingAssets");
+                if (!Directory.Exists(p) && from != null && Directory.Exists(from))
+                    foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                    {
+                        string to = Path.Combine(p, Path.GetRelativePath(from, f));
+                        Directory.CreateDirectory(Path.GetDirectoryName(to));
+                        File.Copy(f, to);
+                    }
+                return p;
+            }
+        }
         public static string temporaryCachePath => Dir(persistentDataPath + "/Temp");
         public static RuntimePlatform platform => RuntimePlatform.WindowsEditor;
         public static bool isEditor => true;
