@@ -6,8 +6,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 
 static class Program
@@ -30,23 +28,23 @@ static class Program
         Player.Run(Console.In, Console.Out);
     }
 
+    static IDisposable onTerm; // a kill of the game (SIGTERM skips ProcessExit) stops the server too
+
     static void StartServer()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
         ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
         info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Server.dll"));
         info.ArgumentList.Add("--port");
-        info.ArgumentList.Add(port.ToString());
+        info.ArgumentList.Add("0"); // a free port: the server names it in its first line
         if (Environment.GetEnvironmentVariable("SERVER_UPDATE_DIR") == null)
             info.Environment["SERVER_UPDATE_DIR"] = Path.Combine(AppContext.BaseDirectory, "update");
         Process server = Process.Start(info);
         AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(true); } catch { } };
+        onTerm = System.Runtime.InteropServices.PosixSignalRegistration.Create(System.Runtime.InteropServices.PosixSignal.SIGTERM, c => { try { server.Kill(true); } catch { } });
         string line;
         while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("server listening")) Console.Error.WriteLine(line);
         new System.Threading.Thread(() => { for (string l; (l = server.StandardOutput.ReadLine()) != null;) Console.Error.WriteLine(l); }) { IsBackground = true }.Start();
-        Environment.SetEnvironmentVariable("UNITY_SERVER", "http://127.0.0.1:" + port);
+        if (line == null) throw new Exception("the server stand-in did not start");
+        Environment.SetEnvironmentVariable("UNITY_SERVER", line.Substring(line.IndexOf("http")));
     }
 }

@@ -52,7 +52,7 @@ public class CharaterTweenMove : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        if (FrameNum < 0)
+        if (FrameNum <= 0)
         {
             return;
         }

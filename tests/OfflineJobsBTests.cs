@@ -232,9 +232,11 @@ public class OfflineJobsBTests
     [Fact]
     public void Job27_FireworksAndTheMergeEffectAppear()
     {
-        string[] s = Play(Boot + Merge + "screen; wait 30; screen");
+        string[] s = Play(Boot + "click BuyBut; click BuyBut; drag Slot0 Slot1; wait 0.5; screen; wait 2; screen; "
+            + string.Concat(Enumerable.Repeat("wait 1; screen; ", 30)));
         Assert.NotNull(Block(s[0], "Slot0", "feijian_ef"));
-        Assert.Matches("fx_yanhua0[2-5]", Block(s[1], "YanhuaPos"));
+        Assert.Null(Block(s[1], "Slot0", "feijian_ef"));   // AutoDestroy takes it away
+        Assert.Contains(s.Skip(2), x => Regex.IsMatch(Block(x, "YanhuaPos") ?? "", "fx_yanhua0[2-5]"));
     }
 
     [Fact]

@@ -47,7 +47,7 @@ static class Server
         reviewAmount = Env("SERVER_REVIEW_AMOUNT", 500000);
         var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
-        Console.WriteLine($"server listening on http://127.0.0.1:{port}");
+        Console.WriteLine($"server listening on http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}");
         while (true)
         {
             var client = listener.AcceptTcpClient();

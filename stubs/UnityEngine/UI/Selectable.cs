@@ -53,8 +53,8 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) { if (CanClick()) isOn = !isOn; }
     }
 
-    // The fill follows the value as in a left-to-right slider: fillRect's anchorMax.x = the
-    // normalized value.
+    // The fill follows the value as in a left-to-right slider: fillRect's anchors span x from 0 to
+    // the normalized value.
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
@@ -76,7 +76,7 @@ namespace UnityEngine.UI
         {
             v = Mathf.Clamp(v, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
             if (wholeNumbers) v = Mathf.Round(v);
-            if (fillRect != null) fillRect.anchorMax = new Vector2(Normalized(v), fillRect.anchorMax.y);
+            if (fillRect != null) { fillRect.anchorMin = new Vector2(0, fillRect.anchorMin.y); fillRect.anchorMax = new Vector2(Normalized(v), fillRect.anchorMax.y); }
             if (m_Value == v) return;
             m_Value = v;
             if (notify) onValueChanged.Invoke(v);
