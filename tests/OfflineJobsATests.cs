@@ -2,6 +2,8 @@
 // would, then the rules they rest on: the big-number strings of DateManger and the drag outcomes.
 // On the main screen the coins show in Attribute/BlessingText, the gold coins in GetCoin/AssetsNumber.
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -11,9 +13,29 @@ public class OfflineJobsATests
 {
     const string Boot = "wait 7; ";   // update check and the 5 s opening ad, then the main screen
     const string Merge = "click BuyBut; click BuyBut; drag Slot0 Slot1; wait 1; ";   // two level-1 cats -> level 2 in Slot1
+    // Before quitting: UserFileData's thread writes the save file every 0.5 s of real time, and on the
+    // next start the file wins over PlayerPrefs; 900 unpaced seconds take over a second here. (With
+    // cats earning, the file always lags the last half second: restarts are compared without them.)
+    const string Stay = "; wait 900; screen";
 
     static string[] Play(string data, string commands, string server = null) =>
         GameRun.Play(data, commands, server).Screen.Split("GameRoot\n").Skip(1).ToArray();
+
+    // As GameRun.Play, but frames paced to the clock, as on a phone.
+    static void PlayPaced(string data, string commands, string server)
+    {
+        var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameStart.dll"));
+        info.Environment["UNITY_DATA_PATH"] = data;
+        info.Environment["UNITY_SERVER"] = server;
+        info.Environment.Remove("UNITY_UNPACED");
+        using Process p = Process.Start(info);
+        var err = p.StandardError.ReadToEndAsync();
+        p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+        p.StandardInput.Close();
+        p.StandardOutput.ReadToEnd();
+        if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException(err.Result); }
+    }
 
     static string Text(string screen, string name) => Regex.Match(screen, @"\b" + name + @" (?:sprite=\S+ )?""([^""]*)""").Groups[1].Value;
     static string Tip(string screen) => Regex.Match(screen, @"TipsPanel\n\s+Bg\n\s+Text ""(.*)""").Groups[1].Value;
@@ -33,23 +55,20 @@ public class OfflineJobsATests
     public void Job2_FirstStartGivesEmptySlotsStartCoinsSoundAndTheDaysFreeDraws()
     {
         string data = GameRun.NewDataFolder();
-        string[] s = Play(data, Boot + "screen; click LuckDrawBut; screen; click FreeAdmissionLuckDraw; wait 4; click ContinueBut; click CloseBut; click BuyBut");
+        string[] s = Play(data, Boot + "screen; click LuckDrawBut; screen; click FreeAdmissionLuckDraw; wait 4; click ContinueBut; click CloseBut; click AudioMag" + Stay);
         Assert.Equal("0_0_0_0_0_0_0_0_0_0_0_0", Slots(s[0]));
         Assert.Equal(500, Coins(s[0]));   // config 40001
-        Assert.DoesNotMatch(@"AudioMag .*\n\s+Image\n", s[0]);   // the sound-off mark is hidden
+        Assert.DoesNotMatch(@"AudioMag .*\n +Image\b", s[0]);   // the sound-off mark is hidden
         Assert.Equal("5次免费机会", Text(s[1], "Frequency"));   // config 40019
         s = Play(data, Boot + "screen; click LuckDrawBut; screen");   // the same day again: nothing is reset
-        Assert.Equal("1_0_0_0_0_0_0_0_0_0_0_0", Slots(s[0]));
-        Assert.Equal(400, Coins(s[0]));
+        Assert.Matches(@"AudioMag .*\n +Image\b", s[0]);   // the sound stays off
         Assert.Equal("4次免费机会", Text(s[1], "Frequency"));
     }
 
     [Fact]
     public void Job4_MainScreenShowsCoinsIncomeGoldHighestCatAndNextPurchase()
     {
-        string data = GameRun.NewDataFolder();
-        Play(data, Boot + Merge);
-        string s = Play(data, Boot + "screen")[0];   // shown again from the save on the next start
+        string s = Play(GameRun.NewDataFolder(), Boot + Merge + "screen")[0];
         Assert.Equal(293, Coins(s));   // 500 - 100 - 107
         Assert.Equal("5/秒", Text(s, "Profit"));
         Assert.Equal(100, Gold(s));   // the level-2 unlock reward
@@ -106,24 +125,24 @@ public class OfflineJobsATests
     }
 
     // Offline earnings need network time: with no time host TimeMag keeps the local clock and never
-    // counts time away, so the time host of the server stand-in answers here. The game's clock runs
-    // with the unpaced frames, so the saved time is ~10 s ahead when the first start ends: 75 s away
-    // make more than 60 s for the game.
+    // counts time away, so the time host of the server stand-in answers here. TimeMag's clock goes on
+    // with the frames, so the first session is paced (unpaced it would run ahead of the wall clock).
     [Fact]
     public async Task Job8_OfflineEarningsAfterAMinuteAwayAreCollectedOrDoubledByVideo()
     {
         using var server = new ServerStandIn();
         string close = GameRun.NewDataFolder(), video = GameRun.NewDataFolder();
         const string tutorial = Boot + Merge + "click BuyBut; drag Slot0 BuyBut; wait 6";   // the tutorial done, income saved
-        await Task.WhenAll(Task.Run(() => Play(close, tutorial, server.Url)), Task.Run(() => Play(video, tutorial, server.Url)));
-        await Task.Delay(TimeSpan.FromSeconds(75));
+        await Task.WhenAll(Task.Run(() => PlayPaced(close, tutorial, server.Url)), Task.Run(() => PlayPaced(video, tutorial, server.Url)));
+        await Task.Delay(TimeSpan.FromSeconds(62));   // with the ~3 s since the last income: away over 60 s
         var runs = await Task.WhenAll(Task.Run(() => Play(close, Boot + "screen; click OfflineRevenuePanel/Bg/CloseBut; screen", server.Url)),
             Task.Run(() => Play(video, Boot + "screen; click OfflineRevenuePanel/Bg/VideoGetTwo; screen", server.Url)));
         for (int i = 0; i < 2; i++)
         {
             string[] s = runs[i];
             int earned = int.Parse(Regex.Match(s[0], @"RewardGet ""(\d+)爱心""").Groups[1].Value);
-            Assert.InRange(earned / 5, 61, 7200);   // 5 per second away, at most 120 min (config 40011)
+            Assert.InRange(earned, 61 * 5, 7200 * 5);   // 5 per second away, at most 120 min (config 40011)
+            Assert.Equal(0, earned % 5);
             Assert.DoesNotContain("OfflineRevenuePanel", s[1]);
             Assert.Equal(Coins(s[0]) + earned * (i + 1), Coins(s[1]));
         }
@@ -167,7 +186,7 @@ public class OfflineJobsATests
     public void Job12_CheckInShowsSevenDaysAndTodaysRewardIsClaimedOnce()
     {
         string data = GameRun.NewDataFolder();
-        string[] s = Play(data, Boot + "click CheckIn; screen; click CheckInPanel/Bg/Day1; screen; click CheckInPanel/Bg/Day1; click CheckInPanel/Bg/Day2; screen");
+        string[] s = Play(data, Boot + "click CheckIn; screen; click CheckInPanel/Bg/Day1; screen; click CheckInPanel/Bg/Day1; click CheckInPanel/Bg/Day2; screen" + Stay);
         Assert.Equal(Enumerable.Range(1, 7).Select(d => "第" + d + "天"), Regex.Matches(s[0], @"Day ""(.*)""").Select(m => m.Groups[1].Value));
         Assert.Equal(new[] { "领取", "未完成", "未完成", "未完成", "未完成", "未完成", "未完成" }, Regex.Matches(s[0], @"State ""(.*)""").Select(m => m.Groups[1].Value));
         Assert.Contains("Tittle \"恭喜获得100爱心\"", s[1]);   // signin day 1

@@ -37,8 +37,16 @@ public sealed class ServerStandIn : IDisposable
         new Thread(() => { for (string l; (l = process.StandardOutput.ReadLine()) != null;) lock (lines) lines.Add(l); }) { IsBackground = true }.Start();
     }
 
-    public string Log { get { lock (lines) return string.Join("\n", lines); } }
-    public int Count(string what) { lock (lines) return lines.Count(l => l.Contains(what)); }
+    // Lines holding `what`, once there are `expected` of them (waiting up to 5 s for the console).
+    public int Count(string what, int expected = 0)
+    {
+        for (int i = 0; ; i++, Thread.Sleep(50))
+            lock (lines)
+            {
+                int n = lines.Count(l => l.Contains(what));
+                if (n >= expected || i == 100) return n;
+            }
+    }
 
     // The next SMS code the server printed (the player reads it off the phone).
     public string NextCode()
@@ -49,7 +57,7 @@ public sealed class ServerStandIn : IDisposable
                 var codes = lines.Where(l => l.StartsWith("SMS code for ")).ToList();
                 if (codes.Count > codesTaken) return codes[codesTaken++].Split(": ")[1];
             }
-        throw new TimeoutException("no SMS code\n" + Log);
+        throw new TimeoutException("no SMS code");
     }
 
     public void Dispose() { try { process.Kill(true); } catch (InvalidOperationException) { } process.Dispose(); }
@@ -149,8 +157,8 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
         using (var w = new StreamWriter(zip.CreateEntry("hello.lua").Open())) w.Write("print('version two')");
         File.WriteAllText(Path.Combine(dir, "DllVersion.csv"), Table("b2", "1.02"));
         GameRun run = Play(data, "wait 3; screen", srv);
-        Assert.Equal(2, srv.Count("luascripts.unity.assetbundle -> 200"));
-        Assert.Equal(1, srv.Count("notes.txt -> 200"));
+        Assert.Equal(2, srv.Count("luascripts.unity.assetbundle -> 200", 2));
+        Assert.Equal(1, srv.Count("notes.txt -> 200", 1));
         Assert.Equal(File.ReadAllBytes(Path.Combine(dir, "luascripts.unity.assetbundle")), File.ReadAllBytes(Path.Combine(data, "luascripts.unity.assetbundle")));
         Assert.Equal(File.ReadAllBytes(Path.Combine(dir, "app_0002.apk")), File.ReadAllBytes(Path.Combine(data, "cat.apk")));
         Assert.Contains("not running on Android", run.Log);
@@ -161,19 +169,19 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     [Fact]
     public void LoginTokenLoginAndCloudSaveRestoredForTheSameDevice()
     {
+        using var srv = new ServerStandIn();
         string data = GameRun.NewDataFolder(), fresh = GameRun.NewDataFolder();
-        int logins = server.Count("/login -> 40000"), inits = server.Count("/init -> 40000"), tokens = server.Count("/checkToken -> 40000");
-        int times = server.Count("GET www.hko.gov.hk/cgi-bin/gts/time5a.pr -> 200"), saves = server.Count("/addConfig -> 40000");
-        Play(data, "wait 8; click BuyBut; wait 12");
-        Assert.Equal((times + 1, inits + 1, logins + 1), (server.Count("GET www.hko.gov.hk/cgi-bin/gts/time5a.pr -> 200"), server.Count("/init -> 40000"), server.Count("/login -> 40000")));
-        Assert.True(server.Count("/addConfig -> 40000") > saves);
+        Play(data, "wait 8; click BuyBut; wait 12", srv);
+        Assert.Equal(1, srv.Count("GET www.hko.gov.hk/cgi-bin/gts/time5a.pr -> 200", 1));
+        Assert.Equal((1, 1), (srv.Count("/init -> 40000", 1), srv.Count("/login -> 40000", 1)));
+        Assert.True(srv.Count("/addConfig -> 40000", 1) > 0);
         string uid = Saved(data)["UserId"];
 
-        Play(data, "wait 8"); // the next start: the key still holds, the saved token logs in
-        Assert.Equal((inits + 1, logins + 1, tokens + 1), (server.Count("/init -> 40000"), server.Count("/login -> 40000"), server.Count("/checkToken -> 40000")));
+        Play(data, "wait 8", srv); // the next start: the key still holds, the saved token logs in
+        Assert.Equal((1, 1, 1), (srv.Count("/checkToken -> 40000", 1), srv.Count("/init -> 40000"), srv.Count("/login -> 40000")));
 
         File.Copy(Path.Combine(data, "deviceid.txt"), Path.Combine(fresh, "deviceid.txt")); // the same device, its data folder lost
-        string[] screens = Screens(Play(fresh, "wait 8; screen; click GetCoin; screen"));
+        string[] screens = Screens(Play(fresh, "wait 8; screen; click GetCoin; screen", srv));
         Assert.Contains("DragImg sprite=01", screens[0]);
         Assert.Contains("UserId \"ID:" + uid + "\"", screens[1]);
     }
@@ -261,17 +269,17 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     [Fact]
     public void KeyNearItsEndLeadsToANewInitWhoseKeyCarriesRequests()
     {
+        using var srv = new ServerStandIn();
         string data = GameRun.NewDataFolder();
-        Play(data, "wait 5");
+        Play(data, "wait 5", srv);
         var before = Saved(data);
-        int inits = server.Count("/init -> 40000");
         string soon = (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 300).ToString(); // within the 600 s the game keeps in hand
         foreach (string f in new[] { "PlayerPrefs.txt", "userdata.dat" }.Select(f => Path.Combine(data, f)).Where(File.Exists))
             File.WriteAllText(f, Regex.Replace(File.ReadAllText(f), "(key_expires[#\\t])\\d+", "${1}" + soon));
-        Play(data, "wait 5");
-        Assert.Equal(inits + 1, server.Count("/init -> 40000"));
+        Play(data, "wait 5", srv);
+        Assert.Equal(2, srv.Count("/init -> 40000", 2));
         Assert.NotEqual(before["SessionId"], Saved(data)["SessionId"]);
-        string answer = Api(server, data, "checkToken", "{\"uid\":" + before["UserId"] + "}"); // DES both ways with the new key
+        string answer = Api(srv, data, "checkToken", "{\"uid\":" + before["UserId"] + "}"); // DES both ways with the new key
         Assert.Contains("\"responseCode\":\"40000\"", answer);
         Assert.Contains("\"uid\":\"" + before["UserId"] + "\"", answer);
     }
@@ -281,7 +289,7 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     {
         string data = GameRun.NewDataFolder();
         GameRun run = Play(data, "wait 2.5; click DownloadBut; wait 1");
-        Assert.Contains("GET downloads.example/update/app_0002.apk -> 200", server.Log);
+        Assert.True(server.Count("GET downloads.example/update/app_0002.apk -> 200", 1) > 0);
         Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "update", "app_0002.apk")), File.ReadAllBytes(Path.Combine(data, "app_update.apk")));
         Assert.Contains("not running on Android", run.Log);
     }
