@@ -32,7 +32,6 @@ namespace UnityEngine
             float s = t1 == t0 ? 0 : (v1 - v0) / (t1 - t0);
             return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
         }
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
 
         // Cubic Hermite between neighbouring keys; clamped outside the key range.
         public float Evaluate(float time)

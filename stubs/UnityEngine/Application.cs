@@ -33,18 +33,10 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string temporaryCachePath => Dir(persistentDataPath + "/Temp");
         public static RuntimePlatform platform => RuntimePlatform.WindowsEditor;
-        public static bool isEditor => true;
-        public static bool isMobilePlatform => false;
         public static bool isPlaying => true;
-        public static bool isFocused => true;
         public static string version => "1.0";
         public static string identifier => "com.example.game";
-        public static string productName => "Game";
-        public static string unityVersion => "stand-in";
-        public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; } = true;
         public static NetworkReachability internetReachability =>
             string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 

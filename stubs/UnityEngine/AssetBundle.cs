@@ -60,19 +60,10 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {
-            if (destroyed) throw new InvalidOperationException("This AssetBundle has been unloaded.");
             var key = Find(name);
             if (key == null || !type.IsAssignableFrom(typeof(TextAsset))) return null;
             if (!loaded.TryGetValue(key, out var t)) loaded[key] = t = new TextAsset(entries[key].data, entries[key].name);
             return t;
-        }
-        public Object[] LoadAllAssets() => entries.Keys.Select(k => LoadAsset(k)).ToArray();
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects) foreach (var t in loaded.Values) t.destroyed = true;
-            loaded.Clear(); entries.Clear();
-            destroyed = true;
         }
     }
 }

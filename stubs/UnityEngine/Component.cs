@@ -38,7 +38,7 @@ namespace UnityEngine
         {
             if (destroyed || m_go is null) return;
             bool act = m_go.activeInHierarchy;
-            if (!act && this is MonoBehaviour mb) mb.StopRoutines(false);
+            if (!act && this is MonoBehaviour mb) mb.StopRoutines();
             if (act && !awoken)
             {
                 awoken = true; Engine.Call(this, "Awake");

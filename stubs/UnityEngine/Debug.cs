@@ -18,13 +18,10 @@ namespace UnityEngine
         static string Str(object m) => m?.ToString() ?? "Null";
         public static void Log(object message) => Write(LogType.Log, Str(message), "");
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, Str(message), "");
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, Str(message), Trace());
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace ?? "");
         public static void LogException(Exception e, Object context) => LogException(e);
         public static void Assert(bool condition, object message = null) { if (!condition) Write(LogType.Assert, Str(message ?? "Assertion failed"), Trace()); }

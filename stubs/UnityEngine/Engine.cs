@@ -118,7 +118,7 @@ namespace UnityEngine
             if (c.destroyed) return;
             if (c is Behaviour b)
             {
-                if (b is MonoBehaviour m) m.StopRoutines(true);
+                if (b is MonoBehaviour m) m.StopRoutines();
                 if (b.awoken) Call(b, "OnDestroy");
                 behaviours.Remove(b);
             }

@@ -105,7 +105,5 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.FindPath(name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects(true).FirstOrDefault(g => g.tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects(true).Where(g => g.tag == tag).ToArray();
     }
 }

@@ -19,16 +19,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount => 0;
-        public static bool anyKeyDown => down.Count > 0;
-        public static bool anyKey => down.Count > 0;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButton(int button) => down.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => false;
-        public static float GetAxis(string axisName) => 0;
         internal static void EndFrame() => down.Clear();
     }
 }

@@ -90,11 +90,6 @@ namespace UnityEngine
             var o = New(type);
             return Overwrite(json, o);
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-            if (!string.IsNullOrEmpty(json)) Overwrite(json, objectToOverwrite);
-        }
 
         static object Overwrite(string json, object o)
         {

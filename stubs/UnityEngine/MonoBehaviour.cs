@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.MonoBehaviour (engine not available here): coroutines, Invoke, print.
+// Stand-in for Unity's UnityEngine.MonoBehaviour (engine not available here): coroutines and print.
 using System;
 using System.Collections;
 using System.Reflection;
@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public static void print(object message) => Debug.Log(message);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null, false);
+        public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -18,43 +18,26 @@ namespace UnityEngine
             object r;
             try { r = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
-            return Begin(r as IEnumerator, methodName, false);
+            return Begin(r as IEnumerator, methodName);
         }
-        internal Coroutine Begin(IEnumerator routine, string name, bool invoke)
+        internal Coroutine Begin(IEnumerator routine, string name)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
-            if (!invoke && (m_go is null || !m_go.activeInHierarchy))
+            if (m_go is null || !m_go.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = this, root = routine, name = name, invoke = invoke };
+            var c = new Coroutine { owner = this, root = routine, name = name };
             c.stack.Push(routine);
             Engine.coroutines.Add(c);
             Engine.Advance(c);
             return c;
         }
-        public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && !c.invoke && c.name == methodName) c.done = true; }
+        public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && c.name == methodName) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == this && c.root == routine) c.done = true; }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() => StopRoutines(false);
-        internal void StopRoutines(bool invokes) { foreach (var c in Engine.coroutines) if (c.owner == this && (invokes || !c.invoke)) c.done = true; }
-
-        public void Invoke(string methodName, float time) => Begin(Invoker(methodName, time, -1), methodName, true);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Begin(Invoker(methodName, time, repeatRate), methodName, true);
-        public void CancelInvoke() { foreach (var c in Engine.coroutines) if (c.owner == this && c.invoke) c.done = true; }
-        public void CancelInvoke(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && c.invoke && c.name == methodName) c.done = true; }
-        public bool IsInvoking(string methodName) => Engine.coroutines.Exists(c => c.owner == this && c.invoke && !c.done && c.name == methodName);
-        IEnumerator Invoker(string m, float delay, float rate)
-        {
-            yield return new WaitForSeconds(delay);
-            while (true)
-            {
-                if (isOn || rate < 0) Engine.Call(this, m);
-                if (rate < 0) yield break;
-                yield return new WaitForSeconds(rate);
-            }
-        }
+        internal void StopRoutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
     }
 
     public class YieldInstruction { }
@@ -65,7 +48,7 @@ namespace UnityEngine
         internal IEnumerator root;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal string name;
-        internal bool invoke, done;
+        internal bool done;
         internal object wait;
         internal int frame, stamp;
         internal double resumeAt;
@@ -95,8 +78,6 @@ namespace UnityEngine
         public virtual bool isDone { get => done; internal set { done = value; if (value) { var c = completed; completed = null; c?.Invoke(this); } } }
         float prog;
         public virtual float progress { get => isDone ? 1f : prog; internal set => prog = value; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
     }
 }

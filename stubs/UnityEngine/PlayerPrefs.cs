@@ -58,8 +58,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static bool HasKey(string key) { lock (gate) return Prefs().ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (gate) { if (Prefs().Remove(key)) Write(); } }
         public static void DeleteAll() { lock (gate) { Prefs().Clear(); Write(); } }
         public static void Save() { lock (gate) { Prefs(); Write(); } }
     }

@@ -19,7 +19,7 @@ namespace UnityEngine
         static Dictionary<string, string> index;
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static readonly Dictionary<(string, Type), Type> types = new Dictionary<(string, Type), Type>();
-        static readonly string[] textExts = { ".txt", ".csv", ".json", ".bytes", ".lua", ".xml", ".html", ".htm", ".yaml" };
+        static readonly string[] textExts = { ".txt", ".csv", ".json", ".bytes", ".lua" };
 
         internal static string Root
         {
@@ -90,18 +90,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type type)
-        {
-            var dir = Root == null ? null : Path.Combine(Root, path);
-            if (dir == null || !Directory.Exists(dir)) return new Object[0];
-            return Directory.EnumerateFiles(dir, "*", SearchOption.AllDirectories).OrderBy(x => x, StringComparer.Ordinal)
-                .Select(x => Path.ChangeExtension(Path.GetRelativePath(Root, x), null).Replace('\\', '/')).Distinct()
-                .Select(p => Load(p, type)).Where(o => o is not null).ToArray();
-        }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
-        public static void UnloadAsset(Object asset) { }
 
         static GameObject LoadPrefab(string file)
         {

@@ -18,7 +18,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(data, skip, data.Length - skip);
             }
         }
-        public long dataSize => data.Length;
         public override string ToString() => text;
     }
 }

@@ -32,11 +32,6 @@ namespace UnityEngine
             return true;
         }
         Color32[] Pixels() => pixels ??= new Color32[Math.Max(0, width * height)];
-        public void SetPixel(int x, int y, Color c) { png = null; Pixels()[y * width + x] = c; }
-        public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < width && y < height ? Pixels()[y * width + x] : Color.clear;
-        public void SetPixels32(Color32[] c) { png = null; pixels = (Color32[])c.Clone(); }
-        public Color32[] GetPixels32() => (Color32[])Pixels().Clone();
-        public void ReadPixels(Rect source, int destX, int destY) { png = null; Pixels(); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
 

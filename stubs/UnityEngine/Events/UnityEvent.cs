@@ -22,7 +22,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate d) { if (d != null) Calls.Add(d); }
         protected void Remove(Delegate d) => Calls.RemoveAll(x => x.Equals(d));
         public void RemoveAllListeners() => Calls.Clear();
-        public int GetPersistentEventCount() => 0;
         protected void Fire(Action<Delegate> call)
         {
             foreach (var d in Calls.ToArray())

@@ -132,7 +132,6 @@ namespace UnityEngine.Networking
         }
         public string error => isDone ? m_error : null;
         public bool isNetworkError => isDone && netError;
-        public bool isHttpError => isDone && !netError && code >= 400;
         public Result result => !isDone ? Result.InProgress : netError ? Result.ConnectionError : code >= 400 ? Result.ProtocolError : Result.Success;
         public long responseCode => Interlocked.Read(ref code);
         public ulong downloadedBytes => (ulong)Interlocked.Read(ref received);

@@ -31,7 +31,5 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-        public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
-        public void ClearOptions() { options.Clear(); m_Value = 0; }
     }
 }

@@ -58,29 +58,18 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        float m_Value, m_MinValue, m_MaxValue = 1;
+        float m_Value;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public RectTransform fillRect { get; set; }
-        public bool wholeNumbers { get; set; }
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public float value { get => m_Value; set => Set(value, true); }
-        public float normalizedValue
-        {
-            get => Normalized(m_Value);
-            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
-        }
-        public void SetValueWithoutNotify(float v) => Set(v, false);
+        public float value { get => m_Value; set => Set(value); }
 
-        void Set(float v, bool notify)
+        void Set(float v)
         {
-            v = Mathf.Clamp(v, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (wholeNumbers) v = Mathf.Round(v);
-            if (fillRect != null) { fillRect.anchorMin = new Vector2(0, fillRect.anchorMin.y); fillRect.anchorMax = new Vector2(Normalized(v), fillRect.anchorMax.y); }
+            v = Mathf.Clamp01(v);
+            if (fillRect != null) { fillRect.anchorMin = new Vector2(0, fillRect.anchorMin.y); fillRect.anchorMax = new Vector2(v, fillRect.anchorMax.y); }
             if (m_Value == v) return;
             m_Value = v;
-            if (notify) onValueChanged.Invoke(v);
+            onValueChanged.Invoke(v);
         }
-        float Normalized(float v) => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0 : Mathf.InverseLerp(m_MinValue, m_MaxValue, v);
     }
 }
