@@ -7,9 +7,9 @@ public class BootTests
     {
         string data = GameRun.NewDataFolder();
         GameRun run = GameRun.Play(data, "wait 2; screen; wait 6; screen");
-        string[] screens = run.Screen.Split("GameRoot");
-        Assert.Contains("OpenScreenPanel", screens[1]);
-        Assert.DoesNotContain("OpenScreenPanel", screens[2]);
-        Assert.Contains("BuyBut", screens[2]);
+        string[] screens = run.Screens;
+        Assert.Contains("OpenScreenPanel", screens[0]);
+        Assert.DoesNotContain("OpenScreenPanel", screens[1]);
+        Assert.Contains("BuyBut", screens[1]);
     }
 }

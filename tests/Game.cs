@@ -3,11 +3,17 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 public sealed class GameRun
 {
+    public const string OwnServer = "own";   // as the README's start: it starts its own server stand-in
+
     public string Screen;   // what the player printed (screen commands)
     public string Log;      // Debug output
+
+    // One text per `screen` command of the game scene.
+    public string[] Screens => Screen.Split("GameRoot\n").Skip(1).ToArray();
 
     public static string NewDataFolder()
     {
@@ -16,7 +22,12 @@ public sealed class GameRun
         return dir;
     }
 
-    public static GameRun Play(string dataFolder, string commands, string server = null, params string[] args)
+    public static GameRun Play(string dataFolder, string commands, string server = null, params string[] args) =>
+        Play(dataFolder, commands, server, c => c, false, args);
+
+    // typed: what is typed for each command when its turn comes (a code read off the server's
+    // console, say); paced: frames at the clock's pace, as on a phone.
+    public static GameRun Play(string dataFolder, string commands, string server, Func<string, string> typed, bool paced = false, params string[] args)
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet")
         {
@@ -26,12 +37,16 @@ public sealed class GameRun
         if (server == null) info.ArgumentList.Add("--offline");
         foreach (string a in args) info.ArgumentList.Add(a);
         info.Environment["UNITY_DATA_PATH"] = dataFolder;
-        info.Environment["UNITY_UNPACED"] = "1";
-        if (server != null) info.Environment["UNITY_SERVER"] = server;
+        if (paced) info.Environment.Remove("UNITY_UNPACED"); else info.Environment["UNITY_UNPACED"] = "1";
+        if (server != null && server != OwnServer) info.Environment["UNITY_SERVER"] = server;
         using Process p = Process.Start(info);
         var err = p.StandardError.ReadToEndAsync();
         var outp = p.StandardOutput.ReadToEndAsync();
-        p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+        foreach (string c in (commands + "; quit").Split("; "))
+        {
+            p.StandardInput.WriteLine(typed(c));
+            p.StandardInput.Flush();
+        }
         p.StandardInput.Close();
         if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException(err.Result); }
         return new GameRun { Screen = outp.Result, Log = err.Result };

@@ -2,7 +2,6 @@
 // would, then the rules they rest on: the big-number strings of DateManger and the drag outcomes.
 // On the main screen the coins show in Attribute/BlessingText, the gold coins in GetCoin/AssetsNumber.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -19,23 +18,8 @@ public class OfflineJobsATests
     const string Stay = "; wait 900; screen";
 
     static string[] Play(string data, string commands, string server = null) =>
-        GameRun.Play(data, commands, server).Screen.Split("GameRoot\n").Skip(1).ToArray();
+        GameRun.Play(data, commands, server).Screens;
 
-    // As GameRun.Play, but frames paced to the clock, as on a phone.
-    static void PlayPaced(string data, string commands, string server)
-    {
-        var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameStart.dll"));
-        info.Environment["UNITY_DATA_PATH"] = data;
-        info.Environment["UNITY_SERVER"] = server;
-        info.Environment.Remove("UNITY_UNPACED");
-        using Process p = Process.Start(info);
-        var err = p.StandardError.ReadToEndAsync();
-        p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
-        p.StandardInput.Close();
-        p.StandardOutput.ReadToEnd();
-        if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException(err.Result); }
-    }
 
     static string Text(string screen, string name) => Regex.Match(screen, @"\b" + name + @" (?:sprite=\S+ )?""([^""]*)""").Groups[1].Value;
     static string Tip(string screen) => Regex.Match(screen, @"TipsPanel\n\s+Bg\n\s+Text ""(.*)""").Groups[1].Value;
@@ -133,7 +117,7 @@ public class OfflineJobsATests
         using var server = new ServerStandIn();
         string close = GameRun.NewDataFolder(), video = GameRun.NewDataFolder();
         const string tutorial = Boot + Merge + "click BuyBut; drag Slot0 BuyBut; wait 6";   // the tutorial done, income saved
-        await Task.WhenAll(Task.Run(() => PlayPaced(close, tutorial, server.Url)), Task.Run(() => PlayPaced(video, tutorial, server.Url)));
+        await Task.WhenAll(Task.Run(() => GameRun.Play(close, tutorial, server.Url, c => c, paced: true)), Task.Run(() => GameRun.Play(video, tutorial, server.Url, c => c, paced: true)));
         await Task.Delay(TimeSpan.FromSeconds(70));   // away well over 60 s, whatever the clocks drift
         var runs = await Task.WhenAll(Task.Run(() => Play(close, Boot + "screen; click OfflineRevenuePanel/Bg/CloseBut; screen", server.Url)),
             Task.Run(() => Play(video, Boot + "screen; click OfflineRevenuePanel/Bg/VideoGetTwo; screen", server.Url)));
@@ -154,7 +138,7 @@ public class OfflineJobsATests
         string watch = string.Concat(Enumerable.Repeat("wait 1; screen; ", 110));
         string tap = string.Concat(Enumerable.Repeat("wait 1; click GiftBox; ", 95));   // it comes back within 90 s
         GameRun run = GameRun.Play(GameRun.NewDataFolder(), "wait 6; " + watch + tap + "screen");
-        string[] s = run.Screen.Split("GameRoot\n").Skip(1).ToArray();
+        string[] s = run.Screens;
         int first = Array.FindIndex(s, x => x.Contains("GiftBox sprite"));
         Assert.InRange(first + 1, 30, 91);   // config 40003-40004 s after the main screen opened
         Assert.Equal(15, s.Skip(first).TakeWhile(x => x.Contains("GiftBox sprite")).Count());   // config 40006

@@ -15,7 +15,7 @@ public class OfflineJobsBTests
     const string Merge = "click BuyBut; click BuyBut; drag Slot0 Slot1; wait 1; ";   // two level-1 cats -> new highest level 2
 
     internal static string[] Play(string commands, string data = null) =>
-        GameRun.Play(data ?? GameRun.NewDataFolder(), commands).Screen.Split("GameRoot\n").Skip(1).ToArray();
+        GameRun.Play(data ?? GameRun.NewDataFolder(), commands).Screens;
 
     // The subtree of the first object named `name` below the whole text (or below each name in turn).
     internal static string Block(string text, params string[] names)

@@ -68,31 +68,14 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     readonly ServerStandIn server;
     public ServerJobsTests(ServerStandIn server) { this.server = server; }
 
-    // Plays the start as GameRun does, typing one command at a time; "@sms" is typed as the next SMS
-    // code. srv null: the README's start, which starts its own server.
-    static GameRun Play(string data, string commands, ServerStandIn srv)
-    {
-        var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameStart.dll"));
-        info.Environment["UNITY_DATA_PATH"] = data;
-        info.Environment["UNITY_UNPACED"] = "1";
-        if (srv != null) info.Environment["UNITY_SERVER"] = srv.Url;
-        using Process p = Process.Start(info);
-        var err = p.StandardError.ReadToEndAsync();
-        var outp = p.StandardOutput.ReadToEndAsync();
-        foreach (string c in (commands + "; quit").Split("; "))
-        {
-            p.StandardInput.WriteLine(c.Replace("@sms", c.Contains("@sms") ? srv.NextCode() : ""));
-            p.StandardInput.Flush();
-        }
-        p.StandardInput.Close();
-        if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException(err.Result); }
-        return new GameRun { Screen = outp.Result, Log = err.Result };
-    }
+    // Plays the start; "@sms" is typed as the next SMS code. srv null: the README's start, which
+    // starts its own server.
+    static GameRun Play(string data, string commands, ServerStandIn srv) =>
+        GameRun.Play(data, commands, srv?.Url ?? GameRun.OwnServer, c => c.Contains("@sms") ? c.Replace("@sms", srv.NextCode()) : c);
 
     GameRun Play(string data, string commands) => Play(data, commands, server);
 
-    static string[] Screens(GameRun run) => run.Screen.Split("GameRoot").Skip(1).ToArray();
+    static string[] Screens(GameRun run) => run.Screens;
 
     static string Bind(string mobile) =>
         "click GetCoin; click CashWithdrawal; click BindImmediately; type Phone " + mobile + "; click GetCode; wait 1; type Code @sms; click Bind; wait 0.5";
