@@ -39,8 +39,9 @@ static class Program
         if (Environment.GetEnvironmentVariable("SERVER_UPDATE_DIR") == null)
             info.Environment["SERVER_UPDATE_DIR"] = Path.Combine(AppContext.BaseDirectory, "update");
         Process server = Process.Start(info);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(true); } catch { } };
-        onTerm = System.Runtime.InteropServices.PosixSignalRegistration.Create(System.Runtime.InteropServices.PosixSignal.SIGTERM, c => { try { server.Kill(true); } catch { } });
+        Action stop = () => { try { server.Kill(true); } catch { } };
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => stop();
+        onTerm = System.Runtime.InteropServices.PosixSignalRegistration.Create(System.Runtime.InteropServices.PosixSignal.SIGTERM, c => stop());
         string line;
         while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("server listening")) Console.Error.WriteLine(line);
         new System.Threading.Thread(() => { for (string l; (l = server.StandardOutput.ReadLine()) != null;) Console.Error.WriteLine(l); }) { IsBackground = true }.Start();
