@@ -31,7 +31,8 @@ public sealed class GameRun
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet")
         {
-            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+            WorkingDirectory = dataFolder // the start's own server keeps its state here (./serverdata)
         };
         info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameStart.dll"));
         if (server == null) info.ArgumentList.Add("--offline");

@@ -30,6 +30,7 @@ public sealed class ServerStandIn : IDisposable
         info.ArgumentList.Add("0");
         info.Environment["SERVER_UPDATE_DIR"] = Path.Combine(AppContext.BaseDirectory, "update");
         info.Environment["SERVER_REVIEW_AMOUNT"] = "50000";
+        info.Environment["SERVER_DATA_PATH"] = GameRun.NewDataFolder();
         foreach (string s in settings) info.Environment[s.Split('=')[0]] = s.Substring(s.IndexOf('=') + 1);
         process = Process.Start(info);
         string first = process.StandardOutput.ReadLine() ?? "";
@@ -150,23 +151,28 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     }
 
     [Fact]
-    public void LoginTokenLoginAndCloudSaveRestoredForTheSameDevice()
+    public void LoginTokenLoginAndCloudSaveRestoredOnTheNextStart()
     {
-        using var srv = new ServerStandIn();
-        string data = GameRun.NewDataFolder(), fresh = GameRun.NewDataFolder();
-        Play(data, "wait 8; click BuyBut; wait 12", srv);
-        Assert.Equal(1, srv.Count("GET www.hko.gov.hk/cgi-bin/gts/time5a.pr -> 200", 1));
-        Assert.Equal((1, 1), (srv.Count("/init -> 40000", 1), srv.Count("/login -> 40000", 1)));
-        Assert.True(srv.Count("/addConfig -> 40000", 1) > 0);
-        string uid = Saved(data)["UserId"];
+        string data = GameRun.NewDataFolder();
+        string log = Play(data, "wait 8; click BuyBut; click LuckDrawBut; click FreeAdmissionLuckDraw; wait 4; click ContinueBut; wait 12", null).Log;
+        Assert.Contains("GET www.hko.gov.hk/cgi-bin/gts/time5a.pr -> 200", log);
+        Assert.Contains("/init -> 40000", log);
+        Assert.Contains("/login -> 40000", log);
+        Assert.Contains("/addConfig -> 40000", log);
+        var saved = Saved(data);
 
-        Play(data, "wait 8", srv); // the next start: the key still holds, the saved token logs in
-        Assert.Equal((1, 1, 1), (srv.Count("/checkToken -> 40000", 1), srv.Count("/init -> 40000"), srv.Count("/login -> 40000")));
-
-        File.Copy(Path.Combine(data, "deviceid.txt"), Path.Combine(fresh, "deviceid.txt")); // the same device, its data folder lost
-        string[] screens = Screens(Play(fresh, "wait 8; screen; click GetCoin; screen", srv));
-        Assert.Contains("DragImg sprite=01", screens[0]);
-        Assert.Contains("UserId \"ID:" + uid + "\"", screens[1]);
+        // The next start, its own server again: the game's save, cats and gold coins are lost, the
+        // key still holds and the saved token logs in; the cloud save and the server's total return.
+        File.Delete(Path.Combine(data, "userdata.dat"));
+        string prefs = Path.Combine(data, "PlayerPrefs.txt");
+        File.WriteAllLines(prefs, File.ReadAllLines(prefs).Where(l => !l.Contains("\tCatDate\t") && !l.Contains("\tExchangeGoldCoins\t")));
+        GameRun next = Play(data, "wait 8; screen; click GetCoin; screen", null);
+        Assert.Contains("/checkToken -> 40000", next.Log);
+        Assert.DoesNotContain("/login ->", next.Log);
+        Assert.DoesNotContain("/init ->", next.Log);
+        Assert.Contains("DragImg sprite=01", next.Screens[0]);
+        Assert.Contains("UserId \"ID:" + saved["UserId"] + "\"", next.Screens[1]);
+        Assert.Contains("CurrentGoldCoins \"" + saved["ExchangeGoldCoins"] + "\"", next.Screens[1]);
     }
 
     [Fact]

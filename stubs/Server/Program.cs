@@ -1,6 +1,7 @@
 // Stand-in for the game's servers (game API, network time, update and download hosts): one local
 // HTTP/1.1 program on 127.0.0.1 that answers by the request's original host name
-// (X-Original-Host, else Host) and keeps its state in memory.
+// (X-Original-Host, else Host) and keeps its state (sessions, users, SMS codes) in a file of its data
+// folder, as the game's server keeps its database: read at the start, written after each change.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,12 +24,24 @@ static class Server
     static readonly string[] DownloadHosts = { "downloads.example", "updates.example" };
     const string Ratio = "1:10000", ExchangeGear = "1,5,10,20,50,100", GameName = "idle cats", IsCheck = "0";
 
+    class State
+    {
+        public Dictionary<string, Session> Sessions = new();
+        public List<User> Users = new();
+        public Dictionary<string, SmsCode> Codes = new();
+        public long NextUid = 100001;
+    }
+
     static readonly object Gate = new object();
-    static readonly Dictionary<string, Session> Sessions = new();
-    static readonly Dictionary<long, User> Users = new();
-    static readonly Dictionary<string, User> ByDevice = new(), ByToken = new(), ByPhone = new();
-    static readonly Dictionary<string, SmsCode> Codes = new();
-    static long nextUid = 100001;
+    static readonly JsonSerializerOptions Fields = new JsonSerializerOptions { IncludeFields = true };
+    static State state = new State();
+    static string stateFile;
+
+    static void Save()
+    {
+        File.WriteAllText(stateFile + ".tmp", JsonSerializer.Serialize(state, Fields));
+        File.Move(stateFile + ".tmp", stateFile, true);
+    }
 
     static string updateDir;
     static int keyLifetime, codeLifetime, codeResend;
@@ -45,6 +58,10 @@ static class Server
         codeLifetime = Env("SERVER_CODE_LIFETIME", 300);
         codeResend = Env("SERVER_CODE_RESEND", 60);
         reviewAmount = Env("SERVER_REVIEW_AMOUNT", 500000);
+        string dataDir = Environment.GetEnvironmentVariable("SERVER_DATA_PATH") is { Length: > 0 } p ? p : "serverdata";
+        Directory.CreateDirectory(dataDir);
+        stateFile = Path.Combine(dataDir, "state.json");
+        if (File.Exists(stateFile)) state = JsonSerializer.Deserialize<State>(File.ReadAllText(stateFile), Fields);
         var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Console.WriteLine($"server listening on http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}");
@@ -55,7 +72,7 @@ static class Server
         }
     }
 
-    // ---- minimal HTTP/1.1: request line, headers, Content-Length or chunked body, keep-alive ----
+    // ---- minimal HTTP/1.1: request line, headers, Content-Length body, keep-alive ----
     static void Connection(TcpClient client)
     {
         using (client)
@@ -76,9 +93,8 @@ static class Server
                         int c = h.IndexOf(':');
                         if (c > 0) headers[h.Substring(0, c).Trim()] = h.Substring(c + 1).Trim();
                     }
-                    if (headers.TryGetValue("Expect", out var ex) && ex.Equals("100-continue", StringComparison.OrdinalIgnoreCase))
-                        stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
-                    byte[] body = ReadBody(stream, headers);
+                    byte[] body = new byte[headers.TryGetValue("Content-Length", out var cl) && int.TryParse(cl, out int len) && len > 0 ? len : 0];
+                    stream.ReadExactly(body, 0, body.Length);
                     string host = headers.GetValueOrDefault("X-Original-Host") ?? headers.GetValueOrDefault("Host") ?? "";
                     if (host.StartsWith("[")) host = host.Substring(0, host.IndexOf(']') + 1);
                     else if (host.Contains(':')) host = host.Substring(0, host.IndexOf(':'));
@@ -87,7 +103,7 @@ static class Server
                     bool close = parts[2] == "HTTP/1.0" || headers.GetValueOrDefault("Connection", "").Equals("close", StringComparison.OrdinalIgnoreCase);
                     string head = $"HTTP/1.1 {status} {Reason(status)}\r\nContent-Type: {type}\r\nContent-Length: {data.Length}\r\nConnection: {(close ? "close" : "keep-alive")}\r\n\r\n";
                     stream.Write(Encoding.ASCII.GetBytes(head));
-                    if (parts[0] != "HEAD") stream.Write(data);
+                    stream.Write(data);
                     stream.Flush();
                     if (close) return;
                 }
@@ -109,30 +125,6 @@ static class Server
             if (b == '\n') return sb.ToString().TrimEnd('\r');
             sb.Append((char)b);
         }
-    }
-
-    static byte[] ReadExactly(Stream s, int n)
-    {
-        var buf = new byte[n];
-        s.ReadExactly(buf, 0, n);
-        return buf;
-    }
-
-    static byte[] ReadBody(Stream s, Dictionary<string, string> headers)
-    {
-        if (headers.TryGetValue("Transfer-Encoding", out var te) && te.Contains("chunked", StringComparison.OrdinalIgnoreCase))
-        {
-            var ms = new MemoryStream();
-            while (true)
-            {
-                string size = ReadLine(s) ?? "0";
-                int n = Convert.ToInt32(size.Split(';')[0].Trim(), 16);
-                if (n == 0) { while (!string.IsNullOrEmpty(ReadLine(s))) { } return ms.ToArray(); }
-                ms.Write(ReadExactly(s, n));
-                ReadLine(s);
-            }
-        }
-        return headers.TryGetValue("Content-Length", out var cl) && int.TryParse(cl, out int len) && len > 0 ? ReadExactly(s, len) : Array.Empty<byte>();
     }
 
     // ---- routing by host name ----
@@ -157,7 +149,7 @@ static class Server
             const string res = "/smallGame/resources/";
             rel = host == UpdateHost && rel.StartsWith(res) ? rel.Substring(res.Length) : rel.Substring(rel.LastIndexOf('/') + 1);
             string file = Path.GetFullPath(Path.Combine(updateDir, rel));
-            if (method != "GET" && method != "HEAD") result = Text(405, "GET only");
+            if (method != "GET") result = Text(405, "GET only");
             else if (rel.Length > 0 && file.StartsWith(updateDir + Path.DirectorySeparatorChar) && File.Exists(file))
                 result = (200, file.EndsWith(".csv") ? "text/csv" : "application/octet-stream", File.ReadAllBytes(file));
             else result = Text(404, "not found");
@@ -209,7 +201,7 @@ static class Server
         }
         catch (Exception) { return (400, ""); }
         Session s;
-        lock (Gate) Sessions.TryGetValue(sid ?? "", out s);
+        lock (Gate) state.Sessions.TryGetValue(sid ?? "", out s);
         if (s == null) return (401, ""); // unknown session: no key to answer in
         var body = new JsonObject();
         (string code, string msg) r;
@@ -225,7 +217,7 @@ static class Server
             }
             catch (Exception) { }
             if (req == null) r = ("40001", "bad data");
-            else using (req) lock (Gate) r = Call(name, req.RootElement, body);
+            else using (req) lock (Gate) { r = Call(name, req.RootElement, body); Save(); }
         }
         Console.WriteLine($"POST {ApiHost}/app/game/{name} -> {r.code} {r.msg}");
         using (var des = Des(s))
@@ -238,7 +230,7 @@ static class Server
         try { using var doc = JsonDocument.Parse(request); gameId = Field(doc.RootElement, "head", "game_id") ?? ""; }
         catch (Exception) { return Answer("40001", "bad request", null); }
         var s = new Session { Id = Guid.NewGuid().ToString("N"), Key = Random(8), Iv = Random(8), Created = DateTime.Now };
-        lock (Gate) Sessions[s.Id] = s;
+        lock (Gate) { state.Sessions[s.Id] = s; Save(); }
         // ServerMag splits `key` at ':' and keeps Substring(3, len-8) of part 0 (session id),
         // Substring(4, len-11) of part 1 and Substring(9, len-11) of part 2 (base64 of the DES key / IV).
         string key = Random(3) + s.Id + Random(5) + ":"
@@ -256,7 +248,8 @@ static class Server
     static User Auth(JsonElement req)
     {
         string token = Field(req, "head", "token"), uid = Field(req, "body", "uid");
-        if (string.IsNullOrEmpty(token) || !ByToken.TryGetValue(token, out var u)) return null;
+        User u = string.IsNullOrEmpty(token) ? null : state.Users.Find(x => x.Token == token);
+        if (u == null) return null;
         return uid == null || uid == u.Uid.ToString() ? u : null;
     }
 
@@ -272,15 +265,14 @@ static class Server
         {
             string device = Field(req, "head", "device_no");
             if (string.IsNullOrEmpty(device)) return ("40001", "no device");
-            if (!ByDevice.TryGetValue(device, out var u))
+            User u = state.Users.Find(x => x.Device == device);
+            if (u == null)
             {
-                u = new User { Uid = nextUid++, Device = device };
+                u = new User { Uid = state.NextUid++, Device = device };
                 u.Name = "player" + u.Uid;
-                Users[u.Uid] = ByDevice[device] = u;
+                state.Users.Add(u);
             }
-            if (u.Token != null) ByToken.Remove(u.Token);
             u.Token = Guid.NewGuid().ToString("N");
-            ByToken[u.Token] = u;
             Describe(u, body);
             return ("40000", "success");
         }
@@ -288,9 +280,9 @@ static class Server
         {
             string mobile = Field(req, "body", "mobile") ?? "";
             if (!Regex.IsMatch(mobile, "^1[0-9]{10}$")) return ("40001", "invalid mobile");
-            if (Codes.TryGetValue(mobile, out var old) && now < old.Issued.AddSeconds(codeResend)) return ("400020", "code already sent");
+            if (state.Codes.TryGetValue(mobile, out var old) && now < old.Issued.AddSeconds(codeResend)) return ("400020", "code already sent");
             var c = new SmsCode { Value = Random(6, "0123456789"), Issued = now, Expires = now.AddSeconds(codeLifetime) };
-            Codes[mobile] = c;
+            state.Codes[mobile] = c;
             Console.WriteLine($"SMS code for {mobile}: {c.Value}");
             return ("40000", "success");
         }
@@ -305,12 +297,11 @@ static class Server
             {
                 string mobile = Field(req, "body", "mobile") ?? "", code = Field(req, "body", "code") ?? "";
                 if (user.Phone != null) return ("400024", "already bound");
-                if (ByPhone.ContainsKey(mobile)) return ("40001", "mobile bound to another user");
-                if (!Codes.TryGetValue(mobile, out var c) || c.Value != code) return ("400022", "code wrong");
+                if (state.Users.Exists(x => x.Phone == mobile)) return ("40001", "mobile bound to another user");
+                if (!state.Codes.TryGetValue(mobile, out var c) || c.Value != code) return ("400022", "code wrong");
                 if (now > c.Expires) return ("400021", "code expired");
-                Codes.Remove(mobile);
+                state.Codes.Remove(mobile);
                 user.Phone = mobile;
-                ByPhone[mobile] = user;
                 body["mobile"] = mobile;
                 return ("40000", "success");
             }
