@@ -37,6 +37,10 @@ public class OfflineJobsBTests
     internal static string Shown(string text, string name) =>
         Regex.Match(text ?? "", "^ *" + Regex.Escape(name) + " \"(.*)\"", RegexOptions.Multiline).Groups[1].Value;
 
+    // The forms of uilayer_1 in their order: the last is drawn on top.
+    static string[] Forms(string screen) =>
+        Regex.Matches(Block(screen, "uilayer_1"), "^    (\\S+)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+
     static string Gold(string screen) => Shown(Block(screen, "MainPanel", "GetCoin"), "AssetsNumber");
     static string Coins(string screen) => Shown(Block(screen, "MainPanel", "Attribute"), "BlessingText");
 
@@ -62,7 +66,9 @@ public class OfflineJobsBTests
     [Fact]
     public void Job14_ShopListsTheCatsAndSellsTheUnlockedOnesForCoins()
     {
-        string[] s = Play(Boot + "click ShopBut; screen; click ShopScroll/Viewport/Content/0/BuyBut; click ShopScroll/Viewport/Content/1/BuyBut; screen");
+        const string Row = "ShopScroll/Viewport/Content/";
+        string drags = string.Concat(new[] { (7, 0), (14, 7), (20, 13), (23, 20) }.Select(d => "drag " + Row + d.Item1 + " " + Row + d.Item2 + "; wait 1; "));
+        string[] s = Play(Boot + "click ShopBut; screen; click ShopScroll/Viewport/Content/0/BuyBut; click ShopScroll/Viewport/Content/1/BuyBut; screen; " + drags + "screen");
         string[] names = { "小橘猫", "狸花猫", "三花猫", "奶牛猫" };
         for (int i = 0; i < names.Length; i++) Assert.Equal(names[i], Shown(Block(s[0], "ShopScroll", i.ToString()), "Name"));
         Assert.DoesNotContain("Lock", Block(s[0], "ShopScroll", "0"));
@@ -72,6 +78,9 @@ public class OfflineJobsBTests
         Assert.Equal("1", Shown(Block(s[1], "Slot0"), "LevelText"));
         Assert.Equal("", Shown(Block(s[1], "Slot1"), "LevelText"));   // the locked level 2 was not bought
         Assert.Equal("400", Coins(s[1]));
+        string last = Block(s[2], "ShopScroll", "28");   // dragged up the list: the Lv.29 cat of catdata.csv
+        Assert.Equal(("神仙猫", "Lv.29"), (Shown(last, "Name"), Shown(last, "Level")));
+        Assert.Contains("Lock", last);
     }
 
     [Fact]
@@ -149,11 +158,14 @@ public class OfflineJobsBTests
         // 300 gold coins and no bound phone: buying the speed-up tells so in raw text; the video
         // speed-up ends with text 70047.
         string[] s = Play(Boot + Merge + "click CloseBut; click TaskBut; click TaskScroll/Viewport/Content/0/GetRewardBut; wait 3; click Close; click ReturnBut; "
-            + "click AccelerateBut; click BuyAccelerate; screen; wait 3; screen; click VideoAccelerate; screen; wait 3; screen");
+            + "click AccelerateBut; click BuyAccelerate; screen; wait 3; screen; click VideoAccelerate; screen; wait 3; screen; "
+            + "click AcceleratePanel/Bg/CloseBut; click LuckDrawBut; click CoinLuckDraw; screen");
         Assert.Equal("请先绑定手机号", Shown(Block(s[0], "TipsPanel"), "Text"));
         Assert.Null(Block(s[1], "TipsPanel"));
         Assert.Equal("加速中，收益翻倍", Shown(Block(s[2], "TipsPanel"), "Text"));
         Assert.Null(Block(s[3], "TipsPanel"));
+        Assert.Equal("请先绑定手机号", Shown(Block(s[4], "TipsPanel"), "Text"));   // the tip loaded before the lucky draw lies above it
+        Assert.Equal(new[] { "LuckDraw", "TipsPanel" }, Forms(s[4]).TakeLast(2));
     }
 
     [Fact]

@@ -3,7 +3,8 @@
  * camera tagged _TagUICamera and one node per layer) and reads the UI form table. ShowUIForms
  * loads a form the first time, at once (its Awake has run when the call returns), under the
  * canvas node named by the layer, keeps it, and calls its Display on every call; CloseUIForms
- * hides it. A form stays where it is among its siblings when it is shown again.
+ * hides it. Each call brings the form to the front of its layer (last among its siblings), so a
+ * form shown over an open one is drawn above it.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -56,6 +57,7 @@ namespace GameFrameWork
                 baseUIForm = LoadUIForm(uiFormName, layerName);
                 if (baseUIForm == null) { return; }
             }
+            baseUIForm.transform.SetAsLastSibling();
             baseUIForm.Display();
         }
 

@@ -1,13 +1,16 @@
 // Stand-in for Unity's UnityEngine.UI.ScrollRect (engine not available here). The content's
 // anchoredPosition is its scroll offset (0 = start; x goes negative to the right, y positive
 // downwards); after each frame's updates a change of it raises onValueChanged with the
-// normalized position, as Unity does in LateUpdate.
+// normalized position, as Unity does in LateUpdate. A drag on the list (the player hands it to the
+// nearest handler above the dragged item) moves the content by the pointer's move on the axes that
+// are allowed; no inertia or elasticity.
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : MonoBehaviour
+    public class ScrollRect : MonoBehaviour, IDragHandler
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 prev;
@@ -38,6 +41,11 @@ namespace UnityEngine.UI
         {
             get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
             set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (content != null) content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
         }
 
         void OnEnable() { if (content != null) prev = content.anchoredPosition; }
