@@ -457,7 +457,7 @@ public class DateManger
         bool IsBuy = false;
         int NowExchangeGoldCoins = UserFileData.GetInstance().GetIntForKey(ConfgName.EXCHANGEGOLDCOINS);
         isSshouji = false;
-        if (NowExchangeGoldCoins > reduceNum)
+        if (NowExchangeGoldCoins >= reduceNum)
         {
             if (!UserFileData.GetInstance().GetBoolForKey(ConfgName.ISBINDCELLPHONE))
             {

@@ -207,7 +207,7 @@ public class LuckDrawPanelMag : BaseUIForm {
             RewardGam.transform.localScale = Vector3.zero;
             LuckDrawBg.SetActive(true);
             RewardGam.transform.DOScale(new Vector3(1, 1, 1), 0.5f).SetEase(Ease.InCirc);
-            UserFileData.GetInstance().SetIntForKey("FreeDrawTimes", UserFileData.GetInstance().GetIntForKey("FreeDrawTimes") - 1);
+            if (IsFree) UserFileData.GetInstance().SetIntForKey("FreeDrawTimes", UserFileData.GetInstance().GetIntForKey("FreeDrawTimes") - 1);
             for (int i = 0; i < RedEnvelopes.Length; i++)
             {
                 RedEnvelopes[i].transform.localScale = new Vector3(1, 1, 1);

@@ -191,12 +191,13 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     [Fact]
     public void PaidDrawCostsAHundredGoldCoinsAndAddsTheReward()
     {
-        string data = Account(1000, "13900139002");
+        string data = Account(100, "13900139002");
         string[] screens = Screens(Play(data, "wait 8; click LuckDrawBut; click CoinLuckDraw; wait 5; screen; click ContinueBut; wait 0.3; screen"));
-        Assert.Contains("AssetsNumber \"900\"", screens[0]);
+        Assert.Contains("AssetsNumber \"0\"", screens[0]);   // exactly the price is paid
+        Assert.Contains("Frequency \"5次免费机会\"", screens[0]);   // and no free draw is used up
         int reward = int.Parse(Regex.Match(screens[0], "RewardNum \"(\\d+)\"").Groups[1].Value);
         Assert.InRange(reward, 50, 299);
-        Assert.Contains("AssetsNumber \"" + (900 + reward) + "\"", screens[1]);
+        Assert.Contains("AssetsNumber \"" + reward + "\"", screens[1]);
     }
 
     [Fact]
