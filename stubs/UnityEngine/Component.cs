@@ -9,8 +9,6 @@ namespace UnityEngine
         public GameObject gameObject => m_go;
         public Transform transform => m_go?.transform;
         public override string name { get => m_go?.name; set { if (m_go is not null) m_go.name = value; } }
-        public string tag { get => m_go.tag; set => m_go.tag = value; }
-        public bool CompareTag(string t) => m_go.CompareTag(t);
         public Component GetComponent(Type t) => m_go.GetComponent(t);
         public T GetComponent<T>() => m_go.GetComponent<T>();
         public Component GetComponent(string type) => m_go.GetComponent(type);
@@ -20,9 +18,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_go.GetComponentInChildren<T>(includeInactive);
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => m_go.GetComponentsInChildren(t, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);
-        public Component GetComponentInParent(Type t) => m_go.GetComponentInParent(t);
-        public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_go.GetComponentsInParent<T>(includeInactive);
     }
 
     // Lifecycle messages (Awake, OnEnable, Start, Update ... OnDestroy) go to every Behaviour,

@@ -34,7 +34,6 @@ namespace UnityEngine
             activeSelf_ = value;
             Engine.RefreshTree(this);
         }
-        public bool CompareTag(string t) => tag == t;
 
         internal void SwapTransform(Transform t) { components[components.IndexOf(m_transform)] = t; m_transform = t; }
         internal Component AddRaw(Type t)
@@ -88,20 +87,6 @@ namespace UnityEngine
             var l = new List<Component>(); Collect(t, includeInactive, l, false); return l.ToArray();
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public Component GetComponentInParent(Type t)
-        {
-            for (var tr = m_transform; tr != null; tr = tr.m_parent)
-                if (tr.gameObject.activeInHierarchy) { var c = tr.gameObject.GetComponent(t); if (c != null) return c; }
-            return null;
-        }
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (var tr = m_transform; tr != null; tr = tr.m_parent)
-                if (includeInactive || tr.gameObject.activeInHierarchy) l.AddRange(tr.gameObject.GetComponents<T>());
-            return l.ToArray();
-        }
 
         public static GameObject Find(string name) => Engine.FindPath(name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects(true).FirstOrDefault(g => g.tag == tag);

@@ -1,15 +1,12 @@
 // Stand-in for Unity's UnityEngine.JsonUtility (engine not available here): the fields Unity
 // serializes (public or [SerializeField], not static/readonly/[NonSerialized]) of plain types,
 // enums (as numbers), strings, arrays and List<T>, nested [Serializable] classes and structs;
-// other members are skipped. Parsing and writing go through System.Text.Json.
+// other members are skipped. Parsing goes through System.Text.Json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
-using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -37,46 +34,6 @@ namespace UnityEngine
             var e = Element(t);
             if (e != null) return allowList && (t.IsArray ? t.GetArrayRank() == 1 : true) && Supported(e, false);
             return Plain(t) || typeof(Object).IsAssignableFrom(t) || Composite(t) && !(t.Namespace ?? "").StartsWith("System");
-        }
-
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-                WriteObject(w, obj, 0);
-            return Encoding.UTF8.GetString(ms.ToArray());
-        }
-
-        static void WriteObject(Utf8JsonWriter w, object o, int depth)
-        {
-            w.WriteStartObject();
-            if (depth <= MaxDepth)
-                foreach (var f in Fields(o.GetType())) { w.WritePropertyName(f.Name); WriteValue(w, f.FieldType, f.GetValue(o), depth); }
-            w.WriteEndObject();
-        }
-
-        static void WriteValue(Utf8JsonWriter w, Type t, object v, int depth)
-        {
-            var e = Element(t);
-            if (e != null)
-            {
-                w.WriteStartArray();
-                if (v != null) foreach (var x in (IEnumerable)v) WriteValue(w, e, x, depth);
-                w.WriteEndArray();
-            }
-            else if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
-            else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
-            else if (t == typeof(char)) w.WriteNumberValue((char)v);
-            else if (t == typeof(float)) w.WriteRawValue(((float)v).ToString("R", CultureInfo.InvariantCulture), true);
-            else if (t == typeof(double)) w.WriteRawValue(((double)v).ToString("R", CultureInfo.InvariantCulture), true);
-            else if (t.IsEnum || t.IsPrimitive || t == typeof(decimal)) w.WriteRawValue(Convert.ToString(t.IsEnum ? Convert.ChangeType(v, Enum.GetUnderlyingType(t)) : v, CultureInfo.InvariantCulture), true);
-            else if (typeof(Object).IsAssignableFrom(t))
-            {
-                w.WriteStartObject(); w.WriteNumber("instanceID", v is Object uo && uo ? uo.GetInstanceID() : 0); w.WriteEndObject();
-            }
-            else WriteObject(w, v ?? New(t), depth + 1);
         }
 
         static object New(Type t) => t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) == null

@@ -1,9 +1,9 @@
 // Stand-in for Unity's UnityEngine.Networking.UnityWebRequest and its handlers (engine not
 // available here). Real HTTP with System.Net.Http in the background, polled by the game frame by
 // frame; results show from the frame after the send on, as in Unity. With UNITY_SERVER set (e.g.
-// http://127.0.0.1:8091) every request (and redirect) goes there with the URL's path and query,
-// the URL's host in the Host and X-Original-Host headers; unset, every request fails with
-// "Cannot resolve destination host": nothing leaves this machine. file:// URLs read the file.
+// http://127.0.0.1:8091) every request goes there with the URL's path and query, the URL's host
+// in the Host and X-Original-Host headers; unset, every request fails with "Cannot resolve
+// destination host": nothing leaves this machine.
 // With UNITY_UNPACED=1 (frames not paced to the clock) a poll waits up to 10 s for the answer once,
 // so that a request takes about a frame.
 using System;
@@ -18,7 +18,6 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { AllowAutoRedirect = false, UseProxy = false, UseCookies = false }) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
@@ -26,7 +25,7 @@ namespace UnityEngine.Networking
         readonly CancellationTokenSource abort = new CancellationTokenSource();
         Task task;
         int sentFrame;
-        bool waited, netError, timedOut;
+        bool waited, netError;
         string m_error;
         long code, received, total = -1;
 
@@ -34,8 +33,6 @@ namespace UnityEngine.Networking
         public string method { get; set; } = kHttpVerbGET;
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public int timeout { get; set; }
-        public int redirectLimit { get; set; } = 32;
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -55,64 +52,44 @@ namespace UnityEngine.Networking
             if (body != null && !hdrs.ContainsKey("Content-Type")) hdrs["Content-Type"] = uploadHandler.contentType ?? "application/octet-stream";
             var dh = downloadHandler;
             string u = url, m = method;
-            var cts = CancellationTokenSource.CreateLinkedTokenSource(abort.Token);
-            if (timeout > 0) cts.CancelAfter(timeout * 1000);
-            task = Task.Run(() => Run(u, m, body, hdrs, dh, cts));
+            task = Task.Run(() => Run(u, m, body, hdrs, dh));
             return new UnityWebRequestAsyncOperation(this);
         }
 
-        async Task Run(string u, string m, byte[] body, Dictionary<string, string> hdrs, DownloadHandler dh, CancellationTokenSource cts)
+        async Task Run(string u, string m, byte[] body, Dictionary<string, string> hdrs, DownloadHandler dh)
         {
             var data = new MemoryStream();
             try
             {
                 if (!Uri.TryCreate(u, UriKind.Absolute, out var uri)) { Fail("Malformed URL"); return; }
-                if (uri.IsFile)
-                {
-                    if (!File.Exists(uri.LocalPath)) { Fail("Cannot connect to destination host"); return; }
-                    var b = File.ReadAllBytes(uri.LocalPath);
-                    total = b.Length; data.Write(b, 0, b.Length); received = b.Length; code = 200;
-                    return;
-                }
                 var server = Environment.GetEnvironmentVariable("UNITY_SERVER");
                 if (string.IsNullOrEmpty(server)) { Fail("Cannot resolve destination host"); return; }
-                for (int hop = 0; ; hop++)
+                string host = uri.IsDefaultPort ? uri.Host : uri.Authority;
+                using var req = new HttpRequestMessage(new HttpMethod(m), server.TrimEnd('/') + uri.PathAndQuery);
+                req.Headers.Host = host;
+                req.Headers.TryAddWithoutValidation("X-Original-Host", host);
+                if (body != null) req.Content = new ByteArrayContent(body);
+                foreach (var h in hdrs)
+                    if (h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+                    { if (req.Content != null) { req.Content.Headers.Remove(h.Key); req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value); } }
+                    else if (!h.Key.Equals("Host", StringComparison.OrdinalIgnoreCase)) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                using var resp = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, abort.Token);
+                code = (int)resp.StatusCode;
+                total = resp.Content.Headers.ContentLength ?? -1;
+                using (var s = await resp.Content.ReadAsStreamAsync(abort.Token))
                 {
-                    string host = uri.IsDefaultPort ? uri.Host : uri.Authority;
-                    using var req = new HttpRequestMessage(new HttpMethod(m), server.TrimEnd('/') + uri.PathAndQuery);
-                    req.Headers.Host = host;
-                    req.Headers.TryAddWithoutValidation("X-Original-Host", host);
-                    if (body != null) req.Content = new ByteArrayContent(body);
-                    foreach (var h in hdrs)
-                        if (h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
-                        { if (req.Content != null) { req.Content.Headers.Remove(h.Key); req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value); } }
-                        else if (!h.Key.Equals("Host", StringComparison.OrdinalIgnoreCase)) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                    using var resp = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, cts.Token);
-                    code = (int)resp.StatusCode;
-                    if (code is 301 or 302 or 303 or 307 or 308 && resp.Headers.Location != null && hop < redirectLimit)
-                    {
-                        uri = new Uri(uri, resp.Headers.Location);
-                        if (code == 303 || code <= 302 && m == kHttpVerbPOST) { m = kHttpVerbGET; body = null; }
-                        continue;
-                    }
-                    total = resp.Content.Headers.ContentLength ?? -1;
-                    using (var s = await resp.Content.ReadAsStreamAsync(cts.Token))
-                    {
-                        var buf = new byte[81920];
-                        int n;
-                        while ((n = await s.ReadAsync(buf, 0, buf.Length, cts.Token)) > 0) { data.Write(buf, 0, n); Interlocked.Add(ref received, n); }
-                    }
-                    if (code >= 400) m_error = "HTTP/1.1 " + code + " " + resp.ReasonPhrase;
-                    return;
+                    var buf = new byte[81920];
+                    int n;
+                    while ((n = await s.ReadAsync(buf, 0, buf.Length, abort.Token)) > 0) { data.Write(buf, 0, n); Interlocked.Add(ref received, n); }
                 }
+                if (code >= 400) m_error = "HTTP/1.1 " + code + " " + resp.ReasonPhrase;
             }
-            catch (OperationCanceledException) { timedOut = !abort.IsCancellationRequested; Fail(timedOut ? "Request timeout" : "Request aborted"); }
+            catch (OperationCanceledException) { Fail("Request aborted"); }
             catch (HttpRequestException) { Fail("Cannot connect to destination host"); }
             catch (Exception e) { Fail(e.Message); }
             finally
             {
                 if (dh != null) dh.m_data = data.ToArray();
-                cts.Dispose();
             }
         }
         void Fail(string message) { netError = true; m_error = message; }
@@ -132,8 +109,6 @@ namespace UnityEngine.Networking
         }
         public string error => isDone ? m_error : null;
         public bool isNetworkError => isDone && netError;
-        public Result result => !isDone ? Result.InProgress : netError ? Result.ConnectionError : code >= 400 ? Result.ProtocolError : Result.Success;
-        public long responseCode => Interlocked.Read(ref code);
         public ulong downloadedBytes => (ulong)Interlocked.Read(ref received);
         public float downloadProgress
         {
@@ -145,7 +120,6 @@ namespace UnityEngine.Networking
                 return t > 0 ? Mathf.Clamp01((float)Interlocked.Read(ref received) / t) : 0;
             }
         }
-        public void Abort() => abort.Cancel();
         public void Dispose() { if (task != null && !task.IsCompleted) abort.Cancel(); }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.UI.Selectable, Button, Toggle and Slider (engine not available
 // here). A click (IPointerClickHandler) acts only when the control is active, enabled and
-// interactable, and no parent CanvasGroup forbids interaction.
+// interactable.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -19,17 +19,7 @@ namespace UnityEngine.UI
         }
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 
-        public virtual bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (var t = transform; t != null; t = t.parent)
-                foreach (var g in t.GetComponents<CanvasGroup>())
-                {
-                    if (g.enabled && !g.interactable) return false;
-                    if (g.enabled && g.ignoreParentGroups) return true;
-                }
-            return true;
-        }
+        public virtual bool IsInteractable() => interactable;
         protected bool CanClick() => isActiveAndEnabled && IsInteractable();
     }
 
