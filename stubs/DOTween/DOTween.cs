@@ -90,13 +90,12 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         readonly List<(float at, Tween t, TweenCallback cb)> items = new List<(float, Tween, TweenCallback)>();
-        float last;
 
         internal Sequence() { ease = Ease.Linear; }
 
         Sequence Add(float at, Tween t, TweenCallback cb)
         {
-            if (t != null) { DOTween.tweens.Remove(t); t.nested = true; last = at; }
+            if (t != null) { DOTween.tweens.Remove(t); t.nested = true; }
             duration = Math.Max(duration, at + (t?.Full ?? 0));
             int i = items.Count;
             while (i > 0 && items[i - 1].at > at) i--;
@@ -104,8 +103,6 @@ namespace DG.Tweening
             return this;
         }
         public Sequence Append(Tween t) => Add(duration, t, null);
-        public Sequence Join(Tween t) => Add(last, t, null);
-        public Sequence Insert(float atPosition, Tween t) => Add(atPosition, t, null);
         public Sequence AppendCallback(TweenCallback callback) => Add(duration, null, callback);
         public Sequence InsertCallback(float atPosition, TweenCallback callback) => Add(atPosition, null, callback);
         public Sequence AppendInterval(float interval) { duration += interval; return this; }

@@ -11,9 +11,6 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) => throw Off("AndroidJavaObject");
         public void Call(string methodName, params object[] args) => throw Off("AndroidJavaObject");
         public T Call<T>(string methodName, params object[] args) => throw Off("AndroidJavaObject");
-        public void CallStatic(string methodName, params object[] args) => throw Off("AndroidJavaObject");
-        public T CallStatic<T>(string methodName, params object[] args) => throw Off("AndroidJavaObject");
-        public T Get<T>(string fieldName) => throw Off("AndroidJavaObject");
         public T GetStatic<T>(string fieldName) => throw Off("AndroidJavaObject");
         public void Dispose() { }
     }

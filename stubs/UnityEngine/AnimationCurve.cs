@@ -18,19 +18,12 @@ namespace UnityEngine
         List<Keyframe> k = new List<Keyframe>();
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public Keyframe[] keys { get => k.ToArray(); set { k = new List<Keyframe>(value ?? new Keyframe[0]); k.Sort((a, b) => a.time.CompareTo(b.time)); } }
-        public int length => k.Count;
-        public Keyframe this[int i] => k[i];
         public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
         public int AddKey(Keyframe key)
         {
             if (k.Exists(x => x.time == key.time)) return -1;
             int i = k.FindIndex(x => x.time > key.time); if (i < 0) i = k.Count;
             k.Insert(i, key); return i;
-        }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = t1 == t0 ? 0 : (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
         }
 
         // Cubic Hermite between neighbouring keys; clamped outside the key range.

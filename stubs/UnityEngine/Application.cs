@@ -35,8 +35,6 @@ namespace UnityEngine
         }
         public static RuntimePlatform platform => RuntimePlatform.WindowsEditor;
         public static bool isPlaying => true;
-        public static string version => "1.0";
-        public static string identifier => "com.example.game";
         public static NetworkReachability internetReachability =>
             string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 
@@ -50,7 +48,5 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) => Debug.Log("Scene '" + name + "' is not part of this build; staying in the current scene.");
         public static void LoadLevel(int index) => LoadLevel("#" + index);
-        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
-        public static void Quit() => Player.quit = true;
     }
 }

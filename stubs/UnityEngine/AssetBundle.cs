@@ -44,7 +44,6 @@ namespace UnityEngine
         }
 
         public string[] GetAllAssetNames() => entries.Keys.ToArray();
-        public bool Contains(string name) => Find(name) != null;
 
         string Find(string name)
         {

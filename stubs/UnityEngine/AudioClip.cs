@@ -6,14 +6,11 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; private set; }
-        public int frequency { get; private set; }
-        public int channels { get; private set; }
-        public int samples { get; private set; }
         internal AudioClip(byte[] wav, string name)
         {
             m_name = name;
             if (wav == null || wav.Length < 12) return;
-            int bits = 16;
+            int bits = 16, channels = 0, frequency = 0;
             for (int p = 12; p + 8 <= wav.Length;)
             {
                 string id = System.Text.Encoding.ASCII.GetString(wav, p, 4);
@@ -22,13 +19,10 @@ namespace UnityEngine
                 if (id == "data" && channels > 0 && frequency > 0 && bits > 0)
                 {
                     size = Math.Min(size, wav.Length - p - 8);
-                    samples = size / (channels * bits / 8);
-                    length = (float)samples / frequency;
+                    length = (float)(size / (channels * bits / 8)) / frequency;
                 }
                 p += 8 + size + (size & 1);
             }
         }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-            => new AudioClip(null, name) { samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
     }
 }

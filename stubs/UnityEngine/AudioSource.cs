@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AudioSource and AudioListener (engine not available here):
+// Stand-in for Unity's UnityEngine.AudioSource (engine not available here):
 // nothing is heard; a played clip counts as playing for its length (divided by the pitch) in game
 // time, or until stopped when it loops.
 namespace UnityEngine
@@ -20,10 +20,5 @@ namespace UnityEngine
         public void Pause() { playing = false; }
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() => Stop();
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 }

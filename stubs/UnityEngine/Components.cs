@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.CharacterController, Animator and SpriteRenderer (engine not
-// available here). SimpleMove moves by speed * deltaTime; the Animator only
-// records what it is told.
+// available here). SimpleMove moves by speed * deltaTime.
 
 namespace UnityEngine
 {
@@ -13,15 +12,10 @@ namespace UnityEngine
         }
     }
 
-    public class Animator : Behaviour
-    {
-        public string state { get; private set; }
-        public void Play(string stateName) => state = stateName;
-    }
+    public class Animator : Behaviour { }
 
     public class SpriteRenderer : Component
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 }

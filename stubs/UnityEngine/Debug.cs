@@ -24,8 +24,5 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace ?? "");
         public static void LogException(Exception e, Object context) => LogException(e);
-        public static void Assert(bool condition, object message = null) { if (!condition) Write(LogType.Assert, Str(message ?? "Assertion failed"), Trace()); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 }

@@ -74,10 +74,7 @@ namespace UnityEngine
     // Yielded from a coroutine: waits until isDone.
     public class AsyncOperation : YieldInstruction
     {
-        bool done;
-        public virtual bool isDone { get => done; internal set { done = value; if (value) { var c = completed; completed = null; c?.Invoke(this); } } }
-        float prog;
-        public virtual float progress { get => isDone ? 1f : prog; internal set => prog = value; }
-        public event Action<AsyncOperation> completed;
+        public virtual bool isDone => false;
+        public virtual float progress => 0;
     }
 }

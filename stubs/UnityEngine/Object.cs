@@ -39,8 +39,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             if (t <= 0) Engine.destroyQueue.Add(obj); else Engine.delayed.Add((Time.time + t, obj));
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) { }
 
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();

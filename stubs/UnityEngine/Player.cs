@@ -133,7 +133,7 @@ namespace UnityEngine
                     }
                     var hs = Handlers<IPointerClickHandler>(t.gameObject);
                     if (hs.Length == 0) continue;
-                    var ev = new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = t.gameObject, rawPointerPress = go, position = go.transform.position, pressPosition = go.transform.position };
+                    var ev = new PointerEventData(EventSystem.current) { pointerEnter = go, position = go.transform.position };
                     Input.mousePosition = go.transform.position;
                     foreach (var h in hs) Safe(() => h.OnPointerClick(ev));
                     Frame();
@@ -176,17 +176,11 @@ namespace UnityEngine
                     if (t.GetComponents<IBeginDragHandler>().Length + t.GetComponents<IDragHandler>().Length + t.GetComponents<IEndDragHandler>().Length > 0) h = t.gameObject;
                 if (h is null) return "nothing to drag: " + string.Join(" ", toks.Take(i));
                 Vector3 a = from.transform.position, b = to.transform.position;
-                var ev = new PointerEventData(EventSystem.current) { pointerEnter = to, pointerPress = from, rawPointerPress = from, pointerDrag = h, position = a, pressPosition = a, dragging = true };
+                var ev = new PointerEventData(EventSystem.current) { pointerEnter = to, position = a };
                 Input.mousePosition = a;
                 foreach (var x in Handlers<IBeginDragHandler>(h)) Safe(() => x.OnBeginDrag(ev));
                 ev.position = b; ev.delta = b - a; Input.mousePosition = b;
                 foreach (var x in Handlers<IDragHandler>(h)) Safe(() => x.OnDrag(ev));
-                for (var t = to.transform; t is not null; t = t.m_parent)
-                {
-                    var d = Handlers<IDropHandler>(t.gameObject);
-                    foreach (var x in d) Safe(() => x.OnDrop(ev));
-                    if (d.Length > 0) break;
-                }
                 foreach (var x in Handlers<IEndDragHandler>(h)) Safe(() => x.OnEndDrag(ev));
                 Frame();
                 return "";

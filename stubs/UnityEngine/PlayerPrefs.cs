@@ -59,6 +59,5 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static void DeleteAll() { lock (gate) { Prefs().Clear(); Write(); } }
-        public static void Save() { lock (gate) { Prefs(); Write(); } }
     }
 }

@@ -6,10 +6,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes, string name) { data = bytes ?? new byte[0]; m_name = name; }
-        public byte[] bytes => (byte[])data.Clone();
         public string text
         {
             get

@@ -6,8 +6,6 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     public class Texture : Object
     {
         public virtual int width { get; set; }
@@ -19,9 +17,7 @@ namespace UnityEngine
         byte[] png;
         Color32[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal Texture2D(byte[] pngData, string name) { m_name = name; LoadImage(pngData); }
-        public TextureFormat format => TextureFormat.RGBA32;
 
         public bool LoadImage(byte[] data)
         {
@@ -32,8 +28,6 @@ namespace UnityEngine
             return true;
         }
         Color32[] Pixels() => pixels ??= new Color32[Math.Max(0, width * height)];
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
 
         public byte[] EncodeToPNG()
         {

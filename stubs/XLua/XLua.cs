@@ -13,15 +13,13 @@ namespace XLua
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public class HotfixAttribute : Attribute
     {
-        public HotfixAttribute(HotfixFlag flag = HotfixFlag.Stateless) { Flag = flag; }
-        public HotfixFlag Flag { get; }
+        public HotfixAttribute(HotfixFlag flag = HotfixFlag.Stateless) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public class LuaCallCSharpAttribute : Attribute
     {
-        public LuaCallCSharpAttribute(GenFlag flag = GenFlag.No) { Flag = flag; }
-        public GenFlag Flag { get; }
+        public LuaCallCSharpAttribute(GenFlag flag = GenFlag.No) { }
     }
 
     public class LuaException : Exception

@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public struct UIVertex
-    {
-        public Vector3 position;
-        public Color32 color;
-    }
+    public struct UIVertex { }
 }
 
 namespace UnityEngine.UI
