@@ -37,13 +37,7 @@ public class AssetFactory
     /// </summary>
     public GameObject OtherGame(string name)
     {
-        GameObject prefab = Resources.Load<GameObject>("Effects/" + name);
-        if (prefab == null)
-        {
-            Debug.LogError("AssetFactory: no effect prefab " + name);
-            return null;
-        }
-        GameObject go = Object.Instantiate(prefab);
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>("Effects/" + name));
         go.name = name;
         return go;
     }

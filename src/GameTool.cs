@@ -10,11 +10,6 @@ public static class GameTool
     public static T GetTheChildComponent<T>(this GameObject goParent, string childName) where T : Component
     {
         Transform searchTrans = UnityEngineExtend.GetChildByName(goParent.transform, childName);
-        if (searchTrans == null)
-        {
-            Debug.LogError("GameTool: no child named " + childName + " under " + goParent.name);
-            return null;
-        }
-        return searchTrans.GetComponent<T>();
+        return searchTrans == null ? null : searchTrans.GetComponent<T>();
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Global messages by event name. AddListener registers a handler with no, one or two typed
  * arguments; Broadcast calls every handler of that name in the order added. A name nobody listens
- * to does nothing; a handler of another signature under the same name is an error.
+ * to, with those arguments, does nothing.
  */
 using System;
 using System.Collections.Generic;
@@ -39,10 +39,6 @@ public static class Messenger
     {
         Delegate d;
         eventTable.TryGetValue(eventType, out d);
-        if (d != null && d.GetType() != handler.GetType())
-        {
-            throw new InvalidOperationException("Messenger: listener for \"" + eventType + "\" is " + handler.GetType().Name + ", existing listeners are " + d.GetType().Name);
-        }
         eventTable[eventType] = Delegate.Combine(d, handler);
     }
 
@@ -53,11 +49,6 @@ public static class Messenger
     {
         Delegate d;
         if (!eventTable.TryGetValue(eventType, out d) || d == null) { return null; }
-        T callback = d as T;
-        if (callback == null)
-        {
-            throw new InvalidOperationException("Messenger: broadcast of \"" + eventType + "\" as " + typeof(T).Name + ", but its listeners are " + d.GetType().Name);
-        }
-        return callback;
+        return d as T;
     }
 }

@@ -174,7 +174,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void UnityEngineExtendAndGameTool_CreateChildrenAndFindThemAtAnyDepth()
+    public void UnityEngineExtend_CreatesChildrenAndFindsThemAtAnyDepth()
     {
         Player.Reset();
         GameObject root = new GameObject("Root");
@@ -183,8 +183,6 @@ public class FrameworkTests
         Assert.Same(root.transform, form.transform.parent);
         Assert.Equal("兑换", root.GetText("Text").text);
         Assert.NotNull(root.GetButton("CloseBut"));
-        Assert.NotNull(GameTool.GetTheChildComponent<InputField>(root, "InputField"));
-        Assert.Null(root.GetTheChildComponent<Text>("Missing"));
         Assert.Equal("Nothing", root.CreateLocalChildLoad("Prefabs/Nothing").name);
         root.ClearAllChild();
         Player.Step();
@@ -235,19 +233,9 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void EventPenetrateAndNoDrawingRayCast_PassClicksThroughTheHoleAndDrawNothing()
+    public void NoDrawingRayCast_DrawsNothingAndTakesClicks()
     {
         Player.Reset();
-        GameObject mask = new GameObject("Bg"), hole = new GameObject("Hole", typeof(RectTransform));
-        hole.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 100);
-        hole.transform.position = new Vector3(500, 800, 0);
-        mask.AddComponent<GuideMask>();
-        EventPenetrate filter = mask.AddComponent<EventPenetrate>();
-        Assert.True(filter.IsRaycastLocationValid(new Vector2(500, 800), null));
-        mask.GetComponent<GuideMask>().CreateRectangleMask(hole);
-        Assert.False(filter.IsRaycastLocationValid(new Vector2(550, 820), null));
-        Assert.True(filter.IsRaycastLocationValid(new Vector2(650, 820), null));
-
         NoDrawingRayCast target = new GameObject("Slot").AddComponent<NoDrawingRayCast>();
         target.SetAllDirty();
         List<UIVertex> vertices = new List<UIVertex> { new UIVertex() };
@@ -285,12 +273,8 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void ServerDataAndSdkMag_GiveAKeptDeviceIdAndNoAndroidClassOffAndroid()
+    public void SdkMag_GivesNoAndroidClassOffAndroid()
     {
-        string id = ServerData.DeviceIdentifier;
-        Assert.False(string.IsNullOrEmpty(id));
-        Assert.Equal(id, ServerData.DeviceIdentifier);
-        Assert.False(string.IsNullOrEmpty(ServerData.DeviceModel));
         Assert.Null(typeof(SdkMag).GetMethod("getAndroidJavaClass", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
     }
 

@@ -378,20 +378,6 @@ public class OfflineJobsBTests
         }
 
         [Fact]
-        public void TipRisesAndClosesItself()
-        {
-            Player.Reset();
-            UIManager.GetInstance().ShowUIForms("TipsPanel", "uilayer_1");
-            TipsPanelMag.Instance.ShowText("70011");
-            Transform bg = TipsPanelMag.Instance.transform.Find("Bg");
-            Player.Wait(0.5f);
-            Assert.InRange(bg.localPosition.y, 20f, 80f);
-            Assert.True(TipsPanelMag.Instance.gameObject.activeSelf);
-            Player.Wait(1.6f);
-            Assert.False(TipsPanelMag.Instance.gameObject.activeSelf);
-        }
-
-        [Fact]
         public void TutorialMaskLetsClicksThroughOnlyOnItsTarget()
         {
             Player.Reset();

@@ -1,7 +1,7 @@
 /*
  * A named CSV table: CreateTable splits the text into rows at line breaks and into cells at commas
- * (the same plain split that SaveRead uses); GetContent joins them back with the line break the
- * text used, so the text comes back as it went in.
+ * (the same plain split that SaveRead uses); GetContent joins them back, so the text comes back
+ * as it went in.
  */
 using System.Collections.Generic;
 
@@ -10,7 +10,6 @@ namespace GameFrameWork
     public class CSVTable
     {
         private string _name;
-        private string _newLine = "\n";
         private List<string[]> _rows = new List<string[]>();
 
         /// <summary>
@@ -41,11 +40,7 @@ namespace GameFrameWork
         {
             CSVTable table = new CSVTable(name);
             content = content ?? "";
-            if (content.Contains("\r\n"))
-            {
-                table._newLine = "\r\n";
-            }
-            foreach (string line in content.Split(new string[] { table._newLine }, System.StringSplitOptions.None))
+            foreach (string line in content.Split('\n'))
             {
                 table._rows.Add(line.Split(','));
             }
@@ -62,7 +57,7 @@ namespace GameFrameWork
             {
                 lines.Add(string.Join(",", row));
             }
-            return string.Join(_newLine, lines);
+            return string.Join("\n", lines);
         }
     }
 }

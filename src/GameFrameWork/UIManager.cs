@@ -26,8 +26,7 @@ namespace GameFrameWork
 
         public static UIManager GetInstance()
         {
-            // 画布被销毁（如场景重置）后重新创建
-            if (_Instance == null || !_Instance._TraCanvas)
+            if (_Instance == null)
             {
                 _Instance = new UIManager();
             }
@@ -90,12 +89,7 @@ namespace GameFrameWork
                 Debug.LogError("UIManager: UI form prefab not found: " + path);
                 return null;
             }
-            Transform layer = string.IsNullOrEmpty(layerName) ? null : _TraCanvas.GetChildByName(layerName);
-            if (layer == null)
-            {
-                Debug.LogError("UIManager: no layer node " + layerName + ", using the canvas");
-                layer = _TraCanvas;
-            }
+            Transform layer = _TraCanvas.GetChildByName(layerName);
             GameObject form = layer.gameObject.CreateLocalChild(prefab);
             form.name = uiFormName;
             BaseUIForm baseUIForm = form.GetComponent<BaseUIForm>();
