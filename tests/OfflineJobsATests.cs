@@ -94,7 +94,7 @@ public class OfflineJobsATests
         Assert.Equal("0_2_0_0_0_2_0_0_0_0_0_0", Slots(s[3]));
         Assert.DoesNotContain("ChangeMaxCatPanel", s[3]);   // level 2 is no longer new
         Assert.Equal("0_2_0_0_0_0_0_0_0_0_0_0", Slots(s[4]));   // one of two highest cats sold for its price
-        Assert.Equal(Coins(s[3]) + 260, Coins(s[4]));
+        Assert.InRange(Coins(s[4]) - Coins(s[3]), 260, 260 + 50);   // its price; a 5-s pay (25 a cat) may fall in the drag's frames
     }
 
     [Fact]

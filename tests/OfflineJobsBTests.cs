@@ -67,7 +67,7 @@ public class OfflineJobsBTests
     public void Job14_ShopListsTheCatsAndSellsTheUnlockedOnesForCoins()
     {
         const string Row = "ShopScroll/Viewport/Content/";
-        string drags = string.Concat(new[] { (7, 0), (14, 7), (20, 13), (23, 20) }.Select(d => "drag " + Row + d.Item1 + " " + Row + d.Item2 + "; wait 1; "));
+        string drags = string.Concat(new[] { (7, 0), (14, 7), (20, 13), (26, 19), (29, 22) }.Select(d => "drag " + Row + d.Item1 + " " + Row + d.Item2 + "; wait 1; "));
         string[] s = Play(Boot + "click ShopBut; screen; click ShopScroll/Viewport/Content/0/BuyBut; click ShopScroll/Viewport/Content/1/BuyBut; screen; " + drags + "screen");
         string[] names = { "小橘猫", "狸花猫", "三花猫", "奶牛猫" };
         for (int i = 0; i < names.Length; i++) Assert.Equal(names[i], Shown(Block(s[0], "ShopScroll", i.ToString()), "Name"));
@@ -78,8 +78,9 @@ public class OfflineJobsBTests
         Assert.Equal("1", Shown(Block(s[1], "Slot0"), "LevelText"));
         Assert.Equal("", Shown(Block(s[1], "Slot1"), "LevelText"));   // the locked level 2 was not bought
         Assert.Equal("400", Coins(s[1]));
-        string last = Block(s[2], "ShopScroll", "28");   // dragged up the list: the Lv.29 cat of catdata.csv
-        Assert.Equal(("神仙猫", "Lv.29"), (Shown(last, "Name"), Shown(last, "Level")));
+        // The last shown row dragged onto the first shown one until the rows stop changing: the list's end
+        string last = Block(s[2], "ShopScroll", "29");
+        Assert.Equal(("猫神", "Lv.30", "花费108.00T爱心"), (Shown(last, "Name"), Shown(last, "Level"), Shown(last, "Price")));
         Assert.Contains("Lock", last);
     }
 

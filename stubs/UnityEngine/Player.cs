@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (engine not available here): runs frames of 1/30 s of game time,
 // paced to the clock unless UNITY_UNPACED=1, and takes typed commands: screen, click <path>,
-// type <path> <text>, key <KeyCode>, drag <from> <to>, wait <seconds>, quit.
+// type <path> <text>, key <KeyCode>, drag <from> <to> (over ten frames), wait <seconds>, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -163,6 +163,9 @@ namespace UnityEngine
             return "no input field: " + arg;
         }
 
+        // A drag moves the pointer from the first object to the second over DragFrames frames, one
+        // OnDrag a frame, as a finger's drag arrives.
+        const int DragFrames = 10;
         static string Drag(string arg)
         {
             var toks = arg.Split(' ');
@@ -179,8 +182,13 @@ namespace UnityEngine
                 var ev = new PointerEventData(EventSystem.current) { pointerEnter = to, position = a };
                 Input.mousePosition = a;
                 foreach (var x in Handlers<IBeginDragHandler>(h)) Safe(() => x.OnBeginDrag(ev));
-                ev.position = b; ev.delta = b - a; Input.mousePosition = b;
-                foreach (var x in Handlers<IDragHandler>(h)) Safe(() => x.OnDrag(ev));
+                ev.delta = (b - a) / DragFrames;
+                for (int k = 1; k <= DragFrames; k++)
+                {
+                    ev.position = Input.mousePosition = a + (b - a) * k / DragFrames;
+                    foreach (var x in Handlers<IDragHandler>(h)) Safe(() => x.OnDrag(ev));
+                    Frame();
+                }
                 foreach (var x in Handlers<IEndDragHandler>(h)) Safe(() => x.OnEndDrag(ev));
                 Frame();
                 return "";

@@ -3,7 +3,7 @@
 // downwards); after each frame's updates a change of it raises onValueChanged with the
 // normalized position, as Unity does in LateUpdate. A drag on the list (the player hands it to the
 // nearest handler above the dragged item) moves the content by the pointer's move on the axes that
-// are allowed; no inertia or elasticity.
+// are allowed, stopping it at either end; no inertia or elasticity.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -45,7 +45,11 @@ namespace UnityEngine.UI
 
         public void OnDrag(PointerEventData eventData)
         {
-            if (content != null) content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
+            if (content == null) return;
+            Vector2 r = Range(), p = content.anchoredPosition;
+            if (horizontal) p.x = Mathf.Clamp(p.x + eventData.delta.x, -Mathf.Max(r.x, 0), 0);
+            if (vertical) p.y = Mathf.Clamp(p.y + eventData.delta.y, 0, Mathf.Max(r.y, 0));
+            content.anchoredPosition = p;
         }
 
         void OnEnable() { if (content != null) prev = content.anchoredPosition; }
