@@ -33,9 +33,10 @@ public class DESEncrypt
         Debug.Log(data);
         byte[] byEnc = System.Convert.FromBase64String(data);
 
-        DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
-        return new System.IO.StreamReader(new CryptoStream(new System.IO.MemoryStream(byEnc),
-            cryptoProvider.CreateDecryptor(btKey, btIV), CryptoStreamMode.Read)).ReadToEnd();
+        using DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
+        using System.IO.StreamReader reader = new System.IO.StreamReader(new CryptoStream(new System.IO.MemoryStream(byEnc),
+            cryptoProvider.CreateDecryptor(btKey, btIV), CryptoStreamMode.Read));
+        return reader.ReadToEnd();
     }
 
     /// <summary>
@@ -59,14 +60,14 @@ public class DESEncrypt
             iv = ivs;
         }
 
-        byte[] inputByteArray = Encoding.Default.GetBytes(txt);
-        DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
+        byte[] inputByteArray = Encoding.UTF8.GetBytes(txt);
+        using DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
         cryptoProvider.Mode = CipherMode.CBC;
         cryptoProvider.Key = Encoding.UTF8.GetBytes(key.ToCharArray());
         cryptoProvider.IV = Encoding.ASCII.GetBytes(iv);
         cryptoProvider.Padding = PaddingMode.PKCS7;
-        System.IO.MemoryStream ms = new System.IO.MemoryStream();
-        CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateEncryptor(), CryptoStreamMode.Write);
+        using System.IO.MemoryStream ms = new System.IO.MemoryStream();
+        using CryptoStream cs = new CryptoStream(ms, cryptoProvider.CreateEncryptor(), CryptoStreamMode.Write);
         cs.Write(inputByteArray, 0, inputByteArray.Length);
         cs.FlushFinalBlock();
         inputByteArray = ms.ToArray();

@@ -19,7 +19,7 @@ public class ReadJsondata : MonoBehaviour
     HttpWebResponse response = null;
     Stream streamReceive = null;
 
-    string json;
+    string json = "";
     string JsonPath;
 
 
@@ -49,6 +49,7 @@ public class ReadJsondata : MonoBehaviour
             // Content length must be set before the request stream is opened.
             request.ContentLength = bys.Length;
             request.ContentType = "application/x-www-form-urlencoded";
+            request.Headers.Set("paramaters", "no-cache");
             //写数据
             reqstream = request.GetRequestStream();
             //将要提交的数据写入
@@ -57,7 +58,6 @@ public class ReadJsondata : MonoBehaviour
 
             //获取响应返回
             request.Timeout = 1000 * 90;
-            request.Headers.Set("paramaters", "no-cache");
 
             response = request.GetResponse() as HttpWebResponse;
             streamReceive = response.GetResponseStream();
@@ -73,7 +73,8 @@ public class ReadJsondata : MonoBehaviour
         catch (WebException ex)
         {
             // An error status still carries a body. It is returned with "H" prepended, which
-            // separates it from the text returned on success.
+            // separates it from the text returned on success; with no response, the error's message.
+            if (ex.Response == null) return "H" + ex.Message;
             using (StreamReader streamReader = new StreamReader(ex.Response.GetResponseStream(), Encoding.UTF8))
             {
                 string responseText = streamReader.ReadToEnd();

@@ -263,7 +263,7 @@ public class ServerMag : MonoBehaviour
         url = "http://game-api.example/app/game/addConfig";
         JsonData();
         postType = PostType.sendMess;
-        json.body.content = "\"" + Convert.ToBase64String(Encoding.Default.GetBytes("\"" + value + "\"")) + "\"";
+        json.body.content = "\"" + Convert.ToBase64String(Encoding.UTF8.GetBytes("\"" + value + "\"")) + "\"";
         json.head.timestamp = TimeMag.GetInstance.GetFinishUtc() ?? "";
         json.body.uid = UserFileData.GetInstance().GetStringForKey("UserId");
         JsonDate = "{\"head\":{\"game_version\":\"" + json.head.game_version + "\",\"device_model\":\"" + json.head.device_model + "\",\"os_info\":\"" + json.head.os_info + "\",\"os_type\":" + json.head.os_type + ",\"device_no\":\"" + json.head.device_no + "\",\"device_type\":" + json.head.device_type + ",\"network_type\":" + json.head.network_type + ",\"channel_id\":" + json.head.channel_id + ",\"game_id\":" + json.head.game_id + ",\"timestamp\":\"" + json.head.timestamp + "\",\"token\":\"" + json.head.token + "\"},\"body\":{\"content\":" + json.body.content + "}}";
@@ -299,13 +299,14 @@ public class ServerMag : MonoBehaviour
     {
 
         byte[] postBytes = Encoding.UTF8.GetBytes(JSONData);
-        UnityWebRequest unityWebRequest = new UnityWebRequest(Url, "POST");
+        PostType type = postType;//请求发出时的类型
+        using UnityWebRequest unityWebRequest = new UnityWebRequest(Url, "POST");
         unityWebRequest.uploadHandler = new UploadHandlerRaw(postBytes);
         unityWebRequest.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         unityWebRequest.downloadHandler = new DownloadHandlerBuffer();
         yield return unityWebRequest.SendWebRequest();
         string _recivedData = "";
-        if (unityWebRequest.isDone)
+        if (string.IsNullOrEmpty(unityWebRequest.error))
         {
             _recivedData = unityWebRequest.downloadHandler.text;
         }
@@ -314,10 +315,11 @@ public class ServerMag : MonoBehaviour
             Debug.Log("Http 请求失败");
             Debug.Log(unityWebRequest.error);
         }
-        switch (postType)
+        switch (type)
         {
             //上传初始化数据已经获取
             case PostType.Initialization:
+                if (string.IsNullOrEmpty(_recivedData)) break;
                 if (!string.IsNullOrEmpty(_recivedData))
                 {
                     json = JsonMapper.ToObject<Root>(_recivedData);
@@ -353,13 +355,14 @@ public class ServerMag : MonoBehaviour
                 if (json.head.responseCode == "40001")
                 {
                     numTime++;
-                    if (numTime >= 5)
+                    if (numTime < 5)
                     {
+                        isgetOe = true;
                         LoginOne();
                     }
 
                 }
-                else
+                else if (!string.IsNullOrEmpty(_recivedData) && json.head.responseCode == "40000")
                 {
                     getUId = json.body.uid;
                     getToken = json.body.token;
@@ -387,7 +390,7 @@ public class ServerMag : MonoBehaviour
                 {
 
                 }
-                else
+                else if (!string.IsNullOrEmpty(_recivedData) && json.head.responseCode == "40000")
                 {
                     getToken = json.body.token;
                     if (!string.IsNullOrEmpty(json.body.total_amount))

@@ -306,6 +306,8 @@ public class FrameworkTests
         Assert.Equal("got POST {\"id\":1}", reader.GetResponseData("{\"id\":1}", url + "data"));
         Assert.Equal("Hrefused POST x=1", reader.GetResponseData("x=1", url + "fail"));
         Assert.True(serve.Wait(5000));
+        server.Stop();
+        Assert.StartsWith("H", reader.GetResponseData("x=1", url + "data")); // no answer at all: still "H"
     }
 
     [Fact]

@@ -6,7 +6,9 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -235,7 +237,7 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
         string data = GameRun.NewDataFolder();
         string[] screens = Screens(Play(data, "wait 8; click GetCoin; click CashWithdrawal; click BindImmediately; type Phone 1390013900; click GetCode; wait 0.3; screen; "
             + "type Phone 13900139004; click GetCode; wait 0.5; screen; click GetCode; wait 0.5; screen; type Code 12345; click Bind; wait 0.5; screen; "
-            + "type Code @sms; click Bind; wait 0.5; screen"));
+            + "type Code @sms; click Bind; click BuyBut; wait 0.5; screen")); // a cat bought: its upload leaves while the bind waits
         Assert.Contains("\"请输入正确的手机号\"", screens[0]);
         Assert.Contains("\"发送成功\"", screens[1]);
         Assert.Contains("\"验证码已存在\"", screens[2]);
@@ -243,6 +245,50 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
         Assert.Contains("\"绑定成功\"", screens[4]);
         Assert.DoesNotContain("BindCellPhonePanel", screens[4]);
         Assert.DoesNotContain("BindImmediately", screens[4]);
+    }
+
+    [Fact]
+    public void LoginRefusedIsTriedFiveTimes()
+    {
+        using var srv = new ServerStandIn("SERVER_KEY_LIFETIME=0"); // every call after init: 40001 key expired
+        Play(GameRun.NewDataFolder(), "wait 8", srv);
+        Assert.Equal(5, srv.Count("/login -> 40001", 6));
+    }
+
+    [Fact]
+    public void InitAnsweredWithAnErrorLeavesTheLoginFreeAndAnErrorLoginStoresNoUser()
+    {
+        // A server whose time host answers and whose game API answers each call with HTTP 500.
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var paths = new List<string>();
+        using HttpListener fake = new HttpListener();
+        fake.Prefixes.Add("http://*:" + port + "/");
+        fake.Start();
+        new Thread(() =>
+        {
+            try
+            {
+                for (HttpListenerContext c; (c = fake.GetContext()) != null; c.Response.Close())
+                {
+                    string path = c.Request.Url.AbsolutePath;
+                    lock (paths) paths.Add(path);
+                    c.Response.StatusCode = path.EndsWith("time5a.pr") ? 200 : 500;
+                    byte[] answer = Encoding.UTF8.GetBytes(path.EndsWith("time5a.pr") ? "0=" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() : "error");
+                    c.Response.OutputStream.Write(answer, 0, answer.Length);
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        GameRun.Play(GameRun.NewDataFolder(), "wait 8", "http://127.0.0.1:" + port);
+        lock (paths)
+        {
+            Assert.Contains("/app/game/init", paths);
+            Assert.Contains("/app/game/login", paths);          // init failed, yet the login goes out
+            Assert.DoesNotContain("/app/game/queryConfig", paths); // the failed login is no success
+        }
     }
 
     [Fact]
