@@ -297,7 +297,7 @@ public class DateManger
         }
         if (PointLength != 0)
         {
-            str = str.Remove(str.Length - PointLength);
+            str = str.Length > PointLength ? str.Remove(str.Length - PointLength) : "0";
         }
         return str;
     }

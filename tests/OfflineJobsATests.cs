@@ -227,6 +227,7 @@ public class OfflineJobsAArithmeticTests
     [InlineData("100", "1.145", "114")]
     [InlineData("5", "0", "0")]
     [InlineData("123456789", "987654321", "121932631112635269")]
+    [InlineData("0.01", "0.1", "0")]           // fewer digits than decimals
     public void Multipy_MultipliesAndCutsDecimals(string a, string b, string product) => Assert.Equal(product, D.multipy(a, b));
 
     [Theory]
