@@ -129,7 +129,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void CSVDataManager_SavesATableFromResourcesAndLoadsItBack()
+    public void CSVDataManager_SavesATableFromResourcesAndLoadsItBackOrNullWhenNeverSaved()
     {
         CSVDataManager manager = CSVDataManager.GetInstance();
         CSVTable table = manager.LoadFromRes("", "text");
@@ -139,6 +139,7 @@ public class FrameworkTests
         CSVTable back = manager.Load("text");
         Assert.Equal(table.Rows.Count, back.Rows.Count);
         Assert.Equal(shipped, back.GetContent());
+        Assert.Null(manager.Load("neverSaved"));
     }
 
     [Fact]
@@ -165,10 +166,12 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void JsonUniversal_RefusesABadFileAndAKeyRepeatedAcrossTheLists()
+    public void JsonUniversal_RefusesABadOrMissingFileAndAKeyRepeatedAcrossTheLists()
     {
         File.WriteAllText(Application.persistentDataPath + "/broken.Json", "{\"JsonData1\":[");
         Assert.Throws<JsonAnlysisException>(() => new JsonUniversal(1, "broken"));
+        Assert.Throws<JsonAnlysisException>(() => new JsonUniversal(1, "missing"));
+        Assert.False(File.Exists(Application.persistentDataPath + "/missing.Json"));
         File.WriteAllText(Application.persistentDataPath + "/twice.Json", "{\"JsonData1\":[{\"Key\":\"a\"}],\"JsonData2\":[{\"Key\":\"a\"}]}");
         Assert.Throws<ArgumentException>(() => new JsonUniversal(1, "twice"));
     }

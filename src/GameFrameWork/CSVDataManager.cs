@@ -43,9 +43,9 @@ namespace GameFrameWork
 
         public CSVTable Load(string fileName) //读取路径+文件名字符变量
         {
-            // Only the folder's existence is checked. The file opened is fileName plus ".csv", so
-            // "Level" opens "Level.csv" in persistentDataPath.
-            if (!Directory.Exists(_loadPath)) //查看是否存储路径是否下有文件
+            // The file opened is fileName plus ".csv", so "Level" opens "Level.csv" in
+            // persistentDataPath; a table never saved there gives null.
+            if (!File.Exists(_loadPath + "/" + fileName + EXTENSION)) //查看是否存储路径是否下有文件
             {
                 Debug.LogError("The file not be found in this path. path:" + _loadPath); //没有找到文件在该路径下
                 return null;

@@ -65,9 +65,9 @@ namespace GameFrameWork
                         dataInfo = JsonUtility.FromJson<JsonDataInfo>(Resources.Load<TextAsset>(jsonPath).text);
                         break;
                     case 1:
-                        // OpenOrCreate creates an empty file when none exists, and the whole file
-                        // is decoded as UTF-8.
-                        FileStream fs = new FileStream(Application.persistentDataPath+"/"+jsonPath+ ".Json", FileMode.OpenOrCreate);
+                        // A missing file fails to open and is reported like a bad one; the whole
+                        // file is decoded as UTF-8.
+                        FileStream fs = new FileStream(Application.persistentDataPath+"/"+jsonPath+ ".Json", FileMode.Open);
                         byte[] buf = new byte[fs.Length];
                         fs.Read(buf, 0, buf.Length);
                         fs.Close();
