@@ -151,10 +151,10 @@ namespace GameFrameWork
                 String[] parseKeyValues = dataStr.Replace(clearKeyAndValue, "").Split(new string[] { endLine }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var line in parseKeyValues)
                 {
-                    // Only the first two pieces are read, so a line "a#b#c" stores key a with
-                    // value b.
-                    string[] keyAValue = line.Split(new string[] { splitStr }, StringSplitOptions.RemoveEmptyEntries);
-                    if ((!string.IsNullOrEmpty(keyAValue[0])) && (!string.IsNullOrEmpty(keyAValue[1])))
+                    // Split at the first separator only, so a line "a#b#c" stores key a with
+                    // value b#c; a line without a value is skipped.
+                    string[] keyAValue = line.Split(new string[] { splitStr }, 2, StringSplitOptions.RemoveEmptyEntries);
+                    if (keyAValue.Length > 1 && (!string.IsNullOrEmpty(keyAValue[0])) && (!string.IsNullOrEmpty(keyAValue[1])))
                     {
                         _AllFileData.Add(keyAValue[0], keyAValue[1]);
                     }
