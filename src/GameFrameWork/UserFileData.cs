@@ -177,13 +177,19 @@ namespace GameFrameWork
         /// </summary>
         public void DeleteAllDate()
         {
-            // Clears every PlayerPrefs key, not only the ones written here, then deletes both
-            // files and empties the dictionary; File.Delete does nothing for a file that is not
-            // there. SerializeToString adds the start marker back on the next save.
+            // Clears every PlayerPrefs key, not only the ones written here, then, under saveLock,
+            // deletes both files and leaves only the start marker entry; File.Delete does nothing
+            // for a file that is not there. The raised flag makes the next save write that empty
+            // data over anything a pass already under way writes from its older copy.
             PlayerPrefs.DeleteAll();
-            File.Delete(filePath);
-            File.Delete(filePathTmp);
-            _AllFileData.Clear();
+            lock (saveLock)
+            {
+                File.Delete(filePath);
+                File.Delete(filePathTmp);
+                _AllFileData.Clear();
+                _AllFileData.Add(dataStartKey, dataStartKeyVal);
+                threadSaveFlag = true;
+            }
         }
 
         #region GET
