@@ -486,7 +486,15 @@ namespace GameFrameWork
                     String levelMes = SerializeToString(dataInfo);
                     if (!string.IsNullOrEmpty(levelMes))
                     {
-                        SaveFileData(levelMes);
+                        try
+                        {
+                            SaveFileData(levelMes);
+                        }
+                        catch (Exception e)
+                        {
+                            // 一次写失败不结束线程，下次保存再写
+                            Debug.LogError(e);
+                        }
                     }
                 }
                 // Polls every 500 ms, so a value set just after a pass reaches disk on the next
