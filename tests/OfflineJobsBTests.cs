@@ -356,6 +356,21 @@ public class OfflineJobsBTests
             }
         }
 
+        // Quitting ends the save thread once it has written what was left; the next start reads
+        // the file back, a value holding the separator whole and one holding a line break no harm.
+        [Fact]
+        public void QuitWritesTheSaveFileAndTheNextStartReadsItBack()
+        {
+            Player.Reset();
+            UserFileData u = UserFileData.GetInstance();
+            u.SetStringForKey("LoginName", "小猫#1");
+            u.SetStringForKey("GameName", "猫咪\r\n合成");
+            Player.Run(new StringReader("quit"), TextWriter.Null, false);
+            UserFileData next = UserFileData.GetInstance();
+            Assert.NotSame(u, next);
+            Assert.Equal("小猫#1", next.GetStringForKey("LoginName"));
+        }
+
         [Fact]
         public void SoundPlaysByAudioTableIdAndBothSwitchesStopAndRestart()
         {

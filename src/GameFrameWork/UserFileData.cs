@@ -2,7 +2,7 @@
  * Stores player values twice: in PlayerPrefs, and in an in-memory dictionary mirrored to
  * userdata.dat under persistentDataPath. Getters read the dictionary first and fall back to
  * PlayerPrefs, while setters write both and raise a flag under saveLock. A worker thread, started
- * by the constructor, polls that flag every 500 ms. It serializes a copy as "key#value" lines
+ * by the constructor, polls that flag every 500 ms until the application quits. It serializes a copy as "key#value" lines
  * framed by start and end marker lines, writes the text to a temp file, and replaces the main file
  * only when the temp file's MD5 matches. SetMess sends the same serialized text onward.
  */
@@ -40,6 +40,7 @@ namespace GameFrameWork
         /// </summary>
         private bool threadSaveFlag = false;
         private bool threadExitFlag = false;
+        private Thread saveThread;
 
         /// <summary>
         /// Loaded text counts as valid only if it contains both "AAAAAAA#startData" and
@@ -79,8 +80,9 @@ namespace GameFrameWork
 
             LoadFileData();
 
-            Thread t = new Thread(ThreadSaveRun);
-            t.Start();
+            saveThread = new Thread(ThreadSaveRun);
+            saveThread.Start();
+            Application.quitting += OnQuitting;
         }
 
         /// <summary>
@@ -501,6 +503,21 @@ namespace GameFrameWork
                 // one.
                 System.Threading.Thread.Sleep(500);
             }
+        }
+
+        /// <summary>
+        /// 退出时结束保存线程，写下它还没保存的数据；之后再取实例会重新读文件并起新线程
+        /// </summary>
+        private void OnQuitting()
+        {
+            Application.quitting -= OnQuitting;
+            threadExitFlag = true;
+            saveThread.Join();
+            if (threadSaveFlag)
+            {
+                SaveFileData(SerializeToString(new Dictionary<string, string>(_AllFileData)));
+            }
+            _Instance = null;
         }
     }
 }

@@ -46,6 +46,10 @@ namespace UnityEngine
             try { h(condition, stackTrace, type); } catch (Exception e) { Console.Error.WriteLine("logMessageReceived handler failed: " + e); }
         }
 
+        // Raised once when the player quits, after OnApplicationQuit.
+        public static event Action quitting;
+        internal static void RaiseQuitting() => quitting?.Invoke();
+
         public static void LoadLevel(string name) => Debug.Log("Scene '" + name + "' is not part of this build; staying in the current scene.");
         public static void LoadLevel(int index) => LoadLevel("#" + index);
     }

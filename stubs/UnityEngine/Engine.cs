@@ -216,6 +216,7 @@ namespace UnityEngine
         internal static void Quit()
         {
             foreach (var b in behaviours.ToArray()) if (b.isOn) Call(b, "OnApplicationQuit");
+            Application.RaiseQuitting();
         }
 
         internal static void Reset()
