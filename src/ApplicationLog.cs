@@ -38,6 +38,10 @@ public class ApplicationLog : MonoBehaviour
             {
                 logFileFolder = Application.dataPath.Replace("Assets", "") + "Log";
             }
+            else
+            {
+                logFileFolder = Application.persistentDataPath + "/Log";
+            }
 
             return logFileFolder;
         }        
