@@ -52,6 +52,7 @@ public class TaskDateSaveMag
     /// <param name="taskEnun"></param>
     public void SetTaskSaveDate(TaskEnun taskEnun)
     {
+        timeDay = TimeMag.GetInstance.ThisTimeDay();
         switch (taskEnun)
         {
             case TaskEnun.SignInThisDay:
