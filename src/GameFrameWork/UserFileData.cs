@@ -440,12 +440,15 @@ namespace GameFrameWork
                 File.Copy(filePathTmp, filePath, true);
                 File.Delete(filePathTmp);
             }
-            // With isOthe true, the dictionary is rebuilt from the main file: the passed text if
-            // it was saved, or the previous contents if the check failed.
+            // With isOthe true, the dictionary is rebuilt from the main file under saveLock: the
+            // passed text if it was saved, or the previous contents if the check failed.
             if (isOthe)
             {
-                _AllFileData.Clear();
-                LoadFileData();
+                lock (saveLock)
+                {
+                    _AllFileData.Clear();
+                    LoadFileData();
+                }
             }
         }
 
