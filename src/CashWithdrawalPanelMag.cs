@@ -134,6 +134,7 @@ public class CashWithdrawalPanelMag : BaseUIForm
                 CoinText.text = "兑换:" + CoinCount + "金币";
                 Image currentChoseBg = ChoseButList[i].image;
                 var Index = i;
+                ChoseButList[i].onClick.RemoveAllListeners();
                 if (UserFileData.GetInstance().GetBoolForKey("DuiHuanGuodeID" + Index))
                 {
                     currentChoseBg.sprite = FactoryManager.assetFactory.LoadUISprite("jine_kuang");

@@ -218,7 +218,7 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
         string data = Account(60000);
         string[] screens = Screens(Play(data, "wait 8; click GetCoin; click CashWithdrawal; screen; click ChoseGam/1; screen; "
             + "type Phone 13900139003; click GetCode; wait 1; type Code @sms; click Bind; wait 0.5; "
-            + "click ChoseGam/3; wait 0.3; screen; click ChoseGam/1; click CashPushButton; wait 0.3; screen; click ChoseGam/2; click CashPushButton; wait 0.3; screen"));
+            + "click ChoseGam/3; wait 0.3; screen; click ChoseGam/1; click CashPushButton; wait 0.3; screen; click ChoseGam/1; screen; click ChoseGam/2; click CashPushButton; wait 0.3; screen"));
         Assert.Contains("Coin \"兑换:10000金币\"", screens[0]);
         Assert.Contains("Rmb \"100元\"", screens[0]);
         Assert.Contains("BindCellPhonePanel", screens[1]); // no bound phone: the choice asks for one
@@ -226,8 +226,9 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
         Assert.Contains("\"金币不足\"", screens[2]); // 100000 asked of 60000
         Assert.Contains("\"提现成功\"", screens[3]);
         Assert.Contains("Num \"50000\"", screens[3]);
-        Assert.Contains("\"审核中\"", screens[4]); // at the server's review amount
-        Assert.Contains("Num \"0\"", screens[4]);
+        Assert.DoesNotContain("CashPushButton", screens[4]); // a withdrawn amount is not chosen again
+        Assert.Contains("\"审核中\"", screens[5]); // at the server's review amount
+        Assert.Contains("Num \"0\"", screens[5]);
         Assert.Contains("\"total_amount\":\"0\"", Api(server, data, "checkToken", "{}"));
     }
 
