@@ -56,7 +56,7 @@ public class AcceleratePanelMag : BaseUIForm
         
         BuyAccelerate.onClick.AddListener(() =>
         {
-            if (!CanClick)
+            if (!CanClick || UserFileData.GetInstance().GetBoolForKey("IsStartAccelerate"))
             {
                 Messenger.Broadcast("OpenTipsPanel", "70047");
                 return;
