@@ -53,6 +53,7 @@ public class NoviceTutorialPanelMag : BaseUIForm
     /// </summary>
     public void CreateRectangleMask(GameObject gameObject,Vector2 HandStartPos,Vector2 HandEndPos,string textId)
     {
+        if (HandMove != null) { HandMove.Kill(); }
         detailed.transform.localPosition = gameObject.transform.localPosition + new Vector3(0, 0);
         detailed.text = ReadTextDate.GetInstance().GetValue(textId,ReadTextDate.Horizontal.Value);
         MaskShader.CreateRectangleMask(gameObject);
@@ -81,7 +82,7 @@ public class NoviceTutorialPanelMag : BaseUIForm
 
     public void CloseThis()
     {
-        HandMove.Kill();
+        if (HandMove != null) { HandMove.Kill(); }
         UIManager.GetInstance().CloseUIForms("NoviceTutorialPanel");
     }
 }

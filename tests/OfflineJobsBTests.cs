@@ -412,6 +412,14 @@ public class OfflineJobsBTests
             Assert.False(mask.IsRaycastLocationValid(on, null));
             Assert.False(mask.IsRaycastLocationValid(on + new Vector2(99, 49), null));
             Assert.True(mask.IsRaycastLocationValid(off, null));
+            NoviceTutorialPanelMag.Instance.CloseThis();   // no hand move started yet
+            Assert.False(panel.gameObject.activeSelf);
+            NoviceTutorialPanelMag.Instance.CreateRectangleMask(target, Vector2.zero, new Vector2(100, 0), "70074");
+            NoviceTutorialPanelMag.Instance.CreateRectangleMask(target, Vector2.zero, new Vector2(0, 100), "70074");
+            NoviceTutorialPanelMag.Instance.CloseThis();
+            Vector3 hand = panel.Find("Hand").position;
+            Player.Wait(0.5f);
+            Assert.Equal(hand, panel.Find("Hand").position);   // no earlier hand move goes on
         }
     }
 }
