@@ -95,17 +95,17 @@ public class LuckDrawPanelMag : BaseUIForm {
                 
                 if (UserFileData.GetInstance().GetIntForKey("FreeDrawTimes") >= 1)
                 {
-                    if (UserFileData.GetInstance().GetIntForKey("FreeDrawTimes") <= UserFileData.GetInstance().GetIntForKey("FreeDrawTimes") - int.Parse(ReadConfigDate.GetInstance().GetValue("40020", ReadConfigDate.Horizontal.Value)))
+                    if (UserFileData.GetInstance().GetIntForKey("FreeDrawTimes") <= int.Parse(ReadConfigDate.GetInstance().GetValue("40019", ReadConfigDate.Horizontal.Value)) - int.Parse(ReadConfigDate.GetInstance().GetValue("40020", ReadConfigDate.Horizontal.Value)))
                     {
                         Example.Instance.ShowRewardAd(() => {
                             LuckDraw(true);
-                            rewardNum = UnityEngine.Random.Range(FreeMinCoin, FreeMaxCoin);
+                            rewardNum = UnityEngine.Random.Range(FreeMinCoin, FreeMaxCoin + 1);
                         });
                     }
                     else
                     {
                         LuckDraw(true);
-                        rewardNum = UnityEngine.Random.Range(FreeMinCoin, FreeMaxCoin);
+                        rewardNum = UnityEngine.Random.Range(FreeMinCoin, FreeMaxCoin + 1);
                     }
                 }
                 else

@@ -153,10 +153,12 @@ public class OfflineJobsATests
     public void Job11_FreeDrawsShowAndAddTheirRewardUntilTheDaysDrawsAreUsed()
     {
         string more = string.Concat(Enumerable.Repeat("click FreeAdmissionLuckDraw; wait 4; click ContinueBut; ", 4));
-        string[] s = Play(GameRun.NewDataFolder(), Boot + "click LuckDrawBut; click FreeAdmissionLuckDraw; wait 4; screen; click ContinueBut; screen; "
+        GameRun run = GameRun.Play(GameRun.NewDataFolder(), Boot + "click LuckDrawBut; click FreeAdmissionLuckDraw; wait 4; screen; click ContinueBut; screen; "
             + more + "click FreeAdmissionLuckDraw; screen");
+        string[] s = run.Screens;
         int reward = int.Parse(Text(s[0], "RewardNum"));
-        Assert.InRange(reward, 10, 99);   // luckmoneyraffle 50001-50002
+        Assert.InRange(reward, 10, 100);   // luckmoneyraffle 50001-50002
+        Assert.Equal(2, Regex.Matches(run.Log, "reward ad finished").Count);   // the draws after the first 3 (config 40020) of 5 come with a video
         Assert.Equal("4次免费机会", Text(s[0], "Frequency"));
         Assert.Equal(0, Gold(s[0]));
         Assert.Equal(reward, Gold(s[1]));
