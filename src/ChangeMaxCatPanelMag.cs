@@ -103,7 +103,7 @@ public class ChangeMaxCatPanelMag : BaseUIForm
                                                        if (isFirstShare)
                                                        {
                                                            isFirstShare = false;
-                                                           var num = UnityEngine.Random.Range(MinReward, MaxReward);
+                                                           var num = UnityEngine.Random.Range(MinReward, MaxReward + 1);
                                                             Messenger.Broadcast("OpenDoubleGetPanel", "" + num,"1");
 
                                                         }

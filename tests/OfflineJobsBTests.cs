@@ -203,7 +203,7 @@ public class OfflineJobsBTests
         Assert.Equal("解锁新猫咪奖励100金币", Shown(form, "RewardText"));
         Assert.Equal("100", Gold(s[0]));
         int shared = int.Parse(Regex.Match(Shown(Block(s[1], "DoubleReceiptPanel"), "Tittle"), @"\d+").Value);
-        Assert.InRange(shared, 50, 199);   // config 40038..40039
+        Assert.InRange(shared, 50, 200);   // config 40038..40039
         Assert.Equal((100 + shared).ToString(), Gold(s[1]));
         Assert.Null(Block(s[2], "DoubleReceiptPanel"));   // the second share pays nothing
         Assert.Equal((100 + shared).ToString(), Gold(s[2]));
