@@ -280,6 +280,7 @@ public class MainPanelMag : BaseUIForm {
 
         Messenger.AddListener("GiftBox", () =>
         {
+            if (GifeBoxTween != null) { GifeBoxTween.Kill(); }
             GiftBox.transform.localPosition = new Vector3(LeftPos_x, GiftBox.transform.localPosition.y);
 
           GifeBoxTween = DOTween.Sequence().Append( GiftBox.transform.DOLocalMoveX(RightPos_x, 2f)).Append(GiftBox.transform.DOLocalMoveX(LeftPos_x,2f)).SetLoops(-1);

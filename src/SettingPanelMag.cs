@@ -107,7 +107,7 @@ public class SettingPanelMag : BaseUIForm
         CommonProblemText.text = ReadTextDate.GetInstance().GetValue("70069",ReadTextDate.Horizontal.Value);
         UserAgreementText.text = ReadTextDate.GetInstance().GetValue("70070", ReadTextDate.Horizontal.Value);
         PrivacyPolicyText.text = ReadTextDate.GetInstance().GetValue("70071", ReadTextDate.Horizontal.Value);
-        CurrentVersionText.text = ReadTextDate.GetInstance().GetValue("70072", ReadTextDate.Horizontal.Value)+"           "+1.0;
+        CurrentVersionText.text = ReadTextDate.GetInstance().GetValue("70072", ReadTextDate.Horizontal.Value)+"           "+"1.0";
         CancellationAccountText.text = ReadTextDate.GetInstance().GetValue("70073", ReadTextDate.Horizontal.Value);
         SettingImg = base.GetComponent<Image>();
         SettingImg.sprite = FactoryManager.assetFactory.AllUIspriteGet("UserSetting");

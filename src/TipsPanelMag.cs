@@ -37,10 +37,7 @@ public class TipsPanelMag : BaseUIForm
         TipsText.text = ReadTextDate.GetInstance().GetValue(TextStr, ReadTextDate.Horizontal.Value);
         TweenBg = DOTween.Sequence()
             .Append(Bg.DOLocalMoveY(100, 1))
-            .AppendCallback(delegate ()
-            {
-                Bg.DOLocalMoveY(0, 1);
-            })
+            .Append(Bg.DOLocalMoveY(0, 1))
             .OnComplete(delegate ()
             {
                 UIManager.GetInstance().CloseUIForms("TipsPanel");
@@ -52,10 +49,7 @@ public class TipsPanelMag : BaseUIForm
         TipsText.text = sss;
         TweenBg = DOTween.Sequence()
             .Append(Bg.DOLocalMoveY(100, 1))
-            .AppendCallback(delegate ()
-            {
-                Bg.DOLocalMoveY(0, 1);
-            })
+            .Append(Bg.DOLocalMoveY(0, 1))
             .OnComplete(delegate ()
             {
                 UIManager.GetInstance().CloseUIForms("TipsPanel");

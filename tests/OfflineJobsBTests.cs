@@ -131,7 +131,7 @@ public class OfflineJobsBTests
     {
         string[] s = Play(Boot + "click MainPanel/GetCoin; click SetUp; screen; click CommonProblem; screen; click UserAgreement; screen; click PrivacyPolicy; screen; "
             + "click NewPanel/CloseBut; screen; click SettingPanel/CloseBut; screen");
-        Assert.Equal("当前版本           1", Shown(Block(s[0], "SettingPanel", "CurrentVersion"), "Text"));
+        Assert.Equal("当前版本           1.0", Shown(Block(s[0], "SettingPanel", "CurrentVersion"), "Text"));
         Assert.Null(Block(s[0], "NewPanel"));
         string[] pages = { "CommonProblem", "UserAgreement", "PrivacyPolicy" }, titles = { "常见问题", "用户协议", "隐私政策" };
         for (int i = 0; i < 3; i++)
