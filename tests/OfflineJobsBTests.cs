@@ -178,6 +178,7 @@ public class OfflineJobsBTests
             + "click WorkingPartTimePanel/CloseBut; " + Merge + "click ChangeMaxCatPanel/Bg/CloseBut; click TaskBut; click TaskScroll/Viewport/Content/0/GetRewardBut; screen; wait 3; screen; click DoubleReceiptPanel/Bg/Close; screen; "
             + "click AchievementBut; click AchievementScroll/Viewport/Content/0/GetRewardBut; click VideoDoubling; screen");
         string love = Block(s[0], "LoveValueReward");
+        Assert.Contains("VideoDoubling sprite=rewardanniu", love);
         Assert.Equal("3", Shown(Block(love, "Close"), "Text"));
         Assert.Equal("600", Coins(s[0]));
         Assert.Equal("2", Shown(Block(s[1], "LoveValueReward", "Close"), "Text"));   // not closed before the countdown ends
