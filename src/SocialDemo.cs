@@ -24,8 +24,18 @@ public class SocialDemo : MonoBehaviour
 		{
 				// On mobile platforms Unity writes a bare filename under persistentDataPath, which
 				// is why the share calls build their image path from it.
+				System.IO.File.Delete(Application.persistentDataPath + "/" + name);
 				ScreenCapture.CaptureScreenshot(name);
 		
+		}
+		
+		// 截屏在帧末才写入文件，写好后再分享
+		System.Collections.IEnumerator ShareWhenCaptured (Action share)
+		{
+				while (!System.IO.File.Exists (Application.persistentDataPath + "/Sceenshot.png")) {
+						yield return null;
+				}
+				share ();
 		}
 		
 		
@@ -143,7 +153,7 @@ public class SocialDemo : MonoBehaviour
 						CaptureScreenshot ("Sceenshot.png");
 						// The path must match the file just captured. The text is "Hello World",
 						// and the two empty strings are passed as given.
-						UMSocial.DirectShare (Platform.SINA,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare);
+						StartCoroutine (ShareWhenCaptured (() => UMSocial.DirectShare (Platform.SINA,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare)));
 			
 				}
 				
@@ -155,7 +165,7 @@ public class SocialDemo : MonoBehaviour
 				if (GUI.Button (new Rect (Screen.width / 2, column + height, Screen.width / 2, height), "qq分享", style)) {
 						//截屏(需要在Android中进行相关配置)
 						CaptureScreenshot ("Sceenshot.png");
-						UMSocial.DirectShare (Platform.QQ,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare);
+						StartCoroutine (ShareWhenCaptured (() => UMSocial.DirectShare (Platform.QQ,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare)));
 			
 				}
 				
@@ -166,7 +176,7 @@ public class SocialDemo : MonoBehaviour
 				if (GUI.Button (new Rect (Screen.width / 2, column + 2 * height, Screen.width / 2, height), "微信分享", style)) {
 						//截屏(需要在Android中进行相关配置)
 						CaptureScreenshot ("Sceenshot.png");
-						UMSocial.DirectShare (Platform.WEIXIN,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare);
+						StartCoroutine (ShareWhenCaptured (() => UMSocial.DirectShare (Platform.WEIXIN,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare)));
 			
 				}
 				
@@ -178,7 +188,7 @@ public class SocialDemo : MonoBehaviour
 				if (GUI.Button (new Rect (Screen.width / 2, column + 3 * height, Screen.width / 2, height), "twitter分享", style)) {
 						//截屏(需要在Android中进行相关配置)
 						CaptureScreenshot ("Sceenshot.png");
-						UMSocial.DirectShare (Platform.TWITTER,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare);
+						StartCoroutine (ShareWhenCaptured (() => UMSocial.DirectShare (Platform.TWITTER,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare)));
 			
 				}
 				
@@ -190,7 +200,7 @@ public class SocialDemo : MonoBehaviour
 				if (GUI.Button (new Rect (Screen.width / 2, column + 4 * height, Screen.width / 2, height), "facebook分享", style)) {
 						//截屏(需要在Android中进行相关配置)
 						CaptureScreenshot ("Sceenshot.png");
-						UMSocial.DirectShare (Platform.FACEBOOK,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare);
+						StartCoroutine (ShareWhenCaptured (() => UMSocial.DirectShare (Platform.FACEBOOK,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare)));
 			
 				}
 				

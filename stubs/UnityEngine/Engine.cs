@@ -203,6 +203,7 @@ namespace UnityEngine
             Send("OnGUI");
             GUI.EndPass();
             RunCoroutines(End);
+            ScreenCapture.EndFrame();
             foreach (var d in delayed.ToArray()) if (d.at <= Time.time + 1e-5f) { delayed.Remove(d); destroyQueue.Add(d.obj); }
             while (destroyQueue.Count > 0)
             {
