@@ -82,13 +82,16 @@ public class TweenTransformPosition : BaseTween
     {
         if (mTran != null && ToTransform != null)
         {
-            mTran.position = Vector3.Slerp(FromPosition, ToTransform.position, progress);
+            mTran.position = Vector3.Lerp(FromPosition, ToTransform.position, progress);
         }
         else
         {
+            Stop();
             if (FinishCallBack != null)
             {
-                FinishCallBack();
+                TweenCallbackDelegate tempFinishCallBack = FinishCallBack;
+                FinishCallBack = null;
+                tempFinishCallBack();
             }
         }
     }

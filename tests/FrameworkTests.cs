@@ -62,11 +62,16 @@ public class FrameworkTests
     public void Tweens_StopHoldsTheValueAndQuickPlayJumpsToTheEndWithItsCallback()
     {
         Player.Reset();
-        GameObject stopped = new GameObject("Stopped"), quick = new GameObject("Quick");
+        GameObject stopped = new GameObject("Stopped"), quick = new GameObject("Quick"), follower = new GameObject("Follower"), target = new GameObject("Target");
         bool finished = false;
+        int followed = 0;
         TweenScale.Begin(stopped, Vector3.one * 3, 1f);
         TweenRotation.Begin(quick, new Vector3(0, 0, 90), 1f, () => finished = true);
+        TweenTransformPosition.Begin(follower, target.transform, 1f, () => followed++);
+        GameObject.Destroy(target);
         Player.Wait(0.5f);
+        Assert.Equal(1, followed);   // its target gone, the follow ends once
+        Assert.False(BaseTween.IsPlaying(follower));
         TweenScale.Stop(stopped);
         TweenRotation.QuickPlayAllAnim(quick);
         Assert.True(finished);
