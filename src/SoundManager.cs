@@ -198,7 +198,9 @@ public class SoundManager :MonoBehaviour
             for (int i = 0; i < audioList.Count; i++)
             {
                 StopAudioClip(audioList[i]);
+                RemoveAudioSource(audioList[i]);
             }
+            audioList.Clear();
         }
 
         AudioSource audio = GetAudioSource();
@@ -352,7 +354,8 @@ public class SoundManager :MonoBehaviour
 
     void Update()
     {
-        foreach (var item in SoundEnableAudioSourceList)
+        //回调里可能再播放音效 遍历副本
+        foreach (var item in new Dictionary<int, List<AudioSource>>(SoundEnableAudioSourceList))
         {
             List<AudioSource> itemAudioList = item.Value;
             for (int i = 0; i < itemAudioList.Count; i++)
@@ -366,8 +369,9 @@ public class SoundManager :MonoBehaviour
                     //通过序列号找到是哪个方法 通过这个方法检测时否调用过 通过调用判断是否为循环的方法 形成循环 非循环销毁 检索到了再销毁
                     if (SoundEffectCallBackList.ContainsKey(item.Key))
                     {
-                        SoundEffectCallBackList[item.Key]();
+                        Action callback = SoundEffectCallBackList[item.Key];
                         SoundEffectCallBackList.Remove(item.Key);
+                        callback();
 
                     }
                 }

@@ -395,6 +395,26 @@ public class OfflineJobsBTests
         }
 
         [Fact]
+        public void SoundCallbackWaitsForItsOwnSoundAndMayPlayAnother()
+        {
+            Player.Reset();
+            SoundManager sound = SoundManager.Instance;
+            var errors = new System.Collections.Generic.List<string>();
+            void Log(string text, string stack, LogType type) { if (type != LogType.Log) errors.Add(text); }
+            Application.logMessageReceived += Log;
+            int ended = 0;
+            void Next() { if (++ended < 3) sound.PlayAudioOnce(110003, Next); }   // another sound, then the same again
+            sound.PlayAudioOnce(110002);
+            sound.PlayAudioOnce(110002, Next, 1, true);
+            Player.Step();
+            Assert.Equal(0, ended);   // the replaced click does not end the new one
+            Player.Wait(0.6f);
+            Application.logMessageReceived -= Log;
+            Assert.Equal(3, ended);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void TutorialMaskLetsClicksThroughOnlyOnItsTarget()
         {
             Player.Reset();
