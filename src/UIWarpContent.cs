@@ -150,6 +150,16 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
         // than once.
         scrollRect.onValueChanged.RemoveAllListeners();
         scrollRect.onValueChanged.AddListener(onValueChanged);
+        // Views of an earlier fill are destroyed before the lists drop them, so none stays under the
+        // content.
+        foreach (UIWarpContentItem item in unUseItem)
+        {
+            Destroy(item.gameObject);
+        }
+        foreach (UIWarpContentItem item in listItem)
+        {
+            Destroy(item.gameObject);
+        }
         unUseItem.Clear();
         listItem.Clear();
         setUpdateRectItem(0);
@@ -354,6 +364,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
                 }
                 else
                 {
+                    item.Index = -1;
                     unUseItem.Enqueue(item);
                 }
             }
@@ -364,7 +375,8 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
                 item.Index = itemDataIndex - 1;
             }
         }
-        
+        // The window is filled again, so the slot left at its end gets a view.
+        setUpdateRectItem(curScrollPerLineIndex);
     }
     /// <summary>
     /// Scrolls to the start, then renumbers the live views 0, 1, 2 in list order, so each view is
@@ -396,7 +408,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
             case Arrangement.Horizontal:
                 {
                     x = (index / maxPerLine) * (cellWidth + cellWidthSpace) + disWidth + cellWidth / 2;
-                    y = -cellHeight / 2;
+                    y = -(index % maxPerLine) * (cellHeight + cellHeightSpace) - cellHeight / 2;
                 }
                 break;
             case Arrangement.Vertical:
@@ -412,7 +424,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
                     }
                     else
                     {
-                        x = cellWidth / 2;
+                        x = (index % maxPerLine) * (cellWidth + cellWidthSpace) + cellWidth / 2;
                     }
                     y = -(index / maxPerLine) * (cellHeight + cellHeightSpace) - cellHeight / 2;
                 }
@@ -508,7 +520,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
                 }
                 else
                 {
-                    content.sizeDelta = new Vector2(-content.sizeDelta.x, cellHeight * dataLineCount + cellHeightSpace * dataLineCount);
+                    content.sizeDelta = new Vector2(content.sizeDelta.x, cellHeight * dataLineCount + cellHeightSpace * dataLineCount);
                 }
                 break;
             default:
@@ -761,7 +773,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
             if (index_Z == 0) {
                 return;
             }
-            index_Z = index_Z - scrollCount;
+            index_Z = Mathf.Max(index_Z - scrollCount, 0);
         }
         else {
             if (index_Z == dataCount-1)
@@ -779,9 +791,9 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
         {
             targetPos = (cellHeight * index_Z);
         }
-        // The value (0.5, 0) passes the horizontal range check, so the view window is refreshed
-        // for the current position before the move.
-        onValueChanged(new Vector2(0.5f, 0));
+        // The value (0.5, 0.5) passes the range check of either arrangement, so the view window is
+        // refreshed for the current position before the move.
+        onValueChanged(new Vector2(0.5f, 0.5f));
         isDrag = false;
         isMoveAction = true;
         startMoveTime = 0;
@@ -817,7 +829,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
                 }
             }
         }
-        onValueChanged(new Vector2(0.5f, 0));
+        onValueChanged(new Vector2(0.5f, 0.5f));
         isDrag = false;
         isMoveAction = true;
         startMoveTime = 0;

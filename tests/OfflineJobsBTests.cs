@@ -414,6 +414,41 @@ public class OfflineJobsBTests
             Assert.Empty(errors);
         }
 
+        // A list of 200 x 200 cells, as the shop's ShopScroll under its panel.
+        static UIWarpContent WarpList(UIWarpContent.Arrangement arrangement, int perLine, int lines)
+        {
+            GameObject scroll = new GameObject("List", typeof(RectTransform), typeof(UnityEngine.UI.ScrollRect));
+            scroll.transform.SetParent(new GameObject("Panel").transform, false);
+            GameObject viewport = new GameObject("Viewport", typeof(RectTransform)), content = new GameObject("Content", typeof(RectTransform));
+            viewport.transform.SetParent(scroll.transform, false);
+            content.transform.SetParent(viewport.transform, false);
+            UIWarpContent list = scroll.AddComponent<UIWarpContent>();
+            (list.scrollRect, list.content, list.goItemPrefab) = (scroll.GetComponent<UnityEngine.UI.ScrollRect>(), (RectTransform)content.transform, new GameObject("Item", typeof(RectTransform)));
+            (list.arrangement, list.maxPerLine, list.viewCount) = (arrangement, perLine, lines);
+            return list;
+        }
+
+        static string Views(UIWarpContent list) => string.Join(" ", Enumerable.Range(0, list.content.childCount).Select(i => list.content.GetChild(i))
+            .Select(t => t.name + "@" + t.localPosition.x + "," + t.localPosition.y).OrderBy(v => v));
+
+        [Fact]
+        public void Job14_ListViewsFillTheirOwnCellsAndOneViewPerShownRowAfterADeleteOrARefresh()
+        {
+            Player.Reset();
+            UIWarpContent across = WarpList(UIWarpContent.Arrangement.Horizontal, 2, 2), down = WarpList(UIWarpContent.Arrangement.Vertical, 2, 2);
+            across.Init(3);
+            down.Init(3);
+            Assert.Equal("0@100,-100 1@100,-300 2@300,-100", Views(across));
+            Assert.Equal("0@100,-100 1@300,-100 2@100,-300", Views(down));
+            UIWarpContent rows = WarpList(UIWarpContent.Arrangement.Vertical, 1, 3);
+            rows.Init(6);
+            rows.DelItem(1);
+            Assert.Equal("0@100,-100 1@100,-300 2@100,-500", Views(rows));
+            rows.Init(5);
+            Player.Step();
+            Assert.Equal("0@100,-100 1@100,-300 2@100,-500", Views(rows));
+        }
+
         [Fact]
         public void TutorialMaskLetsClicksThroughOnlyOnItsTarget()
         {
