@@ -110,9 +110,11 @@ public class CheckUpdateMag : BaseUIForm
 
         WWW www = new WWW(UrlRoot + "?");//获得远程csv文件
         WaitForDownLoad = new List<string[]>();
+        yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
             StateText.text = "下载文件失败";
+            StartCoroutine(ShowOPenScreenAD());
             yield break;
         }
 
@@ -180,7 +182,7 @@ public class CheckUpdateMag : BaseUIForm
             SliderSpeed.value = 1;
             StateText.text = "已是最新版本";
             yield return waitFrame;
-            StartCoroutine(ShowOPenScreenAD());
+            StartCoroutine(IsNeedInstall && server_version != null ? TimeMag.GetInstance.DownLoadApp(url, "/cat.apk") : ShowOPenScreenAD());
 
         }
         else
@@ -243,6 +245,7 @@ public class CheckUpdateMag : BaseUIForm
                     continue;
                 }
                 WWW www = new WWW(url + "?");
+                yield return www;
                 if (!string.IsNullOrEmpty(www.error))
                 {
                     StateText.text = "资源文件下载失败";
@@ -254,7 +257,6 @@ public class CheckUpdateMag : BaseUIForm
                     if (www.isDone)
                     {
                         yield return waitFrame;
-                        ReplaceSave(item);
                         SliderSpeed.value = ((SpeedUpateDate += (www.bytesDownloaded / 1024))) / SizeUpdateDate;
                         break;
                     }
@@ -274,6 +276,7 @@ public class CheckUpdateMag : BaseUIForm
                     Directory.CreateDirectory(localDllBase);
                 }
                 File.WriteAllBytes(localDllPath, www.bytes);
+                ReplaceSave(item);
             }
             else
             {
