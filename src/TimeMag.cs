@@ -314,7 +314,7 @@ public class TimeMag : MonoBehaviour
         yield return www;
         mmm = www.text + "**" + www.text.Trim();
         AssetBundleManager.GetInstance();
-        if (www.text == "" || www.text.Trim() == "")
+        if (www.text == "" || www.text.Trim() == "" || www.text.Length < 2 || !long.TryParse(www.text.Substring(2), out long ms))
         {
             Messenger.Broadcast<string>(EventConfg.OPENTIPSPANELTwo, "未检测到网络，请打开网络后重启游戏");
             Month = DateTime.Now.Month;
@@ -346,7 +346,7 @@ public class TimeMag : MonoBehaviour
             }
 
         }
-
+        www.Dispose();
 
 
 
@@ -476,7 +476,8 @@ public class TimeMag : MonoBehaviour
             {
 
 
-                PlayerPrefs.SetString("APK_Version", CheckUpdateMag.Instance.server_version);
+                if (string.IsNullOrEmpty(request.error))
+                    PlayerPrefs.SetString("APK_Version", CheckUpdateMag.Instance.server_version);
                 break;
 
             }
