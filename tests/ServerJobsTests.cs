@@ -153,6 +153,23 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     }
 
     [Fact]
+    public void FailedDownloadsAreNotRecordedAndANewerVersionIsFetchedWhenTheFilesAreCurrent()
+    {
+        string dir = GameRun.NewDataFolder(), data = GameRun.NewDataFolder();
+        string app = "10034,app_0002.apk,{0},1,https://downloads.example/update/app_0002.apk\n";
+        using var srv = new ServerStandIn("SERVER_UPDATE_DIR=" + dir);
+        // A listed file and the app package that the host lacks.
+        File.WriteAllText(Path.Combine(dir, "DllVersion.csv"), "10002,notes.txt,n1,1,https://image.update-host.example/smallGame/resources/notes.txt\n" + string.Format(app, "1.01"));
+        string screen = Screens(Play(data, "wait 0.5; screen", srv))[0];
+        Assert.Contains("State \"资源文件下载失败\"", screen);
+        Assert.DoesNotContain("notes.txt", File.ReadAllText(Path.Combine(data, "localFile", "DllVersion.csv")));
+        File.WriteAllText(Path.Combine(dir, "DllVersion.csv"), string.Format(app, "1.02"));
+        Play(data, "wait 1", srv);
+        Assert.Equal(1, srv.Count("app_0002.apk -> 404", 1));
+        Assert.Equal("1.01", Saved(data)["APK_Version"]);
+    }
+
+    [Fact]
     public void LoginTokenLoginAndCloudSaveRestoredOnTheNextStart()
     {
         string data = GameRun.NewDataFolder();
