@@ -110,13 +110,6 @@ public class CheckUpdateMag : BaseUIForm
 
         WWW www = new WWW(UrlRoot + "?");//获得远程csv文件
         WaitForDownLoad = new List<string[]>();
-        yield return www;
-        if (!string.IsNullOrEmpty(www.error))
-        {
-            StateText.text = "下载文件失败";
-            StartCoroutine(ShowOPenScreenAD());
-            yield break;
-        }
 
         while (true)
         {
@@ -126,6 +119,13 @@ public class CheckUpdateMag : BaseUIForm
                 break;
             }
             yield return waitFrame;
+        }
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            StateText.text = "下载文件失败";
+            yield return waitFrame;
+            StartCoroutine(ShowOPenScreenAD());
+            yield break;
         }
 
         try
