@@ -290,31 +290,13 @@ public class FrameworkTests
     public void ReadJsondata_PostsToTheGivenAddressAndReturnsTheAnswerOrHAndTheErrorBody()
     {
         Player.Reset();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
-        using HttpListener server = new HttpListener();
-        server.Prefixes.Add(url);
-        server.Start();
-        Task serve = Task.Run(() =>
-        {
-            for (int i = 0; i < 2; i++)
-            {
-                HttpListenerContext c = server.GetContext();
-                string body = new StreamReader(c.Request.InputStream).ReadToEnd();
-                bool fail = c.Request.Url.AbsolutePath == "/fail";
-                c.Response.StatusCode = fail ? 500 : 200;
-                byte[] answer = Encoding.UTF8.GetBytes((fail ? "refused " : "got ") + c.Request.HttpMethod + " " + body);
-                c.Response.OutputStream.Write(answer, 0, answer.Length);
-                c.Response.Close();
-            }
-        });
+        var host = new LoopbackHost((method, path, body) => path == "/fail" ? (500, "refused " + method + " " + body) : (200, "got " + method + " " + body));
+        string url = host.Url + "/";
         ReadJsondata reader = new GameObject("Reader").AddComponent<ReadJsondata>();
         Assert.Equal("got POST {\"id\":1}", reader.GetResponseData("{\"id\":1}", url + "data"));
         Assert.Equal("Hrefused POST x=1", reader.GetResponseData("x=1", url + "fail"));
-        Assert.True(serve.Wait(5000));
-        server.Stop();
+        Assert.Equal(new[] { "/data", "/fail" }, host.Paths);
+        host.Dispose();
         Assert.StartsWith("H", reader.GetResponseData("x=1", url + "data")); // no answer at all: still "H"
     }
 

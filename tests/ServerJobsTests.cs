@@ -6,9 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -277,30 +275,10 @@ public class ServerJobsTests : IClassFixture<ServerStandIn>
     public void InitAnsweredWithAnErrorLeavesTheLoginFreeAndAnErrorLoginStoresNoUser()
     {
         // A server whose time host answers and whose game API answers each call with HTTP 500.
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var paths = new List<string>();
-        using HttpListener fake = new HttpListener();
-        fake.Prefixes.Add("http://*:" + port + "/");
-        fake.Start();
-        new Thread(() =>
-        {
-            try
-            {
-                for (HttpListenerContext c; (c = fake.GetContext()) != null; c.Response.Close())
-                {
-                    string path = c.Request.Url.AbsolutePath;
-                    lock (paths) paths.Add(path);
-                    c.Response.StatusCode = path.EndsWith("time5a.pr") ? 200 : 500;
-                    byte[] answer = Encoding.UTF8.GetBytes(path.EndsWith("time5a.pr") ? "0=" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() : "error");
-                    c.Response.OutputStream.Write(answer, 0, answer.Length);
-                }
-            }
-            catch (Exception) { }
-        }) { IsBackground = true }.Start();
-        GameRun.Play(GameRun.NewDataFolder(), "wait 8", "http://127.0.0.1:" + port);
+        using var host = new LoopbackHost((method, path, body) =>
+            path.EndsWith("time5a.pr") ? (200, "0=" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) : (500, "error"));
+        GameRun.Play(GameRun.NewDataFolder(), "wait 8", host.Url);
+        List<string> paths = host.Paths;
         lock (paths)
         {
             Assert.Contains("/app/game/init", paths);
