@@ -314,7 +314,7 @@ public class TimeMag : MonoBehaviour
         yield return www;
         mmm = www.text + "**" + www.text.Trim();
         AssetBundleManager.GetInstance();
-        if (www.text == "" || www.text.Trim() == "" || www.text.Length < 2 || !long.TryParse(www.text.Substring(2), out long ms))
+        if (www.text == "" || www.text.Trim() == "" || www.text.Length < 2 || !long.TryParse(www.text.Substring(2), out _))
         {
             Messenger.Broadcast<string>(EventConfg.OPENTIPSPANELTwo, "未检测到网络，请打开网络后重启游戏");
             Month = DateTime.Now.Month;
