@@ -28,61 +28,55 @@ public class MainPanelUIMag : MonoBehaviour
 
     void Start()
     {
-        {
-            GameObject goParent= gameObject;
-            shouye_bg = GameTool.GetTheChildComponent<Image>(goParent, "Bg");
-            GameObject obj = GameTool.GetTheChildComponent<Button>(gameObject,"GetCoin").gameObject;
-            IconBg = GameTool.GetTheChildComponent<Image>(obj, "Bg");
-            Icon_Coin = GameTool.GetTheChildComponent<Image>(obj, "Image");
-            Icon_Head = GameTool.GetTheChildComponent<Image>(obj, "Icon");
+        GameObject goParent= gameObject;
+        shouye_bg = GameTool.GetTheChildComponent<Image>(goParent, "Bg");
+        GameObject obj = GameTool.GetTheChildComponent<Button>(gameObject,"GetCoin").gameObject;
+        IconBg = GameTool.GetTheChildComponent<Image>(obj, "Bg");
+        Icon_Coin = GameTool.GetTheChildComponent<Image>(obj, "Image");
+        Icon_Head = GameTool.GetTheChildComponent<Image>(obj, "Icon");
 
-            Detailed_Bg = GameTool.GetTheChildComponent<Image>(goParent, "Attribute");
-            Detailed_Heart = GameTool.GetTheChildComponent<Image>(Detailed_Bg.gameObject, "BlessingIcon");
-            LuckDrawBut = GameTool.GetTheChildComponent<Image>(goParent, "LuckDrawBut");
-            GiftBox = GameTool.GetTheChildComponent<Image>(goParent, "GiftBox");
+        Detailed_Bg = GameTool.GetTheChildComponent<Image>(goParent, "Attribute");
+        Detailed_Heart = GameTool.GetTheChildComponent<Image>(Detailed_Bg.gameObject, "BlessingIcon");
+        LuckDrawBut = GameTool.GetTheChildComponent<Image>(goParent, "LuckDrawBut");
+        GiftBox = GameTool.GetTheChildComponent<Image>(goParent, "GiftBox");
 
-            CheckIn = GameTool.GetTheChildComponent<Image>(goParent, "CheckIn");
-            AudioMag = GameTool.GetTheChildComponent<Image>(goParent, "AudioMag");
-            AudioMagClose = GameTool.GetTheChildComponent<Image>(AudioMag.gameObject, "Image");
-            WorkingPartTime = GameTool.GetTheChildComponent<Image>(goParent, "WorkingPartTime");
+        CheckIn = GameTool.GetTheChildComponent<Image>(goParent, "CheckIn");
+        AudioMag = GameTool.GetTheChildComponent<Image>(goParent, "AudioMag");
+        AudioMagClose = GameTool.GetTheChildComponent<Image>(AudioMag.gameObject, "Image");
+        WorkingPartTime = GameTool.GetTheChildComponent<Image>(goParent, "WorkingPartTime");
 
-            GameObject synthesisObj= GameTool.GetTheChildComponent<RectTransform>(gameObject, "SynthesisPanel").gameObject;
-            TaskBut = GameTool.GetTheChildComponent<Image>(synthesisObj, "TaskBut");
-            ShopBut = GameTool.GetTheChildComponent<Image>(synthesisObj, "ShopBut");
-            HowToPlay = GameTool.GetTheChildComponent<Image>(synthesisObj, "HowToPlay");
-            BuyBut = GameTool.GetTheChildComponent<Image>(synthesisObj, "BuyBut");
+        GameObject synthesisObj= GameTool.GetTheChildComponent<RectTransform>(gameObject, "SynthesisPanel").gameObject;
+        TaskBut = GameTool.GetTheChildComponent<Image>(synthesisObj, "TaskBut");
+        ShopBut = GameTool.GetTheChildComponent<Image>(synthesisObj, "ShopBut");
+        HowToPlay = GameTool.GetTheChildComponent<Image>(synthesisObj, "HowToPlay");
+        BuyBut = GameTool.GetTheChildComponent<Image>(synthesisObj, "BuyBut");
 
-            Hand= GameTool.GetTheChildComponent<Image>(synthesisObj, "Hand");
-            SetSprite();
-        }
+        Hand= GameTool.GetTheChildComponent<Image>(synthesisObj, "Hand");
+        SetSprite();
     }
 
     [XLua.LuaCallCSharp(XLua.GenFlag.No)]
     private void SetSprite()
     {
-        {
-            shouye_bg.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_bg");
-            IconBg.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_touxiangbeijing");
-            Icon_Coin.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_jinbi");
-            Icon_Head.sprite = FactoryManager.assetFactory.AllUIspriteGet("MainPaneltouxiang");
-            Detailed_Bg.sprite = FactoryManager.assetFactory.AllUIspriteGet("baikuang");
-            Detailed_Heart.sprite = FactoryManager.assetFactory.AllUIspriteGet("maozhuaaixin");
-            LuckDrawBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_hongbao");
-            GiftBox.sprite = FactoryManager.assetFactory.AllUIspriteGet("lihe");
-            CheckIn.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_qiandao");
-            AudioMag.sprite = FactoryManager.assetFactory.AllUIspriteGet("dagong2");
-            AudioMagClose.sprite = FactoryManager.assetFactory.AllUIspriteGet("dagong");
-            WorkingPartTime.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_dagong");
-            TaskBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_renwu");
-            ShopBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_shangchang");
-            HowToPlay.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_wanfa");
-            BuyBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("zhuazi2(1)");
-            Hand.sprite = FactoryManager.assetFactory.AllUIspriteGet("Hand");
-        }
+        shouye_bg.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_bg");
+        IconBg.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_touxiangbeijing");
+        Icon_Coin.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_jinbi");
+        Icon_Head.sprite = FactoryManager.assetFactory.AllUIspriteGet("MainPaneltouxiang");
+        Detailed_Bg.sprite = FactoryManager.assetFactory.AllUIspriteGet("baikuang");
+        Detailed_Heart.sprite = FactoryManager.assetFactory.AllUIspriteGet("maozhuaaixin");
+        LuckDrawBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_hongbao");
+        GiftBox.sprite = FactoryManager.assetFactory.AllUIspriteGet("lihe");
+        CheckIn.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_qiandao");
+        AudioMag.sprite = FactoryManager.assetFactory.AllUIspriteGet("dagong2");
+        AudioMagClose.sprite = FactoryManager.assetFactory.AllUIspriteGet("dagong");
+        WorkingPartTime.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_dagong");
+        TaskBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_renwu");
+        ShopBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_shangchang");
+        HowToPlay.sprite = FactoryManager.assetFactory.AllUIspriteGet("shouye_wanfa");
+        BuyBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("zhuazi2(1)");
+        Hand.sprite = FactoryManager.assetFactory.AllUIspriteGet("Hand");
     }
     void Update()
     {
-        {
-        }
     }
 }

@@ -19,14 +19,12 @@ public class OfflineRevenueUIMag : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        {
-            Bgimg = GameTool.GetTheChildComponent<Image>(gameObject, "Bg");        
-            CloseBut = GameTool.GetTheChildComponent<Image>(Bgimg.gameObject, "CloseBut");
-            RewardIcon = GameTool.GetTheChildComponent<Image>(Bgimg.gameObject, "RewardIcon");
-            VideoGetTwo = GameTool.GetTheChildComponent<Image>(Bgimg.gameObject, "VideoGetTwo");
-            VideoIcon = GameTool.GetTheChildComponent<Image>(VideoGetTwo.gameObject, "Image");
-            SetSprite();
-        }
+        Bgimg = GameTool.GetTheChildComponent<Image>(gameObject, "Bg");        
+        CloseBut = GameTool.GetTheChildComponent<Image>(Bgimg.gameObject, "CloseBut");
+        RewardIcon = GameTool.GetTheChildComponent<Image>(Bgimg.gameObject, "RewardIcon");
+        VideoGetTwo = GameTool.GetTheChildComponent<Image>(Bgimg.gameObject, "VideoGetTwo");
+        VideoIcon = GameTool.GetTheChildComponent<Image>(VideoGetTwo.gameObject, "Image");
+        SetSprite();
     }
     [XLua.LuaCallCSharp(XLua.GenFlag.No)]
     private void SetSprite()
@@ -40,7 +38,5 @@ public class OfflineRevenueUIMag : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        {
-        }
     }
 }

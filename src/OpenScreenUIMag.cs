@@ -14,24 +14,18 @@ public class OpenScreenUIMag : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        {
-            DownBg = GetComponent<Image>();
-            CloseButton = GameTool.GetTheChildComponent<Image>(gameObject, "CloseButton");
-            SetSprite();
-        }
+        DownBg = GetComponent<Image>();
+        CloseButton = GameTool.GetTheChildComponent<Image>(gameObject, "CloseButton");
+        SetSprite();
     }
     [XLua.LuaCallCSharp(XLua.GenFlag.No)]
     private void SetSprite()
     {
-        {
-            DownBg.sprite = FactoryManager.assetFactory.AllUIspriteGet("Down");
-            CloseButton.sprite = FactoryManager.assetFactory.AllUIspriteGet("kuang_bg");
-         }
+        DownBg.sprite = FactoryManager.assetFactory.AllUIspriteGet("Down");
+        CloseButton.sprite = FactoryManager.assetFactory.AllUIspriteGet("kuang_bg");
     }
     // Update is called once per frame
     void Update()
     {
-        {
-        }
     }
 }

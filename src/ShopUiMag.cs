@@ -17,26 +17,20 @@ public class ShopUiMag : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        {
-            TittleImg = GameTool.GetTheChildComponent<Image>(gameObject, "tittle");        
-            BgImg = GameTool.GetTheChildComponent<Image>(gameObject, "Bg");
-            ReturnBut = GameTool.GetTheChildComponent<Image>(gameObject, "ReturnBut");
-            SetSprite();
-        }
+        TittleImg = GameTool.GetTheChildComponent<Image>(gameObject, "tittle");        
+        BgImg = GameTool.GetTheChildComponent<Image>(gameObject, "Bg");
+        ReturnBut = GameTool.GetTheChildComponent<Image>(gameObject, "ReturnBut");
+        SetSprite();
     }
     [XLua.LuaCallCSharp(XLua.GenFlag.No)]
     private void SetSprite()
     {
-        {
-            TittleImg.sprite = FactoryManager.assetFactory.AllUIspriteGet("shangchangbiaoti");
-            BgImg.sprite = FactoryManager.assetFactory.AllUIspriteGet("lixianbg");
-            ReturnBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("speedguanbi");
-        }
+        TittleImg.sprite = FactoryManager.assetFactory.AllUIspriteGet("shangchangbiaoti");
+        BgImg.sprite = FactoryManager.assetFactory.AllUIspriteGet("lixianbg");
+        ReturnBut.sprite = FactoryManager.assetFactory.AllUIspriteGet("speedguanbi");
     }
     // Update is called once per frame
     void Update()
     {
-        {
-        }
     }
 }
