@@ -39,12 +39,12 @@ public class CashWithDrawalUIMag : MonoBehaviour
         bgimg = GameTool.GetTheChildComponent<Image>(this.gameObject, "Bg");
         // Bg's GameObject is the root for the lookups below, so renaming or moving Bg affects
         // every one of them.
-        GameObject bgsASetObj = bgimg.gameObject;
+        GameObject bgObj = bgimg.gameObject;
 
-        BgOne = GameTool.GetTheChildComponent<Image>(bgsASetObj, "BgOne");
+        BgOne = GameTool.GetTheChildComponent<Image>(bgObj, "BgOne");
         BgOne_Icon = GameTool.GetTheChildComponent<Image>(BgOne.gameObject, "Icon");
 
-        BgTwo = GameTool.GetTheChildComponent<Image>(bgsASetObj, "BgTwo");
+        BgTwo = GameTool.GetTheChildComponent<Image>(bgObj, "BgTwo");
         Type = GameTool.GetTheChildComponent<Image>(BgTwo.gameObject, "Type");
 
         // The lookup is typed as RectTransform, which every UI object has, only to get the
@@ -70,10 +70,10 @@ public class CashWithDrawalUIMag : MonoBehaviour
 
         // Transform.Find searches only CloseBut's direct children, so the Image must sit on an
         // immediate child named "Close".
-        CloseBut = GameTool.GetTheChildComponent<Image>(bgsASetObj, "CloseBut").transform.Find("Close").GetComponent<Image>();
+        CloseBut = GameTool.GetTheChildComponent<Image>(bgObj, "CloseBut").transform.Find("Close").GetComponent<Image>();
 
 
-        CashPushButton = GameTool.GetTheChildComponent<Image>(bgsASetObj, "CashPushButton");
+        CashPushButton = GameTool.GetTheChildComponent<Image>(bgObj, "CashPushButton");
    
         this.setSprites();
     }

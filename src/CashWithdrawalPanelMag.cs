@@ -126,11 +126,10 @@ public class CashWithdrawalPanelMag : BaseUIForm
             {
                 ChoseButList[i].gameObject.SetActive(true);
                 var CoinText = GameTool.GetTheChildComponent<Text>(ChoseButList[i].gameObject, "Coin");
-                var CoinRmb = GameTool.GetTheChildComponent<Text>(ChoseButList[i].gameObject, "Rmb").text =
+                GameTool.GetTheChildComponent<Text>(ChoseButList[i].gameObject, "Rmb").text =
                     ReadWithDrawl.GetInstance().GetValue(i, ReadWithDrawl.Horizontal.Value) + "元";
                 var CoinCount = int.Parse(UserFileData.GetInstance().GetStringForKey("Ratio")) *
                                 int.Parse(ReadWithDrawl.GetInstance().GetValue(i, ReadWithDrawl.Horizontal.Value));
-                var NeedLevel = ReadWithDrawl.GetInstance().GetValue(i, ReadWithDrawl.Horizontal.NeedCoin);
                 CoinText.text = "兑换:" + CoinCount + "金币";
                 Image currentChoseBg = ChoseButList[i].image;
                 var Index = i;
@@ -151,7 +150,7 @@ public class CashWithdrawalPanelMag : BaseUIForm
                         }
                         else
                         {
-                            if (UserFileData.GetInstance().GetIntForKey("ExchangeGoldCoins") < int.Parse(CoinCount+""))
+                            if (UserFileData.GetInstance().GetIntForKey("ExchangeGoldCoins") < CoinCount)
                             {
                                 Messenger.Broadcast("OpenTipsPanel","70080");
                             }
@@ -174,9 +173,9 @@ public class CashWithdrawalPanelMag : BaseUIForm
     [LuaCallCSharp(GenFlag.No)]
     private void updateImg()
     {
-        foreach (var VARIABLE in ChoseButList)
+        foreach (var choseBut in ChoseButList)
         {
-            VARIABLE.image.sprite = FactoryManager.assetFactory.LoadUISprite("jine_kuang");
+            choseBut.image.sprite = FactoryManager.assetFactory.LoadUISprite("jine_kuang");
         }
 
     }

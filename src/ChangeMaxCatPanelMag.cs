@@ -37,7 +37,7 @@ public class ChangeMaxCatPanelMag : BaseUIForm
     private int MinReward;
     private bool isFirstShare;
 
-    private string str = "result";
+    private string shareResult = "result";
 
     private void Awake()
     {
@@ -97,7 +97,7 @@ public class ChangeMaxCatPanelMag : BaseUIForm
                                                    if (stCode == 200)
                                                    {
                                                        Debug.Log("xxxxxx  share success");
-                                                       str = "success";
+                                                       shareResult = "success";
                     
                     
                                                        if (isFirstShare)
@@ -112,7 +112,7 @@ public class ChangeMaxCatPanelMag : BaseUIForm
                                                    }
                                                    else
                                                    {
-                                                       str = "fail" + errorMsg;
+                                                       shareResult = "fail" + errorMsg;
                                                    }
                                                };
         ShareBut.onClick.AddListener(() =>

@@ -70,7 +70,7 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     /// Seconds since the last payout. Update resets it to 0 at each payout, and SetLevel seeds it
     /// randomly.
     /// </summary>
-    private float timeMag;
+    private float profitTimer;
     /// <summary>
     /// The default of 5 is always replaced in Awake. int.Parse throws there if the config value is
     /// not numeric.
@@ -113,13 +113,13 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     {
         if (IsEnabled)
         {
-            timeMag += Time.deltaTime;
+            profitTimer += Time.deltaTime;
             // The overshoot past the interval is dropped when the timer resets to 0. For example,
             // with an interval of 5 and a random start of 2.3, the first pop-up comes after 2.7 s
             // and then one every 5 s.
-            if (timeMag >= RevenueInterval)//每隔收益间隔生成一次硬币 激活猫才能收钱
+            if (profitTimer >= RevenueInterval)//每隔收益间隔生成一次硬币 激活猫才能收钱
             {
-                timeMag = 0;
+                profitTimer = 0;
                 // When the "IsStartAccelerate" flag is set, the doubled string is shown instead.
                 // Only the text changes here; no coins are added in this method.
                 if (UserFileData.GetInstance().GetBoolForKey("IsStartAccelerate"))
@@ -196,7 +196,7 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             IsEnabled = true;
             // With an interval of 5, a new cat's first pop-up comes between about 1 and 5 s later,
             // so neighbouring slots don't pop in sync.
-            timeMag = UnityEngine.Random.Range(0f,4);//随机初始化时间 使产币更不规则性
+            profitTimer = UnityEngine.Random.Range(0f,4);//随机初始化时间 使产币更不规则性
             BaseImg.sprite = FactoryManager.assetFactory.LoadUISprite("dibu2");//猫的背景
         }
     }
@@ -285,10 +285,10 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             {
                 // The target's level must be saved before it is overwritten. For example, dragging
                 // a level-3 cat onto an empty slot makes the target 3 and this slot 0.
-                int passt = DradOther.ThisLevel;
+                int otherLevel = DradOther.ThisLevel;
                 Chushihua();
                 DradOther.SetLevel(ThisLevel);
-                SetLevel(passt);
+                SetLevel(otherLevel);
                 Messenger.Broadcast<bool, int>("SaveCatDateEvent", false, 0);//保存数据
             }
             //合成
@@ -333,9 +333,9 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
                     TaskDateSaveMag.GetInstance().SetTaskSaveDate(TaskDateSaveMag.TaskEnun.SynthesisCatTimes);//增量做任务（合成猫的次数）
                     // The effect is parented to the emptied source slot but placed at the target's
                     // position.
-                    GameObject gameObject = FactoryManager.assetFactory.OtherGame("feijian_ef");
-                    gameObject.transform.parent = transform;
-                    gameObject.transform.position = DestinationPos_;
+                    GameObject effect = FactoryManager.assetFactory.OtherGame("feijian_ef");
+                    effect.transform.parent = transform;
+                    effect.transform.position = DestinationPos_;
                 });
             }
             else
@@ -410,7 +410,7 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     /// </summary>
     private bool IsCanSeal()
     {
-        int ccc = 0;
+        int maxLevelCount = 0;
         // Counts the '_'-separated entries in "CatDate" that equal maxCatLevel; for example,
         // "5_3_5_0" with a max of 5 gives 2, so the method returns true. int.Parse throws on any
         // non-numeric entry.
@@ -420,10 +420,10 @@ public class DragScripts : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
         {
             if (int.Parse(id) == maxLevel)
             {
-                ccc++;
+                maxLevelCount++;
             }
         }
-        if (ccc < 2)
+        if (maxLevelCount < 2)
         {
             return false;
         }

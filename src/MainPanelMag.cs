@@ -696,9 +696,9 @@ public class MainPanelMag : BaseUIForm {
     {
         //读取ID
         int maxLevel = UserFileData.GetInstance().GetIntForKey("maxCatLevel");
-        int Max = maxLevel - MinValue > 0 ? maxLevel - MinValue : 1;
+        int minCanBuy = maxLevel - MinValue > 0 ? maxLevel - MinValue : 1;
         maxCanBuy = maxLevel - MaxValue > 0 ? maxLevel - MaxValue : 1;
-        WillBuy = UnityEngine.Random.Range(Max, maxCanBuy); //猫咪ID范围
+        WillBuy = UnityEngine.Random.Range(minCanBuy, maxCanBuy); //猫咪ID范围
 
         float PriceAdd = Mathf.Pow(
         float.Parse(ReadCatDate.getInstance().GetValue(WillBuy, ReadCatDate.Horizontal.cat_priceIncrease))
@@ -779,19 +779,19 @@ public class MainPanelMag : BaseUIForm {
     bool IsJiasuzhong;
     void SetPos()
     {
-        float BSpecQulK = 1.1090225f;
-        float ThisBSpecQulK = 1920f / Screen.height;
-        float ThisHeight = 0;
-        if (ThisBSpecQulK < 1)
+        float CellAspect = 1.1090225f;
+        float HeightScale = 1920f / Screen.height;
+        float GridWidth = 0;
+        if (HeightScale < 1)
         {
-            ThisHeight = ThisBSpecQulK * 1080;
+            GridWidth = HeightScale * 1080;
         }
         else
         {
-            ThisHeight = Screen.width * ThisBSpecQulK;
+            GridWidth = Screen.width * HeightScale;
         }
-        float SizeWidth = ThisHeight / 4;
-        float SizeHight = SizeWidth * BSpecQulK;
+        float SizeWidth = GridWidth / 4;
+        float SizeHight = SizeWidth * CellAspect;
 
         for (int i = 0; i < dargDate.Length; i++)
         {
@@ -813,7 +813,7 @@ public class MainPanelMag : BaseUIForm {
         Messenger.Broadcast<string>("OpenTipsPanelTwo", "开始下载");
         while (true)
         {
-           UnityEngine.Debug.Log(www.progress/ 1 * 100);
+           UnityEngine.Debug.Log(www.progress * 100);
 
             //下载完成
             if (www.isDone)

@@ -30,10 +30,10 @@ public class MainPanelUIMag : MonoBehaviour
     {
         GameObject goParent= gameObject;
         shouye_bg = GameTool.GetTheChildComponent<Image>(goParent, "Bg");
-        GameObject obj = GameTool.GetTheChildComponent<Button>(gameObject,"GetCoin").gameObject;
-        IconBg = GameTool.GetTheChildComponent<Image>(obj, "Bg");
-        Icon_Coin = GameTool.GetTheChildComponent<Image>(obj, "Image");
-        Icon_Head = GameTool.GetTheChildComponent<Image>(obj, "Icon");
+        GameObject getCoinObj = GameTool.GetTheChildComponent<Button>(gameObject,"GetCoin").gameObject;
+        IconBg = GameTool.GetTheChildComponent<Image>(getCoinObj, "Bg");
+        Icon_Coin = GameTool.GetTheChildComponent<Image>(getCoinObj, "Image");
+        Icon_Head = GameTool.GetTheChildComponent<Image>(getCoinObj, "Icon");
 
         Detailed_Bg = GameTool.GetTheChildComponent<Image>(goParent, "Attribute");
         Detailed_Heart = GameTool.GetTheChildComponent<Image>(Detailed_Bg.gameObject, "BlessingIcon");

@@ -51,12 +51,12 @@ public class NoviceTutorialPanelMag : BaseUIForm
     /// <summary>
     /// 创建一个矩形遮罩
     /// </summary>
-    public void CreateRectangleMask(GameObject gameObject,Vector2 HandStartPos,Vector2 HandEndPos,string textId)
+    public void CreateRectangleMask(GameObject target,Vector2 HandStartPos,Vector2 HandEndPos,string textId)
     {
         if (HandMove != null) { HandMove.Kill(); }
-        detailed.transform.localPosition = gameObject.transform.localPosition + new Vector3(0, 0);
+        detailed.transform.localPosition = target.transform.localPosition + new Vector3(0, 0);
         detailed.text = ReadTextDate.GetInstance().GetValue(textId,ReadTextDate.Horizontal.Value);
-        MaskShader.CreateRectangleMask(gameObject);
+        MaskShader.CreateRectangleMask(target);
         Hand.position = HandStartPos;
         HandMove = DOTween.Sequence().Append(Hand.DOMove(HandEndPos, 2)).SetLoops(-1);
     }

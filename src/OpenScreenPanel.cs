@@ -14,8 +14,8 @@ public class OpenScreenPanel : BaseUIForm
     /// </summary>
     private Button DownloadBut;
     private Button CloseButton;
-    private int num = 5;//间隔时间
-    private float timemmm = 0;
+    private int countDownSeconds = 5;//间隔时间
+    private float secondTimer = 0;
     private Text CountDownTime;//倒计时文本
     private bool iscountDown = false; //是否计算完成
 
@@ -29,7 +29,7 @@ public class OpenScreenPanel : BaseUIForm
         OpenScreen = base.transform.gameObject;
         CloseButton = GameTool.GetTheChildComponent<Button>(OpenScreen.gameObject, "CloseButton");
         CountDownTime = GameTool.GetTheChildComponent<Text>(CloseButton.gameObject, "Text");
-        CountDownTime.text = "关闭广告 "+num;
+        CountDownTime.text = "关闭广告 "+countDownSeconds;
         CloseButton.onClick.AddListener(delegate
         {
             if (iscountDown || ServerMag.Instance.IsLoadingComplete)
@@ -70,13 +70,13 @@ public class OpenScreenPanel : BaseUIForm
     {
         if (!iscountDown)
         {
-            timemmm += Time.deltaTime;
-            if (timemmm >= 1)
+            secondTimer += Time.deltaTime;
+            if (secondTimer >= 1)
             {
-                num -= (int)timemmm;//时间转整形
-                timemmm = 0;
-                CountDownTime.text = "关闭广告 "+num;
-                if (num <= 0)
+                countDownSeconds -= (int)secondTimer;//时间转整形
+                secondTimer = 0;
+                CountDownTime.text = "关闭广告 "+countDownSeconds;
+                if (countDownSeconds <= 0)
                 {
                     iscountDown = true;
                     UIManager.GetInstance().CloseUIForms("OpenScreenPanel");

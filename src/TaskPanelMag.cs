@@ -101,8 +101,7 @@ public class TaskPanelMag : BaseUIForm
             TaskScroll.cellWidth = TransRect.rect.width;
             TaskScroll.cellHeight = TransRect.rect.height / 5 - 20;
             TaskScroll.cellHeightSpace = 20;
-            int dd = ReadTaskDate.GetInstance().GetValue();
-            TaskScroll.Init(dd, 0);
+            TaskScroll.Init(ReadTaskDate.GetInstance().GetValue(), 0);
 
         }
         else
@@ -148,8 +147,7 @@ public class TaskPanelMag : BaseUIForm
             AchievementScroll.cellWidth = TransRect.rect.width;
             AchievementScroll.cellHeight = TransRect.rect.height / 5 - 20;
             AchievementScroll.cellHeightSpace = 20;
-            int dd = ReadAchievementDate.GetInstance().GetValue();
-            AchievementScroll.Init(dd, 0);
+            AchievementScroll.Init(ReadAchievementDate.GetInstance().GetValue(), 0);
         }
         else
         {

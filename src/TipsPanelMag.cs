@@ -44,9 +44,9 @@ public class TipsPanelMag : BaseUIForm
             });
     }
 
-    public void show(string sss)
+    public void show(string text)
     {
-        TipsText.text = sss;
+        TipsText.text = text;
         TweenBg = DOTween.Sequence()
             .Append(Bg.DOLocalMoveY(100, 1))
             .Append(Bg.DOLocalMoveY(0, 1))

@@ -71,11 +71,11 @@ public class UserInterfaceMag : BaseUIForm
         // The ID and copy widgets sit under a child named User, and the money widgets sit under
         // MoneryBg below. Every lookup uses an exact child name, so these names must match the
         // scene hierarchy.
-        var TempTra = Obj.GetTheChildComponent<RectTransform>("User").gameObject;
+        var UserObj = Obj.GetTheChildComponent<RectTransform>("User").gameObject;
 
-        UserId = TempTra.GetTheChildComponent<Text>("UserId");
+        UserId = UserObj.GetTheChildComponent<Text>("UserId");
         //装载复制ID相关组件
-        Copy = TempTra.GetTheChildComponent<Button>("Copy");
+        Copy = UserObj.GetTheChildComponent<Button>("Copy");
         CopyText = Copy.GetComponentInChildren<Text>();
 
         //获取余额相关变量

@@ -40,10 +40,10 @@ public class WorkingPartTimePanelMag : BaseUIForm
     string DeadlineForWork;
     long TotalTime;
     /// <summary>
-    /// TotalTimeMinute holds the job's NeedTime times 60, which is the full span the progress bar
+    /// TotalTimeSeconds holds the job's NeedTime times 60, which is the full span the progress bar
     /// measures against. The times field accumulates frame time between countdown ticks.
     /// </summary>
-    long TotalTimeMinute = 0;
+    long TotalTimeSeconds = 0;
     float times = 1;
     /// <summary>
     /// These are sprite name prefixes, indexed by a job's position among the numbered rows of the
@@ -104,8 +104,7 @@ public class WorkingPartTimePanelMag : BaseUIForm
             WorkingPartTimeGrid.cellWidth = TransRect.rect.width;
             WorkingPartTimeGrid.cellHeight = TransRect.rect.height / 5;
             WorkingPartTimeGrid.cellHeightSpace = 0;
-            int Num = ReadPartTimeJobDate.GetInstance().GetValue();
-            WorkingPartTimeGrid.Init(Num, 0);
+            WorkingPartTimeGrid.Init(ReadPartTimeJobDate.GetInstance().GetValue(), 0);
         }
         else
         {
@@ -119,7 +118,7 @@ public class WorkingPartTimePanelMag : BaseUIForm
             DeadlineForWork = UserFileData.GetInstance().GetStringForKey("DeadlineForWork");
             IsWorking = true;
             // NeedTime from the job table is multiplied by 60; for example, 30 becomes 1800.
-            TotalTimeMinute = long.Parse(ReadPartTimeJobDate.GetInstance().GetValue(WorkingID, ReadPartTimeJobDate.Horizontal.NeedTime)) * 60;
+            TotalTimeSeconds = long.Parse(ReadPartTimeJobDate.GetInstance().GetValue(WorkingID, ReadPartTimeJobDate.Horizontal.NeedTime)) * 60;
             SpeedSlider.gameObject.SetActive(true);
             // GetIndex returns 0 for an ID that is not among the numbered rows, so an unknown job
             // shows the first job's images.
@@ -161,8 +160,8 @@ public class WorkingPartTimePanelMag : BaseUIForm
                 // This is the elapsed part of the span. With a span of 1800 and 450 left, the
                 // slider shows (1800 - 450) / 1800 = 0.75. This assumes the deadline difference
                 // uses the same unit as NeedTime times 60.
-                long TotalMinute = TotalTimeMinute - CountDounwTimerNum;
-                SpeedSlider.value = (float)TotalMinute / TotalTimeMinute;
+                long ElapsedSeconds = TotalTimeSeconds - CountDounwTimerNum;
+                SpeedSlider.value = (float)ElapsedSeconds / TotalTimeSeconds;
                 CountDown.text = DateManger.Getinstance().countDown(CountDounwTimerNum);
             }
         }
