@@ -289,8 +289,7 @@ public class ServerMag : MonoBehaviour
     public string SendDataToService()
     {
 
-        string tmpurl = url;
-        StartCoroutine(GetResponseData(JsonDate, tmpurl));
+        StartCoroutine(GetResponseData(JsonDate, url));
         return null;
     }
     [LuaCallCSharp(GenFlag.No)]
@@ -432,9 +431,9 @@ public class ServerMag : MonoBehaviour
                 {
                     json = JsonMapper.ToObject<Root>(_recivedData);
                 }
-                var D = json.head.responseCode;
-                print(json.head.responseCode + "***" + D);
-                if (D == "40000")//绑定成功
+                var bindResponseCode = json.head.responseCode;
+                print(json.head.responseCode + "***" + bindResponseCode);
+                if (bindResponseCode == "40000")//绑定成功
                 {
                     Debug.Log("绑定成功");
                     UserFileData.GetInstance().SetBoolForKey("IsBindCellPhone", true);
@@ -442,13 +441,13 @@ public class ServerMag : MonoBehaviour
                     Messenger.Broadcast("OpenTipsPanelTwo", "绑定成功");
                     Messenger.Broadcast("UpdateTixianjiemain");
                 }
-                else if (D == "40001")//绑定失败
+                else if (bindResponseCode == "40001")//绑定失败
                 {
                     Debug.Log("绑定失败");
                     Messenger.Broadcast("OpenTipsPanelTwo", "绑定失败");
 
                 }
-                else if (D == "400024")//该已绑定
+                else if (bindResponseCode == "400024")//该已绑定
                 {
                     MonoBehaviour.print("0000");
                     UserFileData.GetInstance().SetBoolForKey("IsBindCellPhone", true);
@@ -456,12 +455,12 @@ public class ServerMag : MonoBehaviour
                     Messenger.Broadcast("OpenTipsPanelTwo", "该手机号已绑定");
                     Messenger.Broadcast("UpdateTixianjiemain");
                 }
-                else if (D == "400022")//验证码错误
+                else if (bindResponseCode == "400022")//验证码错误
                 {
                     Messenger.Broadcast("OpenTipsPanelTwo", "验证码错误");
                     Debug.Log("验证码错误");
                 }
-                else if (D == "400021")//验证码过期
+                else if (bindResponseCode == "400021")//验证码过期
                 {
                     Messenger.Broadcast("OpenTipsPanelTwo", "验证码已过期");
                     Debug.Log("验证码已过期");
@@ -475,8 +474,8 @@ public class ServerMag : MonoBehaviour
                 {
                     json = JsonMapper.ToObject<Root>(_recivedData);
                 }
-                var Dss = json.head.responseCode;
-                if (Dss == "40000")
+                var exchangeResponseCode = json.head.responseCode;
+                if (exchangeResponseCode == "40000")
                 {
                     if (IsJianfa == false)
                     {
@@ -491,7 +490,7 @@ public class ServerMag : MonoBehaviour
                     }
 
                 }
-                else if (Dss == "40001")//失败
+                else if (exchangeResponseCode == "40001")//失败
                 {
                     if (IsJianfa == false)
                     {
@@ -499,12 +498,12 @@ public class ServerMag : MonoBehaviour
                         Debug.Log("失败");
                     }
                 }
-                else if (Dss == "400017")//未关联公众号和未认证
+                else if (exchangeResponseCode == "400017")//未关联公众号和未认证
                 {
                     Messenger.Broadcast("OpenTipsPanelTwo", "请先关注官方公众号，并在公众号中小游戏用户验证完成身份验证");
                     Debug.Log("未关注官方公众号并验证身份");
                 }
-                else if (Dss == "400029")//审核中
+                else if (exchangeResponseCode == "400029")//审核中
                 {
                     if (IsJianfa == false)
                     {
@@ -528,12 +527,12 @@ public class ServerMag : MonoBehaviour
                 }
                 else
                 {
-                    byte[] str = Convert.FromBase64String(json.body.content);
-                    string str2 = System.Text.Encoding.GetEncoding("utf-8").GetString(str);
-                    string str3 = System.Text.Encoding.GetEncoding("utf-8").GetString(str).Substring(1, str2.Length - 2);
+                    byte[] contentBytes = Convert.FromBase64String(json.body.content);
+                    string contentText = System.Text.Encoding.GetEncoding("utf-8").GetString(contentBytes);
+                    string savedData = System.Text.Encoding.GetEncoding("utf-8").GetString(contentBytes).Substring(1, contentText.Length - 2);
                     if (json.head.responseCode == "40000")
                     {
-                        UserFileData.GetInstance().SaveFileData(str3, true);
+                        UserFileData.GetInstance().SaveFileData(savedData, true);
                     }
                     if (!string.IsNullOrEmpty(getUId))//获取用户ID
                     {

@@ -151,8 +151,7 @@ public class SocialDemo : MonoBehaviour
 				if (GUI.Button (new Rect (Screen.width / 2, column, Screen.width / 2, height), "新浪分享", style)) {
 						//截屏(需要在Android中进行相关配置)
 						CaptureScreenshot ("Sceenshot.png");
-						// The path must match the file just captured. The text is "Hello World",
-						// and the two empty strings are passed as given.
+						// The path must match the file just captured.
 						StartCoroutine (ShareWhenCaptured (() => UMSocial.DirectShare (Platform.SINA,"Hello World", Application.persistentDataPath + "/Sceenshot.png", "", "", delegateShare)));
 			
 				}

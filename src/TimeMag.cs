@@ -180,8 +180,8 @@ public class TimeMag : MonoBehaviour
         {
             AddSecond = 0;
             UtcTime = UtcTime + 1;
-            TimeSpan ts1 = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0);
-            FinishUtcTime = Convert.ToInt64(ts1.TotalSeconds * 1000).ToString();
+            TimeSpan ts = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0);
+            FinishUtcTime = Convert.ToInt64(ts.TotalSeconds * 1000).ToString();
 
 
             if (UserFileData.GetInstance().GetBoolForKey("IsStartAccelerate") == true)
@@ -312,7 +312,7 @@ public class TimeMag : MonoBehaviour
     {
         WWW www = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
         yield return www;
-        mmm = www.text + "**" + www.text.Trim();
+        lastTimeAnswer = www.text + "**" + www.text.Trim();
         AssetBundleManager.GetInstance();
         if (www.text == "" || www.text.Trim() == "" || www.text.Length < 2 || !long.TryParse(www.text.Substring(2), out _))
         {
@@ -324,11 +324,11 @@ public class TimeMag : MonoBehaviour
         }
         else
         {
-            string text2 = www.text.Substring(2);
+            string millisecondsText = www.text.Substring(2);
             var startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 01, 01));
-            FinishUtcTime = Convert.ToInt64(text2).ToString();
+            FinishUtcTime = Convert.ToInt64(millisecondsText).ToString();
 
-            UtcTime = Convert.ToInt64(text2) / (1000);
+            UtcTime = Convert.ToInt64(millisecondsText) / 1000;
             DateTime dt = startTime.AddSeconds(UtcTime);
             
 
@@ -353,7 +353,7 @@ public class TimeMag : MonoBehaviour
 
 
     }
-    string mmm;
+    string lastTimeAnswer;
     /// <summary>
     /// 防止开启程序太慢 , 注册失效，刚开启发消息的时候，事件未注册，改在游戏获取焦点的时候
     /// </summary>
