@@ -106,7 +106,7 @@ public class DateManger
         int coinIndex = 0;
         while (true)
         {
-            bool IsTrue = false;
+            bool addNumUsedUp = false;
             addIndex++;
             if (addIndex <= AddNum.Length)
             {
@@ -116,7 +116,7 @@ public class DateManger
             else
             {
                 Number1 = 0;
-                IsTrue = true;
+                addNumUsedUp = true;
             }
             coinIndex++;
             if (coinIndex <= NowCoinNum.Length)
@@ -127,7 +127,7 @@ public class DateManger
             else
             {
                 Number2 = 0;
-                if (IsTrue && AddOne == 0)
+                if (addNumUsedUp && AddOne == 0)
                 {
                     break;
                 }
@@ -136,8 +136,7 @@ public class DateManger
 
             if (ResultNumber >= 10)
             {
-                string temp = (ResultNumber % 10).ToString();
-                Str1 = Str1.Insert(0, temp ?? "");
+                Str1 = Str1.Insert(0, (ResultNumber % 10).ToString());
                 AddOne = 1;
             }
             else
@@ -152,66 +151,66 @@ public class DateManger
     /// <summary>
     /// 字符串相减
     /// </summary>
+    /// <param name="Subtrahend"></param>
     /// <param name="Minuend"></param>
-    /// <param name="Reduction"></param>
     /// <param name="DifferenceValue"></param>
     /// <returns> if be negative number ||  not is a Num false</returns>
     [LuaCallCSharp(GenFlag.No)]
-    public bool SubtractionString(string Minuend, string Reduction, out string DifferenceValue)
+    public bool SubtractionString(string Subtrahend, string Minuend, out string DifferenceValue)
     {
+        Subtrahend = Subtrahend.Trim();
         Minuend = Minuend.Trim();
-        Reduction = Reduction.Trim();
         DifferenceValue = "";
         string Str1 = "";
-        if (!isNum(Minuend) || !isNum(Reduction))
+        if (!isNum(Subtrahend) || !isNum(Minuend))
         {
             return false;
         }
-        bool IsTrue = true;
+        bool isNonNegative = true;
         int Number1;
         int Number2;
         int AddOne = 0;
-        if (Reduction.Length < Minuend.Length)
+        if (Minuend.Length < Subtrahend.Length)
         {
-            IsTrue = false;
+            isNonNegative = false;
         }
-        else if (Reduction.Length == Minuend.Length)
+        else if (Minuend.Length == Subtrahend.Length)
         {
-            for (int i = 0; i < Minuend.Length; i++)
+            for (int i = 0; i < Subtrahend.Length; i++)
             {
-                Debug.Log(int.Parse(Reduction[i].ToString()) < int.Parse(Minuend[i].ToString()));
-                if (int.Parse(Reduction[i].ToString()) < int.Parse(Minuend[i].ToString()))
+                Debug.Log(int.Parse(Minuend[i].ToString()) < int.Parse(Subtrahend[i].ToString()));
+                if (int.Parse(Minuend[i].ToString()) < int.Parse(Subtrahend[i].ToString()))
                 {
-                    IsTrue = false;
+                    isNonNegative = false;
                     break;
                 }
-                if (int.Parse(Reduction[i].ToString()) > int.Parse(Minuend[i].ToString()))
+                if (int.Parse(Minuend[i].ToString()) > int.Parse(Subtrahend[i].ToString()))
                 {
-                    IsTrue = true;
+                    isNonNegative = true;
                     break;
                 }
             }
         }
-        if (IsTrue)
+        if (isNonNegative)
         {
             int index = 0;
             while (true)
             {
                 index++;
-                if (index <= Minuend.Length)
+                if (index <= Subtrahend.Length)
                 {
-                    char temp = Minuend[Minuend.Length - index];
+                    char temp = Subtrahend[Subtrahend.Length - index];
                     int.TryParse(temp.ToString(), out Number1);
                 }
                 else
                 {
                     Number1 = 0;
                 }
-                if (index > Reduction.Length)
+                if (index > Minuend.Length)
                 {
                     break;
                 }
-                char temp1 = Reduction[Reduction.Length - index];
+                char temp1 = Minuend[Minuend.Length - index];
                 int.TryParse(temp1.ToString(), out Number2);
                 int ResultNumber = 0;
                 if (Number2 - AddOne >= Number1)
@@ -244,7 +243,7 @@ public class DateManger
         {
             DifferenceValue = "0";
         }
-        return IsTrue;
+        return isNonNegative;
     }
 
     /// <summary>
@@ -311,11 +310,11 @@ public class DateManger
     public string RandomStr(string MaxValue, string MinValue)
     {
         string NowStr = "";
-        string NowStr1 = "";
+        string RangeStr = "";
         System.Text.StringBuilder sb = new System.Text.StringBuilder();
-        SubtractionString(MinValue, MaxValue, out NowStr1);
+        SubtractionString(MinValue, MaxValue, out RangeStr);
         bool IsMax = false;
-        foreach (var item in NowStr1)
+        foreach (var item in RangeStr)
         {
             int digit = 0;
             if (!IsMax)
@@ -407,17 +406,17 @@ public class DateManger
     [LuaCallCSharp(GenFlag.No)]
     private bool isNum(string Change)
     {
-        bool IsClamp = true;
+        bool allDigits = true;
         foreach (var item in Change)
         {
             int value = 0;
             if (!int.TryParse(item.ToString(), out value))
             {
-                IsClamp = false;
+                allDigits = false;
                 break;
             }
         }
-        return IsClamp;
+        return allDigits;
 
     }
 
@@ -487,9 +486,9 @@ public class DateManger
     [LuaCallCSharp(GenFlag.No)]
     public bool IsCanBuy()
     {
-        var str = UserFileData.GetInstance().GetStringForKey(ConfgName.CATDATE).Split('_');
+        var catSlots = UserFileData.GetInstance().GetStringForKey(ConfgName.CATDATE).Split('_');
         bool IsBuy = false;
-        foreach (var item in str)
+        foreach (var item in catSlots)
         {
             if (item == "0")
             {
@@ -513,9 +512,9 @@ public class DateManger
         bool is_can_receipt = false;
         string Type_KeySave = "";
         string NowDay = TimeMag.GetInstance.ThisTimeDay();
-        List<Teskdetial> HaveReceivedLists = new List<Teskdetial>();
         List<Teskdetial> UncollectedList = new List<Teskdetial>();
         List<Teskdetial> UnlockedList = new List<Teskdetial>();
+        List<Teskdetial> HaveReceivedList = new List<Teskdetial>();
         int ReadLength = 0;
         TaskList = new List<Teskdetial>();
         int CurNeedValue = 0; // 静态表
@@ -553,20 +552,16 @@ public class DateManger
                 {
                     if (UserFileData.GetInstance().GetBoolForKey(Type_KeySave + "Get"))
                     {
-                        UnlockedList.Add(GetTeskdetial(i, ProgressSpeed, 1, Type_KeySave));
+                        HaveReceivedList.Add(GetTeskdetial(i, ProgressSpeed, 1, Type_KeySave));
                         continue;
                     }
-                    HaveReceivedLists.Add(GetTeskdetial(i, ProgressSpeed, 2, Type_KeySave));
+                    UncollectedList.Add(GetTeskdetial(i, ProgressSpeed, 2, Type_KeySave));
                     is_can_receipt = true;
                     continue;
                 }
-                UncollectedList.Add(GetTeskdetial(i, ProgressSpeed, 3, Type_KeySave));
+                UnlockedList.Add(GetTeskdetial(i, ProgressSpeed, 3, Type_KeySave));
             }
             //排序
-            foreach (var item in HaveReceivedLists)
-            {
-                TaskList.Add(item);
-            }
             foreach (var item in UncollectedList)
             {
                 TaskList.Add(item);
@@ -575,12 +570,16 @@ public class DateManger
             {
                 TaskList.Add(item);
             }
+            foreach (var item in HaveReceivedList)
+            {
+                TaskList.Add(item);
+            }
         }
         if (getWhat == 2 || getWhat == 3)
         {
-            HaveReceivedLists.Clear();
             UncollectedList.Clear();
             UnlockedList.Clear();
+            HaveReceivedList.Clear();
             ReadLength = ReadAchievementDate.GetInstance().GetValue();
             for (int i = 0; i < ReadLength; i++)
             {
@@ -596,25 +595,25 @@ public class DateManger
                 {
                     if (UserFileData.GetInstance().GetBoolForKey(Type_KeySave + "Get"))
                     {
-                        UnlockedList.Add(GetAchievmnent(i, ProgressSpeed, 1, Type_KeySave));
+                        HaveReceivedList.Add(GetAchievmnent(i, ProgressSpeed, 1, Type_KeySave));
                         continue;
                     }
-                    HaveReceivedLists.Add(GetAchievmnent(i, ProgressSpeed, 2, Type_KeySave));
+                    UncollectedList.Add(GetAchievmnent(i, ProgressSpeed, 2, Type_KeySave));
                     is_can_receipt = true;
                     continue;
                 }
-                UncollectedList.Add(GetAchievmnent(i, ProgressSpeed, 3, Type_KeySave));
+                UnlockedList.Add(GetAchievmnent(i, ProgressSpeed, 3, Type_KeySave));
             }
             //排序
-            foreach (var item in HaveReceivedLists)
-            {
-                AchievementList.Add(item);
-            }
             foreach (var item in UncollectedList)
             {
                 AchievementList.Add(item);
             }
             foreach (var item in UnlockedList)
+            {
+                AchievementList.Add(item);
+            }
+            foreach (var item in HaveReceivedList)
             {
                 AchievementList.Add(item);
             }

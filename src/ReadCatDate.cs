@@ -83,7 +83,7 @@ public class ReadCatDate
         {
             // Levels are matched as text, so level 3 finds a cell holding "3" but not "03" or
             // "3.0". The first matching row wins.
-            if (V[1] == Level.ToString())
+            if (V[(int)Horizontal.Level] == Level.ToString())
             {
                 Back = V;
                 break;

@@ -82,16 +82,16 @@ public class ReadPartTimeJobDate
     {
         // This defaults to 0, so an ID that is not found returns the first job's position rather
         // than an error.
-        int BackStr = 0;
+        int index = 0;
         for (int i = 0; i < NotNullLiist.Count; i++)
         {
             if (NotNullLiist[i][0] == ID)
             {
-                BackStr = i;
+                index = i;
                 break;
             }
         }
-        return BackStr;
+        return index;
     }
     /// <summary>
     /// 根据兼职ID返回单条字符串

@@ -90,8 +90,8 @@ namespace GameFrameWork
         {
             // No separator is inserted between path and fileName, so path must end with "/": path
             // "Level/" and fileName "Stage1" load "CsvConfig/Level/Stage1".
-            var str = Resources.Load<TextAsset>("CsvConfig/" + path + fileName);
-            return CSVTable.CreateTable(fileName, str.text);
+            var textAsset = Resources.Load<TextAsset>("CsvConfig/" + path + fileName);
+            return CSVTable.CreateTable(fileName, textAsset.text);
         }
 
         #region 测试

@@ -58,7 +58,7 @@ namespace GameFrameWork
         /// GetIntForKey appends a hit or miss marker plus the key to this on every call, so it only
         /// ever grows.
         /// </summary>
-        public String ninininiin;
+        public String getIntLog;
         public static UserFileData GetInstance()
         {
             if (_Instance == null)
@@ -208,10 +208,10 @@ namespace GameFrameWork
             // default of 0.
             if (_AllFileData.ContainsKey(key))
             {
-                ninininiin += "成功" + key;
+                getIntLog += "成功" + key;
                 return int.Parse(_AllFileData[key]);
             }
-            ninininiin +=  "失败" + key;
+            getIntLog +=  "失败" + key;
             return PlayerPrefs.GetInt(key);
         }
 

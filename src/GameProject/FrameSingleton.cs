@@ -14,19 +14,19 @@ namespace GameProject
 
         public static T GetInstance()
         {
-            if (FrameSingleton<T>._Instance == null)
+            if (_Instance == null)
             {
                 // Only non-public instance constructors are searched, so a T whose only
                 // parameterless constructor is public makes this throw.
-                ConstructorInfo info = Array.Find<ConstructorInfo>(typeof(T).GetConstructors((BindingFlags.NonPublic | BindingFlags.Instance)), c => c.GetParameters().Length == 0);
+                ConstructorInfo info = Array.Find(typeof(T).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance), c => c.GetParameters().Length == 0);
                 if (info == null)
                 {
                     throw new Exception("Non-public ctor() not found!");
                 }
-                FrameSingleton<T>._Instance = info.Invoke(null) as T;
+                _Instance = info.Invoke(null) as T;
             }
 
-            return FrameSingleton<T>._Instance;
+            return _Instance;
         }
 
         protected FrameSingleton()
