@@ -82,8 +82,8 @@ public abstract class BaseTween : MonoBehaviour
     /// <param name="go">Go.</param>
     public static bool IsPlaying(GameObject go)
     {
-        BaseTween group = go.GetComponent<BaseTween>();
-        if (group != null && group.IsRun)
+        BaseTween tween = go.GetComponent<BaseTween>();
+        if (tween != null && tween.IsRun)
         {
             return true;
         }

@@ -25,12 +25,12 @@ public class CharaterTweenMove : MonoBehaviour
     /// <param name="time"></param>
     public static void Begin(CharacterController controller, Vector3 targetPos, float time)
     {
-        CharaterTweenMove temp = controller.GetComponent<CharaterTweenMove>();
-        if (temp == null)
+        CharaterTweenMove tweenMove = controller.GetComponent<CharaterTweenMove>();
+        if (tweenMove == null)
         {
-            temp = controller.gameObject.AddComponent<CharaterTweenMove>();
+            tweenMove = controller.gameObject.AddComponent<CharaterTweenMove>();
         }
-        temp.BeginMove(controller, targetPos, time);
+        tweenMove.BeginMove(controller, targetPos, time);
     }
 
     /// <summary>

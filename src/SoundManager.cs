@@ -95,16 +95,16 @@ public class SoundManager :MonoBehaviour
 
         if (flag)
         {
-            foreach (var go in MusicEnableAudioSourceList.Values)
+            foreach (var audioSource in MusicEnableAudioSourceList.Values)
             {
-                go.Play();
+                audioSource.Play();
             }
         }
         else
         {
-            foreach (var go in MusicEnableAudioSourceList.Values)
+            foreach (var audioSource in MusicEnableAudioSourceList.Values)
             {
-                go.Stop();
+                audioSource.Stop();
             }
         }
         MusicActive = flag;
@@ -118,21 +118,21 @@ public class SoundManager :MonoBehaviour
         }
         if (flag)
         {
-            foreach (var go in SoundEnableAudioSourceList.Values)
+            foreach (var sourceList in SoundEnableAudioSourceList.Values)
             {
-                for (int i = 0; i < go.Count; i++)
+                for (int i = 0; i < sourceList.Count; i++)
                 {
-                    go[i].Play();
+                    sourceList[i].Play();
                 }
             }
         }
         else
         {
-            foreach (var go in SoundEnableAudioSourceList.Values)
+            foreach (var sourceList in SoundEnableAudioSourceList.Values)
             {
-                for (int i = 0; i < go.Count; i++)
+                for (int i = 0; i < sourceList.Count; i++)
                 {
-                    StopAudioClip(go[i]);
+                    StopAudioClip(sourceList[i]);
                 }
             }
         }
@@ -143,9 +143,9 @@ public class SoundManager :MonoBehaviour
 
     private void SetMusicVolume(float volume)
     {
-        foreach (var go in MusicEnableAudioSourceList.Values)
+        foreach (var audioSource in MusicEnableAudioSourceList.Values)
         {
-            go.volume = volume;
+            audioSource.volume = volume;
         }
         MusicVolume = volume;
     }
@@ -155,11 +155,11 @@ public class SoundManager :MonoBehaviour
     {
         if (SoundEnableAudioSourceList != null)
         {
-            foreach (var go in SoundEnableAudioSourceList.Values)
+            foreach (var sourceList in SoundEnableAudioSourceList.Values)
             {
-                for (int i = 0; i < go.Count; i++)
+                for (int i = 0; i < sourceList.Count; i++)
                 {
-                    go[i].volume = volume;
+                    sourceList[i].volume = volume;
                 }
             }
         }

@@ -56,7 +56,7 @@ public class TweenAlpha : BaseTween
 
     public static void Begin(GameObject go, float fromA, float toA, float time, string type, TweenLoopType loopType, TweenCallbackDelegate finishCallBack, bool ignoreTimeScale = false)
     {
-        TweenAlpha tween = go.GetComponent<TweenAlpha>() as TweenAlpha;
+        TweenAlpha tween = go.GetComponent<TweenAlpha>();
 
         if (tween == null)
         {
@@ -76,7 +76,7 @@ public class TweenAlpha : BaseTween
             return;
         }
 
-        TweenAlpha tween = go.GetComponent<TweenAlpha>() as TweenAlpha;
+        TweenAlpha tween = go.GetComponent<TweenAlpha>();
         if (tween != null)
         {
             tween.Stop();
@@ -117,8 +117,7 @@ public class TweenAlpha : BaseTween
     /// <param name="progress">Progress.</param>
     protected override void UpdateProgress(float progress)
     {
-        float movex = _moffset * progress;
-        _mWidght.alpha = FromAlphaValue + movex;
+        _mWidght.alpha = FromAlphaValue + _moffset * progress;
     }
     #endregion
 }

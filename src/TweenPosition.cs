@@ -87,13 +87,11 @@ public class TweenPosition : BaseTween
     {
         if (isLocal)
         {
-            Vector3 tempPos = Dir * progress;
-            mTran.localPosition = FromPosition + tempPos;
+            mTran.localPosition = FromPosition + Dir * progress;
         }
         else
         {
-            Vector3 tempPos = Dir * progress;
-            mTran.position = FromPosition + tempPos;
+            mTran.position = FromPosition + Dir * progress;
         }
     }
 }

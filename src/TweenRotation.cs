@@ -83,7 +83,6 @@ public class TweenRotation : BaseTween
 
     protected override void UpdateProgress(float progress)
     {
-        Quaternion temp = Quaternion.Slerp(FromRotator, ToRotator, progress);
-        mTran.localRotation = temp;
+        mTran.localRotation = Quaternion.Slerp(FromRotator, ToRotator, progress);
     }
 }

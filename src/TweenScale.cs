@@ -72,7 +72,6 @@ public class TweenScale : BaseTween
 
     protected override void UpdateProgress(float progress)
     {
-        Vector3 temp = (ToScale - FromScale) * progress;
-        mTran.localScale = FromScale + temp;
+        mTran.localScale = FromScale + (ToScale - FromScale) * progress;
     }
 }

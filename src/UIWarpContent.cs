@@ -812,7 +812,7 @@ public class UIWarpContent : MonoBehaviour, IBeginDragHandler, IEventSystemHandl
             {
                 if (isNext==true)
                 {
-                    int listcount = (int)(((float)content.anchoredPosition.y / (cellHeight + cellHeightSpace)));
+                    int listcount = (int)(content.anchoredPosition.y / (cellHeight + cellHeightSpace));
                     if (content.anchoredPosition.y % (cellHeight + cellHeightSpace) != 0)
                     {
                         listcount += 1;

@@ -56,12 +56,8 @@ public class UIWarpContentItem : MonoBehaviour
             // The owner is found by walking up from the content, so the view must sit exactly
             // three levels below the UIWarpContent object.
             manager = transform.parent.parent.parent.GetComponent<UIWarpContent>();
-            float costX = transform.parent.GetComponent<RectTransform>().rect.width;
-            float costY = manager.GetDisHight;
-            float costHigh = manager.cellHeight;
             index = value;
-            Vector3 vt = warpContent.getLocalPositionByIndex(index);
-            this.transform.localPosition = vt;
+            this.transform.localPosition = warpContent.getLocalPositionByIndex(index);
 
             #region 新增
             // Index -1 marks a recycled view: it is moved but not initialized again.
@@ -90,7 +86,7 @@ public class UIWarpContentItem : MonoBehaviour
             #endregion
 
             // The view is renamed to its row number.
-            this.gameObject.name = index < 10 ? (index + "") : (index + "");
+            this.gameObject.name = index + "";
 
             if (warpContent.onInitializeItem != null && index >= 0)
             {

@@ -59,16 +59,16 @@ public static class UnityEngineExtend
 
     public static GameObject CreateLocalChildLoad(this GameObject o, string childPath)
     {
-        var g = Resources.Load<GameObject>(childPath);
+        var prefab = Resources.Load<GameObject>(childPath);
         GameObject child = null;
-        if (g == null)
+        if (prefab == null)
         {
-            var cps = childPath.Split(Convert.ToChar("/"));
-            child = CreateLocalEmptyChild(o, cps[cps.Length - 1]);
+            var pathParts = childPath.Split(Convert.ToChar("/"));
+            child = CreateLocalEmptyChild(o, pathParts[pathParts.Length - 1]);
         }
         else
         {
-            child = CreateLocalChild(o, g);
+            child = CreateLocalChild(o, prefab);
         }
 
         return child;
@@ -332,8 +332,7 @@ public static class UnityEngineExtend
 
     public static Animator GetAnimator(this GameObject go)
     {
-        var anim = go.GetComponentInChildren<Animator>();
-        return anim;
+        return go.GetComponentInChildren<Animator>();
     }
 
     public static Dropdown GetDropdown(this GameObject o, string name)
