@@ -157,7 +157,7 @@ public class CheckUpdateMag : BaseUIForm
                         if (int.TryParse(Id, out num))
                         {
                             string infoMD5 = item[2];
-                            string[] locaData = ArrayStr(Id);
+                            string[] locaData = FindLocalRow(Id);
                             if (locaData != null)
                             {
                                 if (!infoMD5.Equals(locaData[2]))
@@ -201,7 +201,7 @@ public class CheckUpdateMag : BaseUIForm
         string target = Path.GetFullPath(filePath);
         return target.Length > basePath.Length && target.StartsWith(basePath, System.StringComparison.Ordinal);
     }
-    private string[] ArrayStr(string id)
+    private string[] FindLocalRow(string id)
     {
         string[] locaData = null;
         foreach (var item in LocalCsv)
