@@ -319,10 +319,7 @@ public class ServerMag : MonoBehaviour
             //上传初始化数据已经获取
             case PostType.Initialization:
                 if (string.IsNullOrEmpty(_recivedData)) break;
-                if (!string.IsNullOrEmpty(_recivedData))
-                {
-                    json = JsonMapper.ToObject<Root>(_recivedData);
-                }
+                json = JsonMapper.ToObject<Root>(_recivedData);
                 UserFileData.GetInstance().SetStringForKey("GameName", json.body.game_name);
                 UserFileData.GetInstance().SetStringForKey("Key_create_time", json.body.key_create_time);
                 UserFileData.GetInstance().SetStringForKey("ExChangeGear", json.body.exchange_gear);
